@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GetAllUpdate : MonoBehaviour {
+	void OnClick() {
+		MsgManager.GetAll();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TextLabelUpdate : MonoBehaviour 
+{
+	void ButtonTaskEvent()
+	{
+	}
+}

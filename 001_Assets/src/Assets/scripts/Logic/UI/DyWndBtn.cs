@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DyWndBtn : MonoBehaviour
+{
+    void LoadRoleLabel()
+    {
+        transform.GetComponent<LabelChangeBg>().setSelect(true);
+    }
+}

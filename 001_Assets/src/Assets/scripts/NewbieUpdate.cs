@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NewbieUpdate : MonoBehaviour {
+
+	void OnClick(){
+		NewHandManager.getInstance().NextGuideControl();
+		Destroy(transform.gameObject);
+	}
+}

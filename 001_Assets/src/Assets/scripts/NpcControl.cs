@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NpcControl : MonoBehaviour {
+	public int mNpcId;
+
+	public void SetNpcId(int id){
+		mNpcId = id;
+	}
+}

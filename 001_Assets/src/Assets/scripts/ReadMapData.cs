@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ReadMapData : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

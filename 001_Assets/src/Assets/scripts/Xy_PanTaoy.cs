@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Xy_PanTaoy : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

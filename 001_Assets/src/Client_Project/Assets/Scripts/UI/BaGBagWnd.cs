@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class BaGBagUpdate : AllWndEvent
+{
+    // Use this for initialization
+    void Start()
+    {
+        cWndId = 121;
+    }
+
+    //幸运卦象兑换
+    private void LuckyGuaExchange()
+    {
+        BaGBagManager.getInstance().LoadLuckyGuaWnd();
+    }
+    //一键融合
+    private void AllCompose()
+    {
+        int bgnum = BaGBagManager.getInstance().GetBgbagGxNum();
+        if (bgnum == 0)
+        {
+            return;
+        }
+        if (bgnum > 1)
+        {
+            SocketSend.SendDataToServer("d%d%d%d%d", new object[] { 1539, 6, 0, 0, 0 });
+            MusicEffectUpdate.PlayOneShotByID(1036);
+        }
+        else
+        {
+            WarnInfoManager.getInstance().ShowWarnInfo("单个卦象不能融合!", WarnInfoType.eInfoList);
+        }
+    }
+    //拖拽装备卸载卦象
+    private void OnDrop(GameObject frameobj)
+    {
+        if (frameobj == null)
+            return;
+    }
+    void Update()
+    {
+        if (Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1))
+        {
+            UIGuaXCursor.Clear();
+        }
+    }
+    //拾取杂物
+    private void OneKeyPickup()
+    {
+        BaGManager.getInstance().OneKeyPickup();
+    }
+    private void Close()
+    {
+        DestroyWnd();
+    }
+
+    //转到八卦界面
+    private void GotoBugua()
+    {
+        GameObject mObj = BaGManager.getInstance().LoadMainWnd();
+        mObj.transform.position = transform.position;
+    }
+    //转到功效大观
+    private void GotoGxdg()
+    {
+        BaGManager.getInstance().LoadGxdgWnd();
+    }
+}

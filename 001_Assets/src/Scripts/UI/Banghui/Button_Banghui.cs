@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Button_Banghui : MonoBehaviour {
+
+	void BanghuiButtonClick()
+	{
+		BanghuiManager.getInstance().ShowBanghuiUI();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BusinessUpdate : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class BusinessmanMgr : MonoBehaviour
+{
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+}

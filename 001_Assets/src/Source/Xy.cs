@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Xy : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+
+	
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TrialCopiesUpdate : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	}
+
+	void Update () {
+	
+	}
+	void Check()
+	{
+		
+	}
+}
