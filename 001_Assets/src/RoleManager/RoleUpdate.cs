@@ -352,7 +352,7 @@ public class RoleUpdate : AniObjBaseClass
                     // x == 10 是玩家传送进入的npc传送门
                     if (roleMoveType != 10)
                     {
-                        newpos.z = GetRolePosZ(newpos.y);
+                        newpos.z = AllObjBaseClass.GetRolePosZ(newpos.y);
                     }
                     transform.position = newpos;
                     if (mRoleId == GlobalObject.gMySelfId)
@@ -517,7 +517,7 @@ public class RoleUpdate : AniObjBaseClass
         int clicklayer = 0;
         Vector3 newpos = currCamera.ScreenToWorldPoint(mousepos);  //世界坐标
         newpos.y += 0.25f;
-        newpos.z = GetRolePosZ(newpos.y);
+        newpos.z = AllObjBaseClass.GetRolePosZ(newpos.y);
 
         if (Physics.Raycast(ray, out hit))
         {
@@ -701,7 +701,7 @@ public class RoleUpdate : AniObjBaseClass
             {
                 aimPos.x = (aimPos.x > -0.3f) ? -0.3f : aimPos.x;
                 aimPos.y = aimPos.y > this.mMapUp ? mMapUp : aimPos.y;
-                aimPos.z = GetRolePosZ(aimPos.y);
+                aimPos.z = AllObjBaseClass.GetRolePosZ(aimPos.y);
                 return true;
             }
         }
@@ -726,7 +726,7 @@ public class RoleUpdate : AniObjBaseClass
         if (aimPos.y > mMapUp)
         {
             aimPos.y = this.mMapUp;
-            aimPos.z = GetRolePosZ(mMapUp);
+            aimPos.z = AllObjBaseClass.GetRolePosZ(mMapUp);
             return true;
         }
 

@@ -4,7 +4,7 @@ public class AdUI_XSLB_Update : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		TopPosManager.getInstance().ShowEffect ("getXSLB");
+		TopPosManager.getInstance().ShowEffect ("getXSLB", false);
 	}
 
 	void OnClick() {

@@ -1895,4 +1895,5 @@ public class RoleManager
             SocketSend.SendDataToServer("d%d%d", new object[] { 516, (int)(pos.x * 1000f), (int)(pos.y * 1000f) });
         }
     }
+    public enum OpenWndType { NormalType = 1 }   //AdUI_RoleUpdate.currWndType: 1角色装备
 }

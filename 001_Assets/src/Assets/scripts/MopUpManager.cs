@@ -434,4 +434,5 @@ public partial class MopUpManager : MonoBehaviour
     {
         return mMopUpStarttime > 0 ? true : false;
     }
+    public enum MopUpType { pingtongType = 1, eliteType = 2 }   //普通副本, 精英副本
 }

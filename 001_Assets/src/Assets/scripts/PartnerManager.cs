@@ -1648,4 +1648,15 @@ public class PartnerManager : MonoBehaviour {
       eqstru = (EquipInfoStru)temptable[pos];
       return eqstru;
    }
+    public enum PartnerId { MAINROLE = 999 }
+    public enum Partner_Type { pm_Player = 999 }   //主角在伙伴表中的id
+    //取得角色整张图(主角按门派性别)
+    public static string getRoleIcon(int id)
+    {
+        if (id == (int)PartnerId.MAINROLE || id == GlobalObject.gMySelfId)
+        {
+            return IconManager.getInstance().GetRoleImg(RoleManager.getInstance().GetMyRoleSchool(), RoleManager.getInstance().GetMainRoleSex());
+        }
+        return IconManager.getInstance().GetRoleImg(0, 0, id);
+    }
 }

@@ -82,4 +82,5 @@ public class SocketSend : MonoBehaviour
 		Debug.Log("发送数据"+FormatString);
 		MainClientUpdate.Send(data1);//发送
     }
+    public enum EventDefine { STARTRUNENVELOPE = CommandID.ROLE_INOUTSCENE, ACCEPTTASK = CommandID.TASK_RECEIVE, GIVEUPTASK = CommandID.TASK_GIVEUP, WHEREOPEN = CommandID.TASK_RECORD }
 }

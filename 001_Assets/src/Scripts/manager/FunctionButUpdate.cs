@@ -184,7 +184,7 @@ public class FunctionButUpdate : MonoBehaviour
         frindname = RoleManager.getInstance().FindOtherRoleName(roleid);
         if (FriendManager.GetIfMyselfFriend(frindname))
         {
-            FriendManager.GetFrienNameGrade(roleid, ref frindname, ref level,ref jobid);
+            FriendManager.GetFrienNameGrade(roleid, out frindname, out level,out jobid);
         }
         else
         {

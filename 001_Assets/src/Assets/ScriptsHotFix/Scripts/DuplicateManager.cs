@@ -37,6 +37,9 @@ public class DuplicateManager : MonoBehaviour
         public int rgb;
         public int Sort;
         public int Boss;
+        public int mMaterial, mVip, mRecommend;     //每天入场次数, 贵宾队伍专用, 推荐战力
+        public denpeType mDenpetype;
+        public int mCount, mFinishtime;             //已进入次数, 上次完成的日子
     }
 
     public void LoadDuplicateDataFromtxt(string[] headstr, string[] itemstr)
@@ -108,6 +111,10 @@ public class DuplicateManager : MonoBehaviour
                 case "rgb":
                     dup.rgb = DataManager.getInstance().ConvertToInt(itemstr[i]);
                     break;
+                case "material": dup.mMaterial = DataManager.getInstance().ConvertToInt(itemstr[i]); break;
+                case "vip": dup.mVip = DataManager.getInstance().ConvertToInt(itemstr[i]); break;
+                case "recommend": dup.mRecommend = DataManager.getInstance().ConvertToInt(itemstr[i]); break;
+                case "denpe_type": dup.mDenpetype = (denpeType)DataManager.getInstance().ConvertToInt(itemstr[i]); break;
             }
         }
         mDuplicateDataTable[dup.ID] = dup;
@@ -825,6 +832,10 @@ public class DuplicateManager : MonoBehaviour
         }
         return dupType;
     }
+    public enum DupType { BwBoss = 9 }   //活动(世界Boss)副本
+    public enum FBState { MAP = 1, INBATTLE = 3, FINISH = 4 }   //GetDuplicateState: 1未解锁 2已通关 3可挑战 4今日已挑战
+    public enum denpeType { DAY = 1, WEEK = 2 }   //次数刷新周期
+    public static int MinVipTeamMemberNum = 2;
 }
 
 public class DupComparer : IComparer<DuplicateManager.DuplicateInfoStruct>

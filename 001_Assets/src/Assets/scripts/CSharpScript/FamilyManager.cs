@@ -94,4 +94,11 @@ public class FamilyManager : MonoBehaviour
 		}
 		return pid;
 	}
+	// 获取门派是近战还是远程
+	public string GetSchoolWjz(int id)
+	{
+		string str = "近战";
+		if (mFamilytable[id] != null && ((familyStru)mFamilytable[id]).longdis == 1) str = "远程";
+		return str;
+	}
 }

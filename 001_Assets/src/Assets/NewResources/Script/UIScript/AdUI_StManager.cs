@@ -108,7 +108,7 @@ public class AdUIStManager : MonoBehaviour
         for (; i < 7; i++)
         {
             stwnd.transform.FindChild("ST/ST" + i + "/Icon").GetComponent<UISprite>().spriteName = "defst";
-            stwnd.transform.FindChild("ST/ST" + i).GetComponent<StItemUpdate>().SetInfo(0, 0, 0, 0, 0);
+            stwnd.transform.FindChild("ST/ST" + i).GetComponent<StItemUpdate>().SetInfo(0, 0, 0, 0, 0, false, false);
             stwnd.transform.FindChild("ST/ST" + i + "/condition").GetComponent<UISprite>().spriteName = "Null";
         }
 

@@ -404,7 +404,7 @@ public class AllWndEvent : MonoBehaviour
         }
         else if (mCurrWndType == 39)//检测帮派审核
         {
-            BanghuiManager.BhStru _bhStru = BanghuiManager.getInstance().getBhStru(true);
+            BanghuiManager.MyselfBhStru _bhStru = BanghuiManager.getInstance().getBhStru(true);
             if (_bhStru.bhid == 0)
             {
                 WarnInfoManager.getInstance().ShowWarnInfo("帮派已解散!", 4);

@@ -24,4 +24,5 @@ public class AdUI_BZUpdate : AllWndEvent {
 		cWndId = 106;
         ZMManager.getInstance().openZMView();
     }
+    public enum OpenWndType { MianWnd = 0, XyWnd = 2 }   //currWndType: 0布阵 1招募(LoadZm) 2仙缘布阵
 }

@@ -193,4 +193,5 @@ public class LBManager : MonoBehaviour
         }
         return id;
     }
+    public enum OpenWndType { CruWnd = 0, Colorful = 1 }   //AdUI_LB.currWndType: 0强化 1进阶 2炼丹
 }

@@ -21,7 +21,7 @@ public class LDMatUpdate : MonoBehaviour
 
     private string GetTtipsText()
     {
-        string text = GlobalObject.GetItemName(matid);
+        string text = ItemManager.GetItemName(matid);
         text += "\n需要花费" + ItemManager.GetItemRate(matid) + "元宝";
         return text;
     }

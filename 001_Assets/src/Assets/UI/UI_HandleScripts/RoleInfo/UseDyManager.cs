@@ -211,18 +211,18 @@ public class UseDyManager : AllWndEvent
         Transform headnameTransform = mUseDyObj.transform.FindChild("tou/name1");
         int grade = RoleManager.getInstance().GetMainRoleGrade();
         string name = RoleManager.getInstance().GetMainRoleName();
-        int school = RoleManager.getInstance().GetMySchool();
+        int school = RoleManager.getInstance().GetMyRoleSchool();
         if (lookid != GlobalObject.gMySelfId)
         {
             name = PartnerManager.getName(lookid);
-            grade = PartnerManager.getPartnerGrade(lookid).BaseData.level;
-            school = PartnerManager.getSchool(lookid);
+            grade = PartnerManager.getPartnerLevel(lookid);
+            school = PartnerManager.GetPartnerFamilyid(lookid);
         }
-        string schoolName = FamilyManager.getInstance().GetSchoolWjz(school)+"的" + FamilyManager.getInstance().GetSchoolName(school);
+        string schoolName = FamilyManager.getInstance().GetSchoolWjz(school)+"的" + FamilyManager.getInstance().GetFamilyName(school);
         headnameTransform.GetComponent<UILabel>().text = name + ":" + grade+"级";
-        DataManager.getInstance().FindChild(mUseDyObj.transform,"tou/school1").GetComponent<UILabel>().text = schoolName;
+        mUseDyObj.transform.FindChild("tou/school1").GetComponent<UILabel>().text = schoolName;
         string roleIcon = PartnerManager.getRoleIcon(lookid);
-        DataManager.getInstance().FindChild(mUseDyObj.transform, "tou/photo").GetComponent<UITexture>().mainTexture = UIManager.GetTextureByIconPath(roleIcon);
+        mUseDyObj.transform.FindChild("tou/photo").GetComponent<UITexture>().mainTexture = UIManager.GetTextureByIconPath(roleIcon);
     }
 
     public bool JudgeIfProp(int prop)
@@ -390,4 +390,7 @@ public class UseDyManager : AllWndEvent
         }
         return id;
     }
+    public enum DyState { kfy = 1, ky = 2 }   //1已服用 2可服用(背包中有)
+    public enum DyType { level1 = 1, level2, level3, level4, level5, level6, level7 }
+    public enum FsPos { first, second, third, fourth, fifth, sixth, seventh, eighth }
 }

@@ -104,8 +104,8 @@ public class PyPropManager:MonoBehaviour{
 			break;
 		}
 		if (pYWndObj) {
-			Transform ptrans1 = pYWndObj.transform.FindChild ("Buttons/"+cIndexbtnName);
-			ptrans1.GetComponent<AdButtonUpdate> ().InitButEvent ();
+			Transform ptrans = pYWndObj.transform.FindChild ("Buttons/"+cIndexbtnName);
+			ptrans.GetComponent<AdButtonUpdate> ().InitButEvent ();
 		}
 
 		string name = "";

@@ -27,7 +27,7 @@ public class DuplicateToolitip : MonoBehaviour
 		
 		if (show)
 		{
-			DuplicateManager.DuplicateInfoStruct tempinfost = DuplicateManager.getInstance().GetDuplicateInfo(fbId);
+			DuplicateManager.DuplicateInfoStruct tempinfost = DuplicateManager.getInstance().GetDuplicateData(fbId);
 			string showstr = String.Empty;
 
 			if(fbState>(int)DuplicateManager.FBState.FINISH)
@@ -40,11 +40,11 @@ public class DuplicateToolitip : MonoBehaviour
 				int resetcount = tempinfost.mMaterial - (tempinfost.mCount + addcount);
 				if(resetcount > 0)
 				{
-					showstr =  "[00FF00]"+tempinfost.mName+"[-]\n[FFFFFF]剩余刷新次数："+resetcount+"次[-]\n[ADADAD]点击\""+tempinfost.mName+"\"开启\""+tempinfost.mName+"\"[-]";
+					showstr =  "[00FF00]"+tempinfost.Name+"[-]\n[FFFFFF]剩余刷新次数："+resetcount+"次[-]\n[ADADAD]点击\""+tempinfost.Name+"\"开启\""+tempinfost.Name+"\"[-]";
 				}
 				else
 				{				
-					showstr =  "[00FF00]"+tempinfost.mName+"[-]\n[FF0000]剩余刷新次数：0次[-]\n\n[ADADAD]次数已用完,明天再来吧![-]";
+					showstr =  "[00FF00]"+tempinfost.Name+"[-]\n[FF0000]剩余刷新次数：0次[-]\n\n[ADADAD]次数已用完,明天再来吧![-]";
 				}
 
 			}
@@ -52,11 +52,11 @@ public class DuplicateToolitip : MonoBehaviour
 			{
 				if(tempinfost.mDenpetype == DuplicateManager.denpeType.WEEK)
 				{
-					showstr = "[00FF00]"+tempinfost.mName+"[-]\n[FF0000]本周已完成[-]";
+					showstr = "[00FF00]"+tempinfost.Name+"[-]\n[FF0000]本周已完成[-]";
 				}
 				else if(tempinfost.mDenpetype == DuplicateManager.denpeType.DAY)
 				{
-					showstr = "[00FF00]"+tempinfost.mName+"[-]\n[FF0000]本日已完成[-]";
+					showstr = "[00FF00]"+tempinfost.Name+"[-]\n[FF0000]本日已完成[-]";
 				}
 			}
 			else if(fbState == (int)DuplicateManager.FBState.INBATTLE)
@@ -70,7 +70,7 @@ public class DuplicateToolitip : MonoBehaviour
 				{
 					teamrequire = "\n[ADADAD]贵宾专线通道：队伍成员"+DuplicateManager.MinVipTeamMemberNum+"人以上[-]";
 				}		
-				showstr =  "[00FF00]"+tempinfost.mName+"[-]\n[ADADAD]开启队伍开启副本，组队匹配通关[-]\n[F9F55F]进入要求：\n入场资格[-]"
+				showstr =  "[00FF00]"+tempinfost.Name+"[-]\n[ADADAD]开启队伍开启副本，组队匹配通关[-]\n[F9F55F]进入要求：\n入场资格[-]"
 					+tempinfost.mMaterial+"[F9F55F]次/天[-]"+teamrequire
 						+"\n[00FF00]当前推荐战力："+tempinfost.mRecommend+"[-]";
 			}

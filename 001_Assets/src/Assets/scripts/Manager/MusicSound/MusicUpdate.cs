@@ -12,7 +12,7 @@ public class MusicUpdate : MonoBehaviour {
 		
 		string mResName = string.Empty;	
 		if(GlobalObject.gbStartFight){
-			FrameworkData.DuplicateData dup = DuplicateManager.getInstance().GetDuplicateData(GlobalObject.gCurrMapId);
+			DuplicateManager.DuplicateInfoStruct dup = DuplicateManager.getInstance().GetDuplicateData(GlobalObject.gCurrMapId);
 			int boss = dup.Boss;
 			if(boss == 1){
 				mResName = "audio_boss";

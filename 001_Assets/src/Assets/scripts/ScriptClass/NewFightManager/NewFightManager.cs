@@ -1575,7 +1575,7 @@ public class NewFightManager : StoryFightObjClass
 
     private void SetDropoutEff(Vector3 srcpos)
     {
-        GameObject effectObj = FightSkillManager.getInstance().LoadEffectRes("TQDL");
+        GameObject effectObj = FightSkillManager.getInstance().LoadEffectRes("TQDL", Vector3.zero);
         if (effectObj == null)
         {
             return;
@@ -2251,7 +2251,7 @@ public class NewFightManager : StoryFightObjClass
                     zdslWndObj.GetComponent<FightResultUpdate>().SetRewardAni((int)RewardType.TONGQIAN, jjgold);
                     rewardTrans.FindChild("tongqian").GetComponent<UILabel>().text = string.Empty;
                 }
-                GameObject lightObj = FightSkillManager.getInstance().LoadEffectRes("9000002");
+                GameObject lightObj = FightSkillManager.getInstance().LoadEffectRes("9000002", Vector3.zero);
                 lightObj.transform.parent = zdslWndObj.transform;
                 lightObj.transform.localPosition = new Vector3(210, 90, -20);
 
@@ -2824,4 +2824,6 @@ public class NewFightManager : StoryFightObjClass
         public int bpos;
         public int hurt;
     }
+    public enum BattleType { Npc = 0, Elite = 1, Boss = 2 }   //mCurrTeam: 副本第一二三队, 3为PVP
+    public enum RoleObjType { OtherRole = 0 }   //非战斗中的角色, 战斗中为1
 }

@@ -2057,4 +2057,9 @@ eliteshow = true;
     {
         return taskMgr;
     }
+    public class TaskOpen   //TaskButtonDownEvent的downtype
+    {
+        public const int EXIT = 2;      //任务已完成,去交任务
+        public const int GIVEUP = 3;    //任务未完成,去任务地点
+    }
 }

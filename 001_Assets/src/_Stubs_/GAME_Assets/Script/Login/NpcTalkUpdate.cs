@@ -28,7 +28,7 @@ public class NpcTalkUpdate : MonoBehaviour
 			}	
 			else if(index==2)
 			{
-				TaskManager.getInstance().GetTaskNpcTalk(taskid,3,out talktext,out linkname);
+				TaskManager.getInstance().GetTaskNpcTalk(taskid,3,ref talktext,ref linkname);
 				if(talktext!=string.Empty&&linkname!=string.Empty&&talktext!="\r"&&linkname!="\r")
 				{
 					index++;
@@ -48,7 +48,7 @@ public class NpcTalkUpdate : MonoBehaviour
 		}
 		else
 		{
-			TaskManager.getInstance().GetTaskNpcTalk(taskid,index,out talktext,out linkname);
+			TaskManager.getInstance().GetTaskNpcTalk(taskid,index,ref talktext,ref linkname);
 			if(talktext!=string.Empty&&linkname!=string.Empty)
 			{	
 				

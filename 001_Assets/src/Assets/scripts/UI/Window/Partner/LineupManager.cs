@@ -124,4 +124,5 @@ public class LineupManager : MonoBehaviour
     {
         return PartnerManager.GetInLineup(partnerId);
     }
+    public enum ItemType { ListType = 1, LineType = 2, XyType = 3, UiType1 = 1, UiType2 = 2 }   //Type:1未上阵 2阵型位 3附灵伙伴; UiType:布阵界面类型(1玩家切磋 2系统伙伴PK)
 }

@@ -1,0 +1,2 @@
+//提示类型 (ShowWarnInfo 4 只显示内容)
+public enum RedCodeType { ONLYCONTENT = 4 }

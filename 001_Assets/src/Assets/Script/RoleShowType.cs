@@ -1,0 +1,2 @@
+//角色显示图 (同 RoleAtlasType)
+public enum RoleShowType { FULLBODYHUGE = 4 }

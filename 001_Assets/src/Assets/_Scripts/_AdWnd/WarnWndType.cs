@@ -1,0 +1,6 @@
+//提示类型
+public static class WarnWndType
+{
+	public const int WANRN_INFO = 4;
+	public const int WARN_BTN_YESNO = 33;	//世界BOSS结束冷却的确认框, AllWndEvent 尚无对应处理
+}

@@ -1,0 +1,7 @@
+//场景界面协议
+public enum COM_TAG
+{
+	COM_ENTERDUPLICATE_REQ = CommandID.ROLE_INOUTSCENE,	//进入副本
+	COM_TAG_CHATREQ = CommandID.UI_CHATINFO,			//聊天
+	COM_TAG_CALLGMREQ = CommandID.GM_PROBLEMLIST		//联系GM
+}

@@ -1,0 +1,102 @@
+// Stand-in for the game server: what it keeps in memory (accounts, roles) and the replies it computes from them.
+using System;
+using System.Collections.Generic;
+
+public class Account
+{
+	public string mName, mPwd;
+	public Role mRole;
+}
+
+public class Role
+{
+	public int mId, mSex, mSchool, mGrade = 1, mExp, mMapId = 1001, mPosX = 10, mPosY = 4;
+	public int mGold = 1000, mGift = 0, mSilver = 5000;
+	public string mName;
+}
+
+public class World
+{
+	public Dictionary<string, Account> mAccounts = new Dictionary<string, Account>();
+	public List<Session> mSessions = new List<Session>();
+	private int mNextRoleId = 10001;
+
+	public bool Register(string name, string pwd)
+	{
+		if (name == string.Empty || pwd == string.Empty || mAccounts.ContainsKey(name)) return false;
+		mAccounts[name] = new Account { mName = name, mPwd = pwd };
+		return true;
+	}
+
+	public Account Login(string name, string pwd)
+	{
+		Account acc;
+		return mAccounts.TryGetValue(name, out acc) && acc.mPwd == pwd ? acc : null;
+	}
+
+	//SDK 登录：uid 即帐号，第一次来时建号
+	public Account SdkLogin(string token, string uid)
+	{
+		if (token == string.Empty || uid == string.Empty) return null;
+		if (!mAccounts.ContainsKey(uid)) mAccounts[uid] = new Account { mName = uid, mPwd = token };
+		return mAccounts[uid];
+	}
+
+	public Role FindRole(string name)
+	{
+		foreach (Account a in mAccounts.Values)
+			if (a.mRole != null && a.mRole.mName == name) return a.mRole;
+		return null;
+	}
+
+	//登录成功：没有角色的帐号先看开场、建角色；有角色的进地图
+	public void Enter(Session s)
+	{
+		Role role = s.mAccount.mRole;
+		if (role == null)
+		{
+			s.Send(CommandID.LOGINGAME_PC, new Msg().Int(2));
+			return;
+		}
+		s.Send(CommandID.LOGINGAME_PC, new Msg().Int(1).Int(role.mId).Int((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+		s.Send(CommandID.ROLE_BASEINFO, BaseInfo(role));
+		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(role.mGold).Int(role.mGift).Int(role.mSilver));
+		if (!mSessions.Contains(s)) mSessions.Add(s);
+		EnterMap(s, role.mMapId);
+	}
+
+	public void Leave(Session s)
+	{
+		mSessions.Remove(s);
+	}
+
+	//角色属性随等级算出
+	private Msg BaseInfo(Role r)
+	{
+		Msg m = new Msg().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(0).Int(r.mGrade).Int(r.mExp).Int(r.mGrade * 100);
+		int g = r.mGrade;
+		foreach (int v in new int[] { 10 + g, 10 + g, 10 + g, 10 + g, 100 * g, 20 * g, 10 * g, 20 * g, 10 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 0 })
+			m.Int(v);
+		return m.Int(0).Int(300 * g);
+	}
+
+	//进入地图：告诉自己，也告诉同一地图的其他人
+	public void EnterMap(Session s, int mapId)
+	{
+		Role role = s.mAccount.mRole;
+		role.mMapId = mapId;
+		foreach (Session o in mSessions)
+			if (o.mAccount.mRole.mMapId == mapId)
+				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(role.mId).Int(mapId).Int(role.mPosX).Int(role.mPosY));
+	}
+
+	public void Handle(Session s, int cmd, Req r)
+	{
+		switch (cmd)
+		{
+		case CommandID.ROLE_INOUTSCENE:
+			EnterMap(s, r.Int());
+			break;
+		}
+	}
+}

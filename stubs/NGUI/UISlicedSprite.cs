@@ -1,0 +1,2 @@
+// stand-in for NGUI 2.x UISlicedSprite: a nine-sliced UISprite
+public class UISlicedSprite : UISprite { }
