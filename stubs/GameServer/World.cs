@@ -8,14 +8,14 @@ public class Account
 	public Role mRole;
 }
 
-public class Role
+public partial class Role
 {
-	public int mId, mSex, mSchool, mGrade = 1, mExp, mMapId = 1001, mPosX = 10, mPosY = 4;
+	public int mId, mSex, mSchool, mGrade = 1, mExp, mMapId = 1001, mPosX = -10000, mPosY = -4000;
 	public int mGold = 1000, mGift = 0, mSilver = 5000;
 	public string mName;
 }
 
-public class World
+public partial class World
 {
 	public Dictionary<string, Account> mAccounts = new Dictionary<string, Account>();
 	public List<Session> mSessions = new List<Session>();
@@ -84,18 +84,35 @@ public class World
 	public void EnterMap(Session s, int mapId)
 	{
 		Role role = s.mAccount.mRole;
-		role.mMapId = mapId;
 		foreach (Session o in mSessions)
 			if (o.mAccount.mRole.mMapId == mapId)
 				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(role.mId).Int(mapId).Int(role.mPosX).Int(role.mPosY));
 	}
 
+	//各功能的请求各在自己的文件里处理
 	public void Handle(Session s, int cmd, Req r)
 	{
+		if (HandleMap(s, cmd, r) || HandleSocial(s, cmd, r) || HandleItems(s, cmd, r) || HandleCharacter(s, cmd, r)
+			|| HandleCombat(s, cmd, r) || HandleGuild(s, cmd, r) || HandleActivity(s, cmd, r))
+			return;
 		switch (cmd)
 		{
+		case CommandID.CREATEROLE:
+			string name = r.Str();
+			if (s.mAccount.mRole != null || name == string.Empty || FindRole(name) != null)
+			{
+				s.Send(CommandID.UI_WARNINFO, new Msg().Str("该名字已被使用"));
+				break;
+			}
+			s.mAccount.mRole = new Role { mId = mNextRoleId++, mName = name, mSex = r.Int(), mSchool = r.Int() };
+			Enter(s);
+			break;
 		case CommandID.ROLE_INOUTSCENE:
-			EnterMap(s, r.Int());
+			Role role = s.mAccount.mRole;
+			role.mMapId = r.Int();
+			role.mPosX = r.Int() * 1000;
+			role.mPosY = r.Int() * 1000;
+			EnterMap(s, role.mMapId);
 			break;
 		}
 	}

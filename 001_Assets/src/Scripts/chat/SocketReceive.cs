@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class SocketReceive
 {
@@ -11,10 +12,56 @@ public static class SocketReceive
         switch (treaty)
         {
             case CommandID.LOGINGAME:
-            case CommandID.LOGINGAME_PC:
-                if (ReadInt(data, ref pos) == 0)
+            case CommandID.LOGINGAME_PC://0失败 1成功{角色id,服务器时间} 2新帐号(开场动画,建角色)
+                switch (ReadInt(data, ref pos))
                 {
-                    LoginManager.getInstance().LoginExceptionEvent();
+                    case 0:
+                        LoginManager.getInstance().LoginExceptionEvent();
+                        break;
+                    case 1:
+                        GlobalObject.gMySelfId = ReadInt(data, ref pos);
+                        GlobalObject.gServerTime = ReadInt(data, ref pos);
+                        break;
+                    case 2:
+                        OpenAniManger.getInstance().InitOpenAni();
+                        break;
+                }
+                break;
+            case CommandID.CHECKUSERNAME://1名字可用
+                if (ReadInt(data, ref pos) == 1)
+                    NameManager.getInstance().isGetName = false;
+                else
+                    NameManager.getInstance().getRandomName();
+                break;
+            case CommandID.UI_WARNINFO:
+                WarnInfoManager.getInstance().ShowWarnInfo(ReadString(data, ref pos), 4);
+                break;
+            case CommandID.ROLE_BASEINFO:
+                {
+                    int id = ReadInt(data, ref pos);
+                    string name = ReadString(data, ref pos);
+                    int[] v = ReadIntList(data, ref pos).ToArray();
+                    RoleManager.getInstance().AddRoleInfoToList(id, name, v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11], v[12], v[13],
+                        v[14], v[15], v[16], v[17], v[18], v[19], v[20], v[21], v[22], v[23], v[24], v[25], v[26]);
+                }
+                break;
+            case CommandID.ROLE_MONYINFO:
+                RoleManager.getInstance().ModifyRoleMonyInfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ROLE_INOUTSCENE://{角色id,地图id,x,y} 自己换地图时进加载场景
+                {
+                    int[] v = ReadInts(data, 4);
+                    if (v[0] != GlobalObject.gMySelfId)
+                    {
+                        RoleManager.getInstance().AddMapRoleToList(v[0], v[1], v[2], v[3]);
+                        break;
+                    }
+                    GlobalObject.gOldMapId = GlobalObject.gCurrMapId;
+                    GlobalObject.gCurrMapId = v[1];
+                    if (GlobalObject.gbEnterMap)
+                        GlobalObject.LoadU3dScene("LoadingScene");
+                    else
+                        Application.LoadLevel("LoadingScene");
                 }
                 break;
             case CommandID.NEWLOGIN:
