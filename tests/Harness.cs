@@ -6,29 +6,36 @@ using System.Text;
 public static class Harness
 {
 	public static readonly string Root = FindRoot();
-	private static GameServer sServer;
+	public static readonly GameServer Server = StartServer();
 
-	public static GameServer Server
+	private static GameServer StartServer()
 	{
-		get
-		{
-			if (sServer == null) { sServer = new GameServer(); sServer.Start(0); }
-			return sServer;
-		}
+		GameServer server = new GameServer();
+		server.Start(0);
+		return server;
 	}
 
-	private static string FindRoot()
+	private static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string src = "")
 	{
-		string dir = Directory.GetCurrentDirectory();
+		string dir = Path.GetDirectoryName(src);
 		while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
 		return dir;
 	}
 
-	public static string Play(string commands, string platform = "WindowsPlayer")
+	//注册 account(密码 123456)、登录、看完开场剧情、以帐号名创建角色, 一直到进入 MainScene 的命令
+	public static string EnterWorld(string account)
+	{
+		return "wait 5\nclick Button_Zc\ntype AdUI_ZhuCe/InputName " + account + "\ntype AdUI_ZhuCe/InputPass 123456\ntype AdUI_ZhuCe/InputPass2 123456\n"
+			+ "click AdUI_ZhuCe/Button_Sure\nwait 100\ntype InputPassword 123456\nclick ButtonStartGame\nwait 100\n"
+			+ new StringBuilder().Insert(0, "key Mouse0\nwait 5\n", 6)
+			+ "wait 100\ntype createrole/InputName " + account + "\nclick ButtonCreate\nwait 300\n";
+	}
+
+	public static string Play(string commands, string platform = "WindowsPlayer", string host = null)
 	{
 		string player = Path.Combine(Path.GetDirectoryName(typeof(Harness).Assembly.Location), "Player.dll");
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + player + "\" --server 127.0.0.1:" + Server.Port
-			+ " --data \"" + Path.Combine(Root, "001_Assets") + "\" --platform " + platform);
+			+ " --data \"" + Path.Combine(Root, "001_Assets") + "\" --platform " + platform + (host == null ? "" : " --host \"" + host + "\""));
 		psi.RedirectStandardInput = psi.RedirectStandardOutput = psi.RedirectStandardError = true;
 		psi.StandardOutputEncoding = Encoding.UTF8;
 		using (Process p = Process.Start(psi))

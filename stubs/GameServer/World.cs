@@ -61,7 +61,11 @@ public partial class World
 		s.Send(CommandID.LOGINGAME_PC, new Msg().Int(1).Int(role.mId).Int((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
 		s.Send(CommandID.ROLE_BASEINFO, BaseInfo(role));
 		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(role.mGold).Int(role.mGift).Int(role.mSilver));
+		SendBag(s);
+		SendCharacter(s);
 		if (!mSessions.Contains(s)) mSessions.Add(s);
+		if (role.mGuild != null) SendMyGuild(s);
+		EnterSocial(s);
 		EnterMap(s, role.mMapId);
 	}
 
@@ -84,6 +88,7 @@ public partial class World
 	public void EnterMap(Session s, int mapId)
 	{
 		Role role = s.mAccount.mRole;
+		MapEnter(s, mapId);
 		foreach (Session o in mSessions)
 			if (o.mAccount.mRole.mMapId == mapId)
 				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(role.mId).Int(mapId).Int(role.mPosX).Int(role.mPosY));

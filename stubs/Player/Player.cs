@@ -55,6 +55,7 @@ public static class Player
 		switch (w[0])
 		{
 		case "click": UICamera.Click(Find(w[1])); break;
+		case "touch": Engine.Touch(Find(w[1])); break;
 		case "type": UICamera.Type(Find(w[1]), w.Length > 2 ? w[2] : string.Empty); break;
 		case "key": Engine.KeyPress((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 		case "send": Engine.SendMessageTo(w[1], w[2].Split(' ')[0], w[2].Contains(" ") ? w[2].Substring(w[2].IndexOf(' ') + 1) : null); break;

@@ -346,6 +346,7 @@ namespace UnityEngine
 			if (sLogCallback == null || sInLog) return;
 			sInLog = true;
 			try { sLogCallback(s, stackTrace, type); }
+			catch (Exception) { }   // Unity ignores what a log handler throws
 			finally { sInLog = false; }
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's UnityEngine: WWW (file:// and plain paths read from disk at once) and AssetBundle (a .unity3d file's text).
+// Stand-in for Unity 4's UnityEngine: WWW (file://, Android's jar:file:// and plain paths read from disk at once) and AssetBundle (a .unity3d file's text; an empty one is blank art).
 using System;
 using System.IO;
 
@@ -18,7 +18,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			string path = url.StartsWith("file://") ? url.Substring(7) : url;
+			string path = url.StartsWith("jar:file://") ? url.Substring(11).Replace("!/", "/") : url.StartsWith("file://") ? url.Substring(7) : url;
 			if (path.Contains("://")) error = "Cannot connect to destination host";
 			else if (!File.Exists(path)) error = "Couldn't open file " + path;
 			else mBytes = File.ReadAllBytes(path);
@@ -29,7 +29,12 @@ namespace UnityEngine
 			get
 			{
 				if (mBundle == null && error == null && url.EndsWith(".unity3d"))
-					mBundle = new AssetBundle { mainAsset = new TextAsset(mBytes) { name = Path.GetFileNameWithoutExtension(url) } };
+				{
+					string name = Path.GetFileNameWithoutExtension(url);
+					// an empty file is art (model, effect): a blank GameObject outside the scene
+					Object asset = mBytes.Length == 0 ? (Object)Engine.ParseLayout(name)[0] : new TextAsset(mBytes) { name = name };
+					mBundle = new AssetBundle { mainAsset = asset };
+				}
 				return mBundle;
 			}
 		}

@@ -21,12 +21,12 @@ public class SceneControl : MonoBehaviour {
 			WarnInfoManager.getInstance().ShowWarnFram("当前无剧情播放",2);
 			return ;
 		}
-		GameObject obj = GameObject.Find("UI_StoryWnd");
+		GameObject obj = GameObject.Find("AdUI_StoryWnd");
 		if(obj != null) {
 			Destroy(obj);
 			UIManager.DestroyCurrWnd(obj.name,true);
 		} else {
-			obj = UIManager.AddUIPrefabObj("Anchor_Center","UI_StoryWnd","Button_Close",true,string.Empty);
+			obj = UIManager.AddUIPrefabObj("Anchor_Center","AdUI_StoryWnd","Button_Close",true,string.Empty);
 			Vector3 pos = obj.transform.localPosition;
 			obj.transform.localPosition = new Vector3(pos.x,pos.y,-3500);
 			StoryManager.getInstance().LoadStoryChapter(1);

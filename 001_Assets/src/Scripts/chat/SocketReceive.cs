@@ -17,6 +17,7 @@ public static class SocketReceive
                 {
                     case 0:
                         LoginManager.getInstance().LoginExceptionEvent();
+                        LoginManager.getInstance().SetLoainButState(true);
                         break;
                     case 1:
                         GlobalObject.gMySelfId = ReadInt(data, ref pos);
@@ -53,7 +54,10 @@ public static class SocketReceive
                     int[] v = ReadInts(data, 4);
                     if (v[0] != GlobalObject.gMySelfId)
                     {
-                        RoleManager.getInstance().AddMapRoleToList(v[0], v[1], v[2], v[3]);
+                        if (v[1] != GlobalObject.gCurrMapId)
+                            RoleManager.getInstance().DeleteSceneRole(v[0]);
+                        else
+                            RoleManager.getInstance().AddMapRoleToList(v[0], v[1], v[2], v[3]);
                         break;
                     }
                     GlobalObject.gOldMapId = GlobalObject.gCurrMapId;
@@ -69,6 +73,309 @@ public static class SocketReceive
                 break;
             case CommandID.FIGHT_LIENUPMESS://阵型{userid,9个位置}
                 PartnerManager.LoadParnterToList(ReadInt(data, ref pos), ReadIntList(data, ref pos));
+                break;
+            //社交: 聊天、好友、信件与奖励、仙缘
+            case CommandID.UI_CHATINFO://{频道,发送者id,名字,内容,私聊对象名字,对象id}
+                {
+                    int channel = ReadInt(data, ref pos);
+                    int sendid = ReadInt(data, ref pos);
+                    string sendname = ReadString(data, ref pos);
+                    string content = ReadString(data, ref pos);
+                    ChatManager.AddChatInfo(channel, sendid, sendname, content, ReadString(data, ref pos), ReadInt(data, ref pos));
+                    MainUIManager.getInstance().ShowRollChat(sendname + ":" + content);
+                }
+                break;
+            case CommandID.CHAT_OFFLINELOG://离线私聊{发送者id,名字,内容}
+                {
+                    int sendid = ReadInt(data, ref pos);
+                    ChatManager.AddChatInfo(16, sendid, ReadString(data, ref pos), ReadString(data, ref pos), RoleManager.getInstance().GetMainRoleName(), GlobalObject.gMySelfId);
+                    OutlineManager.getInstance().OutlineChatInfo(sendid);
+                }
+                break;
+            case CommandID.ROLE_MYFRIEND://{类型,id,名字,等级,门派,性别,亲密度,在线,仙缘,仙缘时间,助战次数}
+                {
+                    int type = ReadInt(data, ref pos);
+                    int id = ReadInt(data, ref pos);
+                    string name = ReadString(data, ref pos);
+                    int[] v = ReadIntList(data, ref pos).ToArray();
+                    FriendManager.AddFriendToList(type, id, name, v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7]);
+                }
+                break;
+            case CommandID.UI_DELFRIEND:
+                FriendManager.DelFriendFromList(ReadInt(data, ref pos));
+                break;
+            case CommandID.FRIEND_YJZY://推荐好友{名字,id,性别,等级,门派}
+                YJZYManager.getInstance().SaveYjzyInfo(ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.REWARD_INFO://{玩家id,奖励id,类型,内容,过期时间,过期元宝,保留时间,发放时间,参数1~3}
+                {
+                    int playerid = ReadInt(data, ref pos);
+                    int rewardid = ReadInt(data, ref pos);
+                    int type = ReadInt(data, ref pos);
+                    string msg = ReadString(data, ref pos);
+                    int[] v = ReadIntList(data, ref pos).ToArray();
+                    MsgManager.addMsg(new Msg(playerid, rewardid, type, msg, v[0], v[1], v[2], v[3], v[4], v[5], v[6]));
+                }
+                break;
+            case CommandID.XY_CONNECTXY://{自己id,好友id,类型,结果}
+                XyManager.getInstance().XyControlResult(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            //帮会
+            case CommandID.BH_LIST://帮派列表一页{总页数,页,排名,名字,id,帮主,等级,人数,是否已申请}...
+            case CommandID.BH_QUERY:
+            case CommandID.BH_ASKFORJOINBH:
+            case CommandID.BH_CANCELASKFOR:
+                {
+                    int page = 0;
+                    while (pos + 4 <= data.Length)
+                    {
+                        int sumpage = ReadInt(data, ref pos);
+                        page = ReadInt(data, ref pos);
+                        int ranking = ReadInt(data, ref pos);
+                        string bhname = ReadString(data, ref pos);
+                        BanghuiManager.getInstance().SaveBanghuiInfo(sumpage, page, ranking, bhname, ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                        if (treaty == CommandID.BH_QUERY)
+                            BanghuiManager.getInstance().JudgeCurrBhExit(bhname);
+                    }
+                    if (treaty == CommandID.BH_LIST && page != 0)
+                        BanghuiManager.getInstance().LoadBanghuilist(page);
+                }
+                break;
+            case CommandID.BH_CREATEBH:
+                BanghuiManager.getInstance().CreateBhResult(ReadInt(data, ref pos));
+                break;
+            case CommandID.BH_USERINFO://{帮派id,职位,帮派名}
+                BanghuiManager.getInstance().MySelfBhInfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadString(data, ref pos));
+                break;
+            case CommandID.BH_DETAILS://{id,名字,帮主,等级,排名,人数,上限,经验,升级经验,公告,宣言}
+                BanghuiManager.getInstance().ShowLookupbhUI(ReadInt(data, ref pos), ReadString(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos),
+                    ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadString(data, ref pos), ReadString(data, ref pos));
+                break;
+            case CommandID.BH_MEMBERLIST://{0删除/1更新,帮派id,职位,userid,名字,性别,职业,等级,排名,今日贡献,总贡献,登录时间,申请时间,在线}...
+                while (pos + 4 <= data.Length)
+                    BanghuiManager.getInstance().SaveBhMemberlist(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos),
+                        ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.BH_EXITBH://1退出 0解散
+            case CommandID.BH_DISMISS:
+                BanghuiManager.getInstance().ResolvingBh(ReadInt(data, ref pos));
+                break;
+            case CommandID.BH_ASKFORLIST://{权限,userid,名字,性别,职业,等级,排名,贡献,总贡献,登录时间,申请时间}...
+                while (pos + 4 <= data.Length)
+                    BhSqManager.getInstance().SaveJoinBhlog(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos),
+                        ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                BhSqManager.getInstance().LoadSqloglist(1);
+                break;
+            case CommandID.BH_MEMBERLOGLIST://{类型,名字,对象,参数,时间}...
+                while (pos + 4 <= data.Length)
+                    BanghuiManager.getInstance().LoadMemberLog(ReadInt(data, ref pos), ReadString(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.BH_SHANGXIANG://{今天上香次数,三种香是否上过}
+                {
+                    int[] v = ReadInts(data, 4);
+                    BanghuiManager.getInstance().SxTime = v[0];
+                    BanghuiManager.getInstance().xiang = new int[] { v[1], v[2], v[3] };
+                }
+                break;
+            case CommandID.BH_SHANGXIANG_LOG://{名字,类型,时间}...
+                while (pos + 4 <= data.Length)
+                    BanghuiManager.getInstance().SaveSxLog(ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.BH_MRRW_START://摸人挖墙{能否抢跑环,第几环}
+                BpHdManager.getInstance().SaveStartInfo(ReadInt(data, ref pos) != 0, ReadInt(data, ref pos));
+                break;
+            case CommandID.BH_MRRW_FINISH://今天跑完的人
+                BpHdManager.getInstance().SaveFinishId(ReadIntList(data, ref pos).ToArray());
+                break;
+            case CommandID.BH_MRRW_ZPRW://是否轮到自己指派
+                BpHdManager.getInstance().canZhipai = ReadInt(data, ref pos) != 0;
+                break;
+            case CommandID.BH_MRRW_LOG://{名字,任务id,第几环,开始时间}...
+                while (pos + 4 <= data.Length)
+                    BpHdManager.getInstance().SaveLog(ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            //世界: 走路、NPC、任务、剧情、新手引导、练功、吃桃
+            case CommandID.ROLE_MOVE://{角色id,x,y} 位置×1000
+                {
+                    int[] v = ReadInts(data, 3);
+                    RoleManager.getInstance().RoleMoveEvent(v[0], new Vector3(v[1] / 1000.0f, v[2] / 1000.0f, 0));
+                }
+                break;
+            case CommandID.ROLE_ANIMATION://{角色id,动作}
+                RoleManager.getInstance().ChangeRoleAni(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.USER_UPGRADE://{角色id,等级}
+                RoleManager.getInstance().UpGradeUser(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.SCENE_NPCLAYOUT://{地图id,npc id...}
+                NpcManager.getInstance().CreateNpcLayout(ReadInt(data, ref pos), ReadIntList(data, ref pos).ToArray());
+                break;
+            case CommandID.TASK_RECORD://{完成记录,刚交的任务id}
+                TaskManager.getInstance().SaveTaskRecord(ReadString(data, ref pos));
+                NewHandManager.getInstance().FinGuideJudge(ReadInt(data, ref pos));
+                break;
+            case CommandID.TASK_RECEIVE://{任务id,标志,杀怪数}
+                TaskManager.getInstance().SaveReceiveTaskinfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.TASK_GIVEUP:
+                TaskManager.getInstance().GiveUpTask(ReadInt(data, ref pos));
+                break;
+            case CommandID.STORY_PLAY://剧情记录
+                StoryManager.getInstance().SaveStoryPlayData(ReadString(data, ref pos));
+                break;
+            case CommandID.NEWBIE_GUIDE://引导记录
+                NewHandManager.getInstance().SaveNewbieGuideData(ReadString(data, ref pos));
+                break;
+            case CommandID.ROLE_MADITATION://{1练功中/0结束,剩余秒数,累计经验}
+                MeditationManager.StartMeditation(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ROLE_PHYSICALLEN:
+                RoleManager.getInstance().MainRolePhyPower = ReadInt(data, ref pos);
+                break;
+            case CommandID.ACTIVITY_TT://还能吃的桃子
+                TtManager.getInstance().GetTT = ReadInt(data, ref pos);
+                break;
+            //角色: 伙伴、装备、神通、培养、丹药、配方、八卦
+            case CommandID.ROLE_PARNERMESS://伙伴{userid,伙伴id,状态,等级,经验,升级经验,4项属性,生命,4项攻防,8项等级,战斗力}
+                {
+                    int[] v = ReadInts(data, 24);
+                    PartnerManager.SavePlayerPartnerInfo(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11],
+                        v[12], v[13], v[14], v[15], v[16], v[17], v[18], v[19], v[20], v[21], v[22], v[23]);
+                }
+                break;
+            case CommandID.EQUIPMENT_INFO://装备{角色id,伙伴id(主角0),部位,装备id,强化等级,需求等级,生命,4项攻防,8项等级}
+                {
+                    int[] v = ReadInts(data, 19);
+                    if (v[0] == GlobalObject.gMySelfId && v[1] == 0)
+                        RoleManager.getInstance().SaveRoleEquipment(v[0], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11], v[12], v[13], v[14], v[15], v[16], v[17], v[18]);
+                    PartnerManager.SavePartnerEquipment(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11], v[12], v[13], v[14], v[15], v[16], v[17], v[18]);
+                }
+                break;
+            case CommandID.EQUIP_INTENSIFY://0成功 1失败
+                QhJjManager.getInstance().showQhEffect(ReadInt(data, ref pos));
+                break;
+            case CommandID.LD_MAKE://炼成的丹药id
+                LDManager.getInstance().ShowLDEffect();
+                LDManager.getInstance().LoadWnddata();
+                break;
+            case CommandID.DUPLICATE_MAGICALPOWER://神通{角色id,伙伴id(主角999),3个神通}
+                AdUIStManager.getInstance().SaveStInfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.PY_PROP://培养结果(待保存)
+                PyPropManager.getInstance().UpdatePyProp(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.PY_SAVE://已培养的属性
+                PyPropManager.getInstance().SavePropdata(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ITEM_DYLOG://服食丹药{角色id,伙伴id,属性,各级已服数目x9}
+                {
+                    int[] v = ReadInts(data, 12);
+                    UseDyManager.getInstance().SaveDyUse(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11]);
+                    UseDyManager.getInstance().LoadDyIcon();
+                }
+                break;
+            case CommandID.ITEM_CSJN://已学配方
+                ScJnManager.getInstance().SaveScJnData(ReadString(data, ref pos));
+                break;
+            case CommandID.BG_INFO://八卦{userid,位置类型,位置,卦象id,经验}
+                BaGManager.getInstance().SaveBgInfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.BG_LY://{八卦背包容量,灵爻}
+                BaGBagManager.getInstance().bGLinYNum = ReadInts(data, 2)[1];
+                BaGBagManager.getInstance().UpdateBgBagPos(ReadInt(data, ref pos));
+                BaGBagManager.getInstance().UpdateEquipAndBag();
+                break;
+            case CommandID.BG_DJDL://融合大吉大利{获得经验}
+                BaGBagManager.getInstance().BaGuaDjDl(ReadInt(data, ref pos));
+                break;
+            //道具: 背包、商店与回购、随机商店
+            case CommandID.ROLE_BAGINFO://{背包容量,(位置,道具id,数量,强化等级)...}
+                BagManager.getInstance().bagCapaCity = ReadInt(data, ref pos);
+                goto case CommandID.CONTROL_UPDATEBAG;
+            case CommandID.CONTROL_UPDATEBAG://{位置,道具id(0为清空),数量,强化等级}...
+                while (pos + 16 <= data.Length)
+                    BagManager.getInstance().SaveBagInfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.BAG_ENTEND://开启后的背包容量
+                BagManager.getInstance().bagCapaCity = ReadInt(data, ref pos);
+                BagManager.getInstance().refreshBag(BagManager.currBagType);
+                break;
+            case CommandID.SHOP_SALE://{回购id,道具id,数量}
+                ShopManager.AddToItemGetBackList(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ITEM_BUYBACK://回购id
+                ShopManager.RemoveGetBackList(ReadInt(data, ref pos));
+                break;
+            case CommandID.RSHOP_UPDATE://随机商店{角色id,刷宝次数,3件刷宝商品及状态,10格商品}
+                {
+                    int[] v = ReadInts(data, 18);
+                    RandomShopManager.getInstance().SaveShuabaoNum(v[0], v[1]);
+                    RandomShopManager.getInstance().SaveShuabaoId(v[0], v[2], v[3], v[4], v[5], v[6], v[7]);
+                    int[] ids = new int[10];
+                    Array.Copy(v, 8, ids, 0, 10);
+                    RandomShopManager.getInstance().ShopItemId = ids;
+                    RandomShopManager.getInstance().UpdateGold();
+                }
+                break;
+            //战斗: 副本、精英副本、竞技场、世界BOSS、试炼、组队与行魇长廊
+            case CommandID.FIGHT_COPYRECORD://通关的副本编号
+                DuplicateManager.getInstance().SaveCopyDataRecord(ReadString(data, ref pos));
+                break;
+            case CommandID.ELITDUPLICATE_RECORD://今日打过的精英副本编号
+                EliteCopyManager.getInstance().SaveJyCopyData(ReadString(data, ref pos));
+                break;
+            case CommandID.JJC_MYSELFINFO://{排名,挑战次数}
+                JJCManager.MySelfInfo(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.JJC_RANKINGINFO://{id,名字,性别,门派,等级,排名,战斗力}
+                JJCManager.SaveJJCRankingInfo(ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.JJC_HERORS:
+                JJCManager.SaveHeroesData(ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.JJC_CHALLENGERESULT://{结果,挑战者,id,排名,对手,id,排名,时间,战报流水号}
+                JJCManager.SaveJJCResultInfo(ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.JJC_FAILCOLDTIME://冷却剩余秒数
+                JJCManager.ShowCooltimetext(ReadInt(data, ref pos));
+                break;
+            case CommandID.WBOSS_STATE://{bossid,状态}
+                ActivityManager.getInstance().SaveWBossState(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.WBOSS_HPINFO://{bossid,血量,最大血量,这次伤害,我的伤害,前十的(名字,伤害)}
+                {
+                    int[] v = ReadInts(data, 5);
+                    pos = 20;
+                    ActivityManager.getInstance().SaveWBossHp(v[0], v[1], v[2], v[3]);
+                    MonsterManager.getInstatce().SaveMaxLifeByID(v[0], v[2], v[1]);
+                    ActivityManager.getInstance().SaveBossHarm(0, string.Empty, v[4]);
+                    for (int sort = 1; pos < data.Length - 4; sort++)
+                        ActivityManager.getInstance().SaveBossHarm(sort, ReadString(data, ref pos), ReadInt(data, ref pos));
+                }
+                break;
+            case CommandID.WBOSS_GUWU:
+                ActivityManager.getInstance().SaveGuwu(ReadInt(data, ref pos));
+                break;
+            case CommandID.WBOSS_CDTIME://{冷却秒数,今日元宝结束冷却次数}
+                ActivityManager.getInstance().SaveBossCdTime(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.PROTOCOL_GT_INFO:
+                {
+                    int[] v = ReadInts(data, 14);
+                    DevilTrialManager.getInstance().SaveTrialInfo(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11], v[12], v[13]);
+                }
+                break;
+            case CommandID.PROTOCOL_GT_RankingList://{名次,名字,id,等级,性别,门派,最高关,总星数}
+                TrialsTopManager.getInstance().SaveSMSLRankingInfo(ReadInt(data, ref pos), ReadString(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XY_ZUDUI://{userid,好友id,9×(0自己/1好友,id)}
+                XyCgManager.getInstance().SaveMyTeamLine(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadIntList(data, ref pos));
+                break;
+            case CommandID.XYCG_ENTER://通过的关卡
+                XyCgManager.getInstance().SaveXyCgData(ReadString(data, ref pos));
+                break;
+            case CommandID.XYCG_BUYXYL://{userid,购买次数,仙缘令}
+                XyCgManager.getInstance().SaveXylDesc(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
                 break;
             //战斗
             case CommandID.FIGHT_PREPARE:

@@ -10,15 +10,17 @@ public class BagManager : MonoBehaviour
 		public int oldpos;
 		public int iconid;          //道具id
 		public string name;         //图标名
-		public int itemtype;        //道具类型
-		public int equippos;        //装备部位
 		public int num;             //数量
 		public int qhgrade;         //强化等级
-		public int Maxlife;
-		public int Physicattack;
-		public int Physicdefense;
-		public int Magicattack;
-		public int Magicdefense;
+		//表里的数据用时再取(进地图时背包先于数据表到达)
+		public int itemtype { get { return iconid < 200000 ? (int)BagItem.EItemType.eEquipment : ItemManager.GetItemType(iconid); } }
+		public int equippos { get { return Equip.pos; } }
+		public int Maxlife { get { return Equip.maxlife; } }
+		public int Physicattack { get { return Equip.wlattack; } }
+		public int Physicdefense { get { return Equip.wldefense; } }
+		public int Magicattack { get { return Equip.fsattack; } }
+		public int Magicdefense { get { return Equip.fsdefense; } }
+		EquipManager.EquipInfoStruct Equip { get { return EquipManager.getEquipInfo(iconid); } }
 	}
 
 	//道具类型(item表type)
@@ -32,7 +34,7 @@ public class BagManager : MonoBehaviour
 	}
 
 	private const int MaxBagNum = 48;   //背包最大格子数
-	private const int PageNum = 16;     //每页格子数
+	private const int PageNum = 24;     //每页格子数
 
 	public int bagCapaCity = 16;        //已开启的格子数
 	public int extendPos = 0;           //要扩充到的位置
@@ -75,21 +77,6 @@ public class BagManager : MonoBehaviour
 			stru.num = num;
 			stru.qhgrade = qhgrade;
 			stru.name = IconManager.getInstance().GetbagIconName(itemid);
-			if (itemid < 200000)
-			{
-				EquipManager.EquipInfoStruct einfo = EquipManager.getEquipInfo(itemid);
-				stru.itemtype = (int)BagItem.EItemType.eEquipment;
-				stru.equippos = einfo.pos;
-				stru.Maxlife = einfo.maxlife;
-				stru.Physicattack = einfo.wlattack;
-				stru.Physicdefense = einfo.wldefense;
-				stru.Magicattack = einfo.fsattack;
-				stru.Magicdefense = einfo.fsdefense;
-			}
-			else
-			{
-				stru.itemtype = ItemManager.GetItemType(itemid);
-			}
 			mBagTable[pos] = stru;
 			PropItem.AddItem(1, pos, pos, itemid, stru.name);
 			PropItem.GetItem(1, pos).mPropStru = stru;
@@ -182,7 +169,7 @@ public class BagManager : MonoBehaviour
 		drop.type = 1;
 		drop.posindex = pos;
 		drop.SetIconid(itemid);
-		slot.FindChild("Icon").GetComponent<UISprite>().spriteName = stru != null ? stru.name : "Null";
+		slot.FindChild("Icon").GetComponent<UISprite>().spriteName = stru != null ? IconManager.getInstance().GetbagIconName(itemid) : "Null";
 		slot.FindChild("Label/Label").GetComponent<UILabel>().text = (stru != null && stru.num > 1) ? string.Empty + stru.num : string.Empty;
 		slot.FindChild("Lock").gameObject.SetActive(pos >= bagCapaCity);
 	}

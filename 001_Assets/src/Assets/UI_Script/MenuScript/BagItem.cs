@@ -3,7 +3,7 @@ public class BagItem
 {
 	public enum EItemType
 	{
-		eEquipment = 1,     //装备
+		eEquipment = 9,     //装备
 	}
 
 	public BagManager.PropStru mPropStru;

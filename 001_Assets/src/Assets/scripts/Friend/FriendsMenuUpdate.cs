@@ -61,6 +61,13 @@ public class FriendsMenuUpdate : AllWndEvent
 		SocketSend.SendDataToServer("d%d%s", 537, 3, mName);
 	}
 
+	//删除好友(有仙缘的先解除)
+	void DelFriend()
+	{
+		DestroyWndClick();
+		WarnInfoManager.getInstance().ShowWarnFram5("确定删除好友[AA00BB]" + mName + "[-]?", 24, string.Empty, mId, 0, string.Empty, 0);
+	}
+
 	//帮派: 任命职位
 	void SetPost()
 	{

@@ -212,7 +212,7 @@ public class UseDyManager : AllWndEvent
         int grade = RoleManager.getInstance().GetMainRoleGrade();
         string name = RoleManager.getInstance().GetMainRoleName();
         int school = RoleManager.getInstance().GetMyRoleSchool();
-        if (lookid != GlobalObject.gMySelfId)
+        if (lookid != 999)
         {
             name = PartnerManager.getName(lookid);
             grade = PartnerManager.getPartnerLevel(lookid);

@@ -11,7 +11,7 @@ public class LoginGGManager : MonoBehaviour
 
     public void LoadGGWnd(string verstr, ResUpdate obj)
     {
-        if (Application.isEditor || ControlPlatform.plat_AllRes)
+        if (Application.isEditor)
             return;
 
         if (ggWndObj == null)

@@ -92,7 +92,7 @@ public class MainClientUpdate : MonoBehaviour {
                 return;
             }
             mClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            mStartConnect = true;
+            mStartConnect = true; mConnectSucc = false;
             mfCurrtime = Time.time;
             string laddListr = GlobalObject.gLoginIp;
             int gLoginPort = GlobalObject.gLoginPort;

@@ -15,6 +15,12 @@ public class MainChatUpdate : MonoBehaviour
 		}
 	}
 
+	//点击打开聊天窗口
+	void OnClick()
+	{
+		MainUIManager.getInstance().LoadChatEvent();
+	}
+
 	public void ShowRollInfo(string showtext)
 	{
 		mRollList.Add(showtext);

@@ -1,0 +1,18 @@
+using Xunit;
+
+public class WorldTests
+{
+	//J6 进入世界: 主界面显示角色名和钱; 世界地图上点城外, 走到后换图, 场景重载为城外
+	[Fact]
+	public void EnterWorldAndChangeMap()
+	{
+		string output = Harness.Play(Harness.EnterWorld("j6hero") + "screen\nclick WorldBtn\nclick AdUI_WorldMap/1002\nwait 60\nscreen");
+		int second = output.LastIndexOf("MainCamera");
+		string first = output.Substring(0, second);
+		Assert.Contains("RoleName label=\"j6hero\"", first);
+		Assert.Contains("YuanBao label=\"1000\"", first);
+		Assert.Contains("TongQian label=\"5000\"", first);
+		Assert.Contains("Label label=\"长安城\"", first);
+		Assert.Contains("Label label=\"城外\"", output.Substring(second));
+	}
+}
