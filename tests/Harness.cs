@@ -43,9 +43,9 @@ public static class Harness
 			p.StandardError.ReadToEndAsync();
 			p.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
 			p.StandardInput.Close();
-			string output = p.StandardOutput.ReadToEnd();
-			p.WaitForExit();
-			return output;
+			System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
+			if (!p.WaitForExit(300000)) p.Kill();
+			return output.Result;
 		}
 	}
 }

@@ -11,15 +11,16 @@ public class ItemTests
 		return Harness.Play(Harness.EnterWorld(account) + "click Button_Role\nwait 10\nclick Button_OpenFun\nwait 30\nclick Button_Bag\nwait 5\n" + commands).Split("MainCamera");
 	}
 
-	//J23 背包: 整理把两堆灵草叠成8个; 打开新手礼包得回城符和小还丹; 点铁盔的装备, 选主角穿上
+	//J23 背包: 整理把两堆灵草叠成8个; 打开新手礼包得回城符和小还丹; 点铁盔的装备, 选主角穿上; 把灵草拖到第7格
 	[Fact]
 	public void BagTidyUseAndEquip()
 	{
 		string[] s = Bag("j23bag", "click AdUI_Bag/Button_Tidy\nwait 20\nscreen\nclick AdUI_Bag/BagItem/Item2\nclick AdTips_Item/Button_ZB\nwait 20\nscreen\n"
-			+ "click AdUI_Bag/BagItem/Item0\nclick AdTips_Equip/Button_ZB\nclick Ad_MenuItem\nwait 20\nscreen");
-		Assert.Matches(@"Item1\s+Icon sprite=I_item80_200001\s+Label\s+Label label=""8""\s+Item2\s+Icon sprite=I_Icon_500004\s+Label\s+Label label=""""\s+Item3\s+Icon sprite=Null", s[^3]);
-		Assert.Matches(@"Item2\s+Icon sprite=I_Icon_300001\s+Label\s+Label label=""2""\s+Item3\s+Icon sprite=I_Icon_300002\s+Label\s+Label label=""5""", s[^2]);
-		Assert.Matches(@"Item0\s+Icon sprite=Null", s[^1]);
+			+ "click AdUI_Bag/BagItem/Item0\nclick AdTips_Equip/Button_ZB\nclick Ad_MenuItem\nwait 20\nscreen\ndrag AdUI_Bag/BagItem/Item1 AdUI_Bag/BagItem/Item6\nwait 20\nscreen");
+		Assert.Matches(@"Item1\s+Icon sprite=I_item80_200001\s+Label\s+Label label=""8""\s+Item2\s+Icon sprite=I_Icon_500004\s+Label\s+Label label=""""\s+Item3\s+Icon sprite=Null", s[^4]);
+		Assert.Matches(@"Item2\s+Icon sprite=I_Icon_300001\s+Label\s+Label label=""2""\s+Item3\s+Icon sprite=I_Icon_300002\s+Label\s+Label label=""5""", s[^3]);
+		Assert.Matches(@"Item0\s+Icon sprite=Null", s[^2]);
+		Assert.Matches(@"Item1\s+Icon sprite=Null[\s\S]*Item6\s+Icon sprite=I_item80_200001", s[^1]);
 	}
 
 	//J24 扩充背包: 点锁住的第21格, 确认花30元宝开到21格

@@ -86,11 +86,6 @@ public partial class World
 			f = Fighter(me, r.Int());
 			if (f == null) return true;
 			f.mState = r.Int();
-			if (f.mState == 0 && Array.IndexOf(me.mLineup, f.mId) >= 0)
-			{
-				me.mLineup[Array.IndexOf(me.mLineup, f.mId)] = 0;
-				SendLineup(s, me);
-			}
 			SendFighter(s, me, f);
 			return true;
 		case CommandID.FIGHT_CHANGELIEUP://阵型位之间交换
@@ -116,13 +111,14 @@ public partial class World
 			return true;
 		case CommandID.BG_EXCHANGE:
 			id = r.Int();
-			if (!sCharms.ContainsKey(id) || me.mLingYao < sCharms[id][2] || BgFree(me) < 0)
+			to = BgFree(me);
+			if (to < 0 || !sCharms.ContainsKey(id) || me.mLingYao < sCharms[id][2])
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str(BgFree(me) < 0 ? "八卦背包位置已满!" : "灵爻数量不足!"));
+				Warn(s, to < 0 ? "八卦背包位置已满!" : "灵爻数量不足!");
 				return true;
 			}
 			me.mLingYao -= sCharms[id][2];
-			BgPut(s, me, BgFree(me), id, 0);
+			BgPut(s, me, to, id, 0);
 			SendBgState(s, me);
 			return true;
 		default:
@@ -200,7 +196,7 @@ public partial class World
 	{
 		if (r.mSilver < copper || r.mGold < yuanbao)
 		{
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str(r.mSilver < copper ? "铜钱不足" : "元宝不足"));
+			Warn(s, r.mSilver < copper ? "铜钱不足" : "元宝不足");
 			return false;
 		}
 		r.mSilver -= copper;
@@ -280,7 +276,7 @@ public partial class World
 		Role me = s.mAccount.mRole;
 		if (f == null || f.mEquip[pos] == 0 || f.mQh[pos] >= me.mGrade)
 		{
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("已达当前最高等级"));
+			Warn(s, "已达当前最高等级");
 			return;
 		}
 		int grade = f.mQh[pos] + 1;
@@ -291,8 +287,8 @@ public partial class World
 		s.Send(CommandID.EQUIP_INTENSIFY, new Msg().Int(0));
 	}
 
-	//从背包取出某种材料, 最多 num 个, 返回取出的数目
-	private int TakeMaterial(Session s, Role r, int id, int num)
+	//从背包取出某种材料, 最多 num 个
+	private void TakeMaterial(Session s, Role r, int id, int num)
 	{
 		int taken = 0;
 		List<int> changed = new List<int>();
@@ -305,7 +301,6 @@ public partial class World
 			changed.Add(i);
 		}
 		SendBagPos(s, changed.ToArray());
-		return taken;
 	}
 
 	private int BagCount(Role r, int id)
@@ -323,7 +318,8 @@ public partial class World
 		for (int i = from; i + 1 < mats.Length; i += 2)
 		{
 			int lack = Math.Max(0, mats[i + 1] - BagCount(r, mats[i]));
-			if (lack > 0 && !yuanbao)
+			if (lack == 0) continue;
+			if (!yuanbao)
 			{
 				Warn(s, "材料不足");
 				return false;
@@ -379,7 +375,7 @@ public partial class World
 		s.Send(CommandID.LD_MAKE, new Msg().Int(id));
 	}
 
-	//服食丹药(400001 起, 每种属性7级)、学习丹方书后的效果
+	//服食丹药: 400001 起, 力量 灵力 身法 体质各7级
 	partial void OnUseItem(Session s, int id, int target)
 	{
 		Role me = s.mAccount.mRole;
@@ -426,12 +422,12 @@ public partial class World
 			if (t.mId != 999 && t.mState == 1) team++;
 		if (!sPartners.ContainsKey(id) || me.mFighters.ContainsKey(id) || sPartners[id][2] > me.mGrade)
 		{
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("不能招募该伙伴"));
+			Warn(s, "不能招募该伙伴");
 			return;
 		}
 		if (team >= 8)
 		{
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("队伍已满"));
+			Warn(s, "队伍已满");
 			return;
 		}
 		if (!Pay(s, me, sPartners[id][0], 0)) return;
@@ -485,7 +481,7 @@ public partial class World
 			{
 				if (BgFree(r) < 0)
 				{
-					s.Send(CommandID.UI_WARNINFO, new Msg().Str("卦象背包已满!"));
+					Warn(s, "卦象背包已满!");
 					break;
 				}
 				BgPut(s, r, BgFree(r), r.mBgTemp[at], 0);
@@ -500,17 +496,22 @@ public partial class World
 			SendBg(s, r, 3, b, 0, 1);
 			SendMoney(s, r);
 			break;
-		case 6:
+		case 6://都融进第一个, 每个卦象给 经验+品阶x100, 五分之一机会大吉大利得双倍
 			int first = -1, exp = 0;
 			for (int i = 0; i < 16; i++)
 			{
 				if (r.mBgBag[i] == 0) continue;
-				exp += r.mBgBagExp[i] + 100 * sCharms[r.mBgBag[i]][0];
 				if (first < 0) { first = i; continue; }
+				exp += r.mBgBagExp[i] + 100 * sCharms[r.mBgBag[i]][0];
 				BgPut(s, r, i, 0, 0);
 			}
-			if (first < 0) return;
-			BgPut(s, r, first, r.mBgBag[first], exp - 100 * sCharms[r.mBgBag[first]][0]);
+			if (exp == 0) return;
+			if (new Random().Next(5) == 0)
+			{
+				s.Send(CommandID.BG_DJDL, new Msg().Int(exp));
+				exp *= 2;
+			}
+			BgPut(s, r, first, r.mBgBag[first], r.mBgBagExp[first] + exp);
 			break;
 		case 8:
 		case 9:
@@ -519,7 +520,7 @@ public partial class World
 			int bag = type == 8 ? b : c, slot = type == 8 ? c : b, postype = f.mId == 999 ? 5 : f.mId;
 			if (slot >= BgSlots(r.mGrade) || bag >= r.mBgCapacity)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("该位置未开启!"));
+				Warn(s, "该位置未开启!");
 				return;
 			}
 			int id = r.mBgBag[bag], bexp = r.mBgBagExp[bag];

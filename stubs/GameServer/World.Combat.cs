@@ -12,6 +12,7 @@ public partial class Role
 	public List<int> mCgDone = new List<int>();//行魇长廊通过的关卡编号
 	public int mXyl = 10, mXylBuy = 1, mTeamFriend;
 	public int[] mTeamLine;//组队阵型 9×(0自己/1好友, id)
+	public bool mTeamNext, mDupTeamed;//刚排了组队阵型, 这次副本带着好友
 }
 
 public partial class World
@@ -83,6 +84,9 @@ public partial class World
 			else if (me.mDupId != 0 && sDups[me.mDupId][0] != 9)
 				DupFight(s);
 			return true;
+		case CommandID.FIGHT_START://副本里开战前的剧情放完
+			if (me.mDupId != 0 && sDups[me.mDupId][0] != 9) DupFight(s);
+			return true;
 		case CommandID.FIGHT_MERGERPLAY:
 			MopUp(s, r.Int());
 			return true;
@@ -132,6 +136,7 @@ public partial class World
 			me.mTeamFriend = r.Int();
 			me.mTeamLine = new int[18];
 			for (int i = 0; i < 18; i++) me.mTeamLine[i] = r.Int();
+			me.mTeamNext = true;
 			SendTeamLine(s);
 			return true;
 		case CommandID.XYCG_STARTFIGHT:
@@ -151,7 +156,7 @@ public partial class World
 		}
 	}
 
-	//进地图时: 副本与精英副本记录, 世界BOSS状态, 试炼, 行魇长廊
+	//登录进世界时: 体力, 副本与精英副本记录, 世界BOSS状态, 试炼, 行魇长廊
 	public void EnterCombat(Session s)
 	{
 		Role me = s.mAccount.mRole;
@@ -189,6 +194,9 @@ public partial class World
 		me.mDupFrom = me.mMapId;
 		me.mDupId = id;
 		me.mDupTeam = 0;
+		me.mDupTeamed = me.mTeamNext && me.mTeamFriend != 0 && me.mFriends.ContainsKey(me.mTeamFriend) && me.mFriends[me.mTeamFriend].mHelpNum > 0;
+		me.mTeamNext = false;
+		if (me.mDupTeamed) me.mFriends[me.mTeamFriend].mHelpNum--;
 		s.Send(CommandID.FIGHT_MONSTERMESS, DupMonsters(id));
 		s.Send(CommandID.FIGHT_UPDATECOPY, new Msg().Int(me.mId).Int(1).Int(id).Int(d[6]).Int(d[7]).Int(d[8]));
 		if (d[0] == 9)
@@ -230,7 +238,7 @@ public partial class World
 		int team = me.mDupTeam;
 		if (team > 2 || d[6 + team] == 0) return;
 		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
-		List<Unit> units = Prepare(msgs, me, team);
+		List<Unit> units = me.mDupTeamed ? TeamUnits(msgs, me, team) : Prepare(msgs, me, team);
 		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, DupMonsters(me.mDupId)));
 		AddMonsters(units, sMonsterTeams[d[6 + team]], 100);
 		int hurt;
@@ -449,7 +457,7 @@ public partial class World
 	}
 
 	/*******************************竞技场**********************************/
-	//竞技场: 先有五个守擂人; 来的人排在最后
+	//竞技场: 先有五个守擂人(五级到一级); 来的人排在最后
 	private int ArenaRank(Role me)
 	{
 		if (mArena == null)
@@ -457,7 +465,11 @@ public partial class World
 			mArena = new List<Role>();
 			string[] names = { "守擂人甲", "守擂人乙", "守擂人丙", "守擂人丁", "守擂人戊" };
 			for (int i = 0; i < 5; i++)
+			{
 				mArena.Add(new Role { mId = i + 1, mName = names[i], mSchool = i % 2 + 1, mSex = i % 2, mGrade = 5 - i });
+				Fighters(mArena[i]);
+				mArena[i].mLineup[1] = 0;//守擂人只有主角上阵
+			}
 		}
 		if (!mArena.Contains(me)) mArena.Add(me);
 		if (me.mJjcDay != Today())
@@ -665,7 +677,29 @@ public partial class World
 		s.Send(CommandID.XY_ZUDUI, m);
 	}
 
-	//闯一关行魇长廊: 前一关已过, 仙缘令够; 我方是组队阵型(好友的主角和伙伴按好友的属性)
+	//按组队阵型开战: 好友的主角和伙伴按好友的属性
+	private List<Unit> TeamUnits(List<KeyValuePair<int, Msg>> msgs, Role me, int type)
+	{
+		Role friend = FindRoleById(me.mTeamFriend);
+		Fighters(me);
+		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Msg().Int(type)));
+		msgs.Add(Pair(CommandID.ROLE_BASEINFO, BaseInfo(me)));
+		List<Unit> units = new List<Unit>();
+		int[] line = TeamLine(me);
+		Msg ids = new Msg().Int(me.mId);
+		for (int pos = 0; pos < 9; pos++)
+		{
+			Role owner = line[pos * 2] == 0 ? me : friend;
+			int id = owner == me && line[pos * 2 + 1] == 0 ? me.mLineup[pos] : line[pos * 2 + 1];//自己的位置没写明的照自己的阵型
+			bool ok = id != 0 && owner != null && Fighter(owner, id) != null;
+			ids.Int(ok ? id : 0);
+			if (ok) units.Add(FighterUnit(owner, id, 0, pos));
+		}
+		msgs.Add(Pair(CommandID.FIGHT_LIENUPMESS, ids));
+		return units;
+	}
+
+	//闯一关行魇长廊: 前一关已过, 仙缘令够; 我方是组队阵型
 	private void CgFight(Session s, int id)
 	{
 		Role me = s.mAccount.mRole;
@@ -680,18 +714,8 @@ public partial class World
 			return;
 		}
 		SendTeamLine(s);
-		Role friend = FindRoleById(me.mTeamFriend);
 		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
-		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Msg().Int(5)));
-		msgs.Add(Pair(CommandID.ROLE_BASEINFO, BaseInfo(me)));
-		List<Unit> units = new List<Unit>();
-		int[] line = TeamLine(me);
-		for (int pos = 0; pos < 9; pos++)
-		{
-			Role owner = line[pos * 2] == 0 ? me : friend;
-			if (line[pos * 2 + 1] != 0 && owner != null && Fighter(owner, line[pos * 2 + 1]) != null)
-				units.Add(FighterUnit(owner, line[pos * 2 + 1], 0, pos));
-		}
+		List<Unit> units = TeamUnits(msgs, me, 5);
 		Msg list = new Msg();
 		foreach (int m in sMonsterTeams[g[3]]) list.Int(m);
 		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, list));

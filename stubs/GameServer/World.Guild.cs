@@ -114,7 +114,7 @@ public partial class World
 			s.Send(cmd, asks);
 			break;
 		case CommandID.BH_CONTROLASKFOR:
-			Role who = FindGuildRole(r.Int());
+			Role who = RoleOfId(r.Int());
 			int type = r.Int();
 			if (g == null || me.mPost == 0 || who == null || !g.mAsks.ContainsKey(who)) break;
 			g.mAsks.Remove(who);
@@ -147,7 +147,7 @@ public partial class World
 			s.Send(cmd, logs);
 			break;
 		case CommandID.BH_APPOINTFBZ:
-			who = FindGuildRole(r.Int());
+			who = RoleOfId(r.Int());
 			int post = r.Int() == 0 ? 0 : 4;
 			if (g == null || me.mPost != 5 || who == null || who.mGuild != g || who.mPost == post || who == me) break;
 			if (post == 4 && g.mMembers.FindAll(m => m.mPost == 4).Count >= 2)
@@ -161,7 +161,7 @@ public partial class World
 			if (SessionOf(who) != null) SendMyGuild(SessionOf(who));
 			break;
 		case CommandID.BH_ZRBZ:
-			who = FindGuildRole(r.Int());
+			who = RoleOfId(r.Int());
 			if (g == null || me.mPost != 5 || who == null || who.mGuild != g || who == me) break;
 			who.mPost = 5;
 			me.mPost = 0;
@@ -169,7 +169,7 @@ public partial class World
 			foreach (Session o in GuildSessions(g)) SendMyGuild(o);
 			break;
 		case CommandID.BH_OUTBH:
-			who = FindGuildRole(r.Int());
+			who = RoleOfId(r.Int());
 			if (g == null || who == null || who.mGuild != g || me.mPost <= who.mPost) break;
 			g.Log(6, me, who, 0);
 			ToGuild(g, CommandID.BH_MEMBERLIST, Member(0, g, who));
@@ -234,7 +234,7 @@ public partial class World
 			s.Send(cmd, rwlog);
 			break;
 		case CommandID.BH_MRRW_ZPRW:
-			who = FindGuildRole(r.Int());
+			who = RoleOfId(r.Int());
 			if (g == null || g.mZhipai != me || who == null || who.mGuild != g || g.mFinish.Contains(who.mId)) break;
 			g.mZhipai = null;
 			StartRw(g, me, who);
@@ -385,13 +385,6 @@ public partial class World
 	private Guild FindGuild(string name)
 	{
 		return mGuilds.Find(g => g.mName == name);
-	}
-
-	private Role FindGuildRole(int id)
-	{
-		foreach (Account a in mAccounts.Values)
-			if (a.mRole != null && a.mRole.mId == id) return a.mRole;
-		return null;
 	}
 
 	private Session SessionOf(Role r)

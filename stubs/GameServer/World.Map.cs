@@ -19,12 +19,12 @@ public partial class World
 	private const int MeditationTime = 6 * 3600, MaxPhy = 500;
 
 	//各地图的 NPC (与 room 表一致)
-	private Dictionary<int, int[]> mMapNpcs = new Dictionary<int, int[]> { { 1001, new[] { 101, 102 } }, { 1002, new[] { 103 } } };
+	private Dictionary<int, int[]> mMapNpcs = new Dictionary<int, int[]> { { 1001, new[] { 101, 102, 105 } }, { 1002, new[] { 103 } } };
 
 	//任务: 类型(0主线), 等级, 前置任务, 经验, 铜钱 (与 task 表一致)
 	private Dictionary<int, int[]> mTaskDefs = new Dictionary<int, int[]>
 	{
-		{ 1, new[] { 1, 1, 0, 100, 200 } }, { 2, new[] { 1, 1, 1, 200, 300 } }, { 3, new[] { 1, 2, 2, 300, 500 } }, { 4, new[] { 0, 2, 0, 150, 100 } },
+		{ 1, new[] { 1, 1, 0, 80, 200 } }, { 2, new[] { 1, 1, 1, 200, 300 } }, { 3, new[] { 1, 2, 2, 300, 500 } }, { 4, new[] { 0, 2, 0, 150, 100 } },
 	};
 
 	private bool HandleMap(Session s, int cmd, Req r)
@@ -71,7 +71,7 @@ public partial class World
 		}
 	}
 
-	//进入地图(在告诉自己进图之前): 第一次进入时的任务、剧情、引导记录和桃子; 地图的 NPC; 旧地图的人看到离开, 新地图的人互相看到
+	//进入地图(在告诉自己进图之前): 第一次进入时的任务、剧情、引导记录和桃子; 地图的 NPC; 旧地图的人看到离开(地图 0), 新地图的人互相看到
 	public void MapEnter(Session s, int mapId)
 	{
 		Role me = s.mAccount.mRole;
@@ -95,7 +95,7 @@ public partial class World
 			Role other = o.mAccount.mRole;
 			if (o == s) continue;
 			if (other.mMapId == me.mShownMap && me.mShownMap != mapId)
-				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(me.mId).Int(mapId).Int(me.mPosX).Int(me.mPosY));
+				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(me.mId).Int(0).Int(me.mPosX).Int(me.mPosY));
 			if (other.mMapId != mapId) continue;
 			s.Send(CommandID.ROLE_BASEINFO, BaseInfo(other));
 			s.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(other.mId).Int(mapId).Int(other.mPosX).Int(other.mPosY));
@@ -144,7 +144,7 @@ public partial class World
 		}
 		Mark(me.mTaskDone, id);
 		me.mSilver += mTaskDefs[id][4];
-		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
+		SendMoney(s, me);
 		AddExp(s, mTaskDefs[id][3]);
 		s.Send(CommandID.TASK_RECORD, new Msg().Str(Record(me.mTaskDone, 32)).Int(id));
 	}

@@ -89,10 +89,10 @@ public partial class World
 		foreach (Msg m in me.mOfflineChat)
 			s.Send(CommandID.CHAT_OFFLINELOG, m);
 		me.mOfflineChat.Clear();
-		int now = Now(), today = (now + 8 * 3600) / 86400;
-		if (me.mLoginDay != today)
+		int now = Now();
+		if (me.mLoginDay != Today())
 		{
-			me.mLoginDay = today;
+			me.mLoginDay = Today();
 			me.mMails.Add(new Mail { mRewardId = 1, mType = 21, mText = "每日登录奖励: 铜钱2000, 祝福礼包1个", mAward = now, mTimeOut = now + 3 * 86400, mPast = now + 7 * 86400, mGold = 10, mCopper = 2000, mItemId = 500001 });
 		}
 		foreach (Mail m in me.mMails)
@@ -203,10 +203,8 @@ public partial class World
 	private void Wish(Session s, int friendId, int kind)
 	{
 		Role me = s.mAccount.mRole, to = RoleOfId(friendId);
-		if (to == null || (kind == 0 ? me.mSilver < 5000 : me.mGold < 5))
+		if (to == null || !Pay(s, me, kind == 0 ? 5000 : 0, kind == 0 ? 0 : 5))
 			return;
-		if (kind == 0) me.mSilver -= 5000; else me.mGold -= 5;
-		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
 		int like = kind == 0 ? 20 : 50;
 		AddLike(s, me, to, like);
 		Notify(to, new Mail { mRewardId = 56, mType = 2, mText = me.mName + "回赠了你的祝福, 亲密度+" + like, mParam1 = me.mId });
@@ -323,7 +321,7 @@ public partial class World
 		}
 		me.mMails.Remove(m);
 		me.mSilver += m.mCopper;
-		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
+		SendMoney(s, me);
 	}
 
 	//消息: 在线时马上发, 否则留到进入世界时发

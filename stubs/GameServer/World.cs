@@ -62,10 +62,12 @@ public partial class World
 		s.Send(CommandID.ROLE_BASEINFO, BaseInfo(role));
 		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(role.mGold).Int(role.mGift).Int(role.mSilver));
 		SendBag(s);
+		EnterCombat(s);
 		SendCharacter(s);
 		if (!mSessions.Contains(s)) mSessions.Add(s);
 		if (role.mGuild != null) SendMyGuild(s);
 		EnterSocial(s);
+		EnterActivity(s);
 		EnterMap(s, role.mMapId);
 	}
 

@@ -34,7 +34,8 @@ public class UICamera : MonoBehaviour
 
 	void OnDestroy () { list.Remove(this); }
 
-	public static void Click (GameObject go)
+	// 指针落在 go 上：lastHit 与 currentTouch.current 指向它
+	static void Hover (GameObject go)
 	{
 		Collider col = go.collider;
 		if (col == null) col = go.AddComponent<BoxCollider>();
@@ -43,13 +44,38 @@ public class UICamera : MonoBehaviour
 		hit.point = go.transform.position;
 		lastHit = hit;
 		current = list.Count > 0 ? list[0] : null;
-		currentTouch = new MouseOrTouch();
+		if (currentTouch == null) currentTouch = new MouseOrTouch();
 		currentTouch.current = go;
+	}
+
+	public static void Click (GameObject go)
+	{
+		Hover(go);
 		currentTouch.pressed = go;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		selectedObject = go;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		currentTouch = null;
+		current = null;
+	}
+
+	// 拖动：按住 go（按住的时长由调用方跑帧），再 Drop
+	public static void Press (GameObject go)
+	{
+		Hover(go);
+		currentTouch.pressed = go;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// 拖到 to 松开：OnDrag，松开时 OnPress(false)，再向 to 发 OnDrop(from)
+	public static void Drop (GameObject from, GameObject to)
+	{
+		Vector3 d = to.transform.position - from.transform.position;
+		from.SendMessage("OnDrag", new Vector2(d.x, d.y), SendMessageOptions.DontRequireReceiver);
+		Hover(to);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
 		currentTouch = null;
 		current = null;
 	}

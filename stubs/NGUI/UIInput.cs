@@ -5,6 +5,8 @@ public class UIInput : MonoBehaviour
 {
 	public UILabel label;
 	public bool useLabelTextAtStart;
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
 	string mText = "";
 	string mDefaultText;
 
@@ -41,6 +43,13 @@ public class UIInput : MonoBehaviour
 	}
 
 	void OnSelect (bool isSelected) { UpdateLabel(); }
+
+	// 选中时按回车：把文字交给 eventReceiver 的 functionName
+	void Update ()
+	{
+		if (selected && Input.GetKeyDown(KeyCode.Return))
+			(eventReceiver ?? gameObject).SendMessage(functionName, mText, SendMessageOptions.DontRequireReceiver);
+	}
 
 	void UpdateLabel ()
 	{

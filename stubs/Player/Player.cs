@@ -23,10 +23,17 @@ public static class Player
 			}
 		}
 		Console.OutputEncoding = Encoding.UTF8;
-		Setup(server, data, host, platform);
 		TextReader input = script == null ? Console.In : new StreamReader(script);
+		//工作目录：本次运行的临时目录，里面有开发机的 F 盘（代码把日志写到 F:/asset.log）
+		string scratch = Path.Combine(Path.GetTempPath(), "player-" + Environment.ProcessId);
+		Directory.CreateDirectory(Path.Combine(scratch, "F:"));
+		data = Path.GetFullPath(data);
+		Directory.SetCurrentDirectory(scratch);
+		Setup(server, data, host, platform);
 		string line;
 		while ((line = input.ReadLine()) != null && Run(line) && !Engine.QuitRequested) { }
+		Directory.SetCurrentDirectory(Path.GetTempPath());
+		Directory.Delete(scratch, true);
 	}
 
 	//设置：服务器地址、数据目录、资源主机、平台
@@ -56,6 +63,7 @@ public static class Player
 		{
 		case "click": UICamera.Click(Find(w[1])); break;
 		case "touch": Engine.Touch(Find(w[1])); break;
+		case "drag": UICamera.Press(Find(w[1])); Frames(45); UICamera.Drop(Find(w[1]), Find(w[2])); break;
 		case "type": UICamera.Type(Find(w[1]), w.Length > 2 ? w[2] : string.Empty); break;
 		case "key": Engine.KeyPress((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 		case "send": Engine.SendMessageTo(w[1], w[2].Split(' ')[0], w[2].Contains(" ") ? w[2].Substring(w[2].IndexOf(' ') + 1) : null); break;
@@ -85,9 +93,18 @@ public static class Player
 		}
 	}
 
-	//按路径找物体，找不到再按名字
+	//按路径找物体，找不到再按名字；"父/名字#n" 是父物体下第 n 个(从 0 数)叫这个名字的子物体
 	private static GameObject Find(string path)
 	{
+		int mark = path.LastIndexOf('#'), slash = path.LastIndexOf('/');
+		if (mark > slash && slash > 0)
+		{
+			Transform parent = Find(path.Substring(0, slash)).transform;
+			string name = path.Substring(slash + 1, mark - slash - 1);
+			int n = int.Parse(path.Substring(mark + 1));
+			for (int i = 0; i < parent.childCount; i++)
+				if (parent.GetChild(i).name == name && n-- == 0) return parent.GetChild(i).gameObject;
+		}
 		GameObject go = Engine.Find(path) ?? GameObject.Find(path);
 		if (go == null) throw new ArgumentException("no object " + path);
 		return go;
@@ -111,6 +128,8 @@ public static class Player
 		if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
 		else if (label != null) sb.Append(" label=\"").Append(label.text).Append('"');
 		if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+		GUIText text = t.GetComponent<GUIText>();
+		if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
 	}

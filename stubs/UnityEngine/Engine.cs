@@ -89,6 +89,7 @@ namespace UnityEngine
 		public static void Touch(GameObject go)
 		{
 			sTouch = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
+			if (Camera.main != null) Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
 			Input.sQueued.Add(KeyCode.Mouse0);
 		}
 		public static void SendMessageTo(string objectName, string method, string arg)

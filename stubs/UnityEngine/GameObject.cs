@@ -47,6 +47,12 @@ namespace UnityEngine
 		{
 			c.mGo = this;
 			mComps.Add(c);
+			// Unity's serializer gives a script's serialized lists and arrays an empty value, never null
+			if (c is MonoBehaviour)
+				foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null
+						&& (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+						f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 			return c;
 		}
 		public Component AddComponent(Type t)

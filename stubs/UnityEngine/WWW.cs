@@ -31,8 +31,8 @@ namespace UnityEngine
 				if (mBundle == null && error == null && url.EndsWith(".unity3d"))
 				{
 					string name = Path.GetFileNameWithoutExtension(url);
-					// an empty file is art (model, effect): a blank GameObject outside the scene
-					Object asset = mBytes.Length == 0 ? (Object)Engine.ParseLayout(name)[0] : new TextAsset(mBytes) { name = name };
+					// an empty file is art (model, effect): a blank GameObject outside the scene; a file that is a layout of itself, that object
+					Object asset = mBytes.Length == 0 || text.StartsWith(name + " :") ? (Object)Engine.ParseLayout(mBytes.Length == 0 ? name : text)[0] : new TextAsset(mBytes) { name = name };
 					mBundle = new AssetBundle { mainAsset = asset };
 				}
 				return mBundle;

@@ -54,7 +54,7 @@ public static class SocketReceive
                     int[] v = ReadInts(data, 4);
                     if (v[0] != GlobalObject.gMySelfId)
                     {
-                        if (v[1] != GlobalObject.gCurrMapId)
+                        if (v[1] == 0)//离开了地图
                             RoleManager.getInstance().DeleteSceneRole(v[0]);
                         else
                             RoleManager.getInstance().AddMapRoleToList(v[0], v[1], v[2], v[3]);
@@ -376,6 +376,69 @@ public static class SocketReceive
                 break;
             case CommandID.XYCG_BUYXYL://{userid,购买次数,仙缘令}
                 XyCgManager.getInstance().SaveXylDesc(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            //活动: 签到、礼包、点金、晶矿、体力、VIP与充值、冲级赛、聚宝盆、蟠桃园
+            case CommandID.ACTIVITY_SIGNIN://{今天已签,连续签到天数}
+                AdUI_MRQD_Update.isSign = ReadInt(data, ref pos) == 1;
+                AdUI_MRQD_Update.day = ReadInt(data, ref pos);
+                break;
+            case CommandID.NOVICE_GIFT://新手礼包可领
+                ActivityManager.getInstance().isShow = ReadInt(data, ref pos) == 1;
+                break;
+            case CommandID.ACTIVITY_ZXLB://{下一个在线礼包,剩余秒数}
+                ActivityManager.getInstance().SaveZxlb(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ACTIVITY_WXLB:
+                ActivityManager.getInstance().SaveWxlb(ReadInt(data, ref pos));
+                break;
+            case CommandID.ACTIVITY_DJS://今日点金次数
+                ActivityManager.getInstance().SaveDjsTime(ReadInt(data, ref pos));
+                break;
+            case CommandID.ACTIVITY_WABAO_LEVEL://晶矿{位置,等级,冷却结束时间,今日消除冷却次数}...
+                while (pos + 16 <= data.Length)
+                    ActivityManager.getInstance().SaveKuangInfo(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ACTIVITY_BUY_TILI://今日买体力次数
+                VipManager.getInstance().buyTilitime = ReadInt(data, ref pos);
+                break;
+            case CommandID.VIPGOLD://累计充值
+                VipManager.getInstance().SetVipLevel(ReadInt(data, ref pos));
+                break;
+            case CommandID.ACTIVITY_CJS://{达到26级人数,32级人数}
+                AdUI_ActivityManager.getInstance().SaveCJS(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.ACTIVITY_JBP://{聚宝次数,剩余秒数}
+                ActivityManager.getInstance().SaveJBP(ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XYHD_ROOMSTATE://蟠桃园房间{类型,房间号,房主名,创建时间,开始时间,时长,人数,状态}
+                {
+                    int type = ReadInt(data, ref pos);
+                    int roomid = ReadInt(data, ref pos);
+                    string name = ReadString(data, ref pos);
+                    int[] v = ReadIntList(data, ref pos).ToArray();
+                    PanTaoYManager.getInstance().XyHdRoomInfo(type, roomid, name, v[0], v[1], v[2], v[3], v[4]);
+                }
+                break;
+            case CommandID.XYHD_INROOM://{userid,类型,房间号,位置}
+                PanTaoYManager.getInstance().XyHdInRoom(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XYHD_OUTROOM://{userid,类型,房间号}
+                PanTaoYManager.getInstance().XyHdOutRoom(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XYHD_MOVEROOM://{userid,类型,房间号,位置}
+                PanTaoYManager.getInstance().XyHdRoomMove(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XYHD_PTCTREATE://{类型,房间号,位置,生长秒数}
+                PanTaoYManager.getInstance().PtCreate(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XYHD_PTDROPUP://{类型,房间号,位置,奖励类型(3蛀虫)}
+                PanTaoYManager.getInstance().PtDropup(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.XYHD_PTREWARD://{userid,类型,房间号,位置,铜钱,声望,经验,蛀虫,礼物,体力}
+                {
+                    int[] v = ReadInts(data, 10);
+                    PanTaoYManager.getInstance().PtReward(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9]);
+                }
                 break;
             //战斗
             case CommandID.FIGHT_PREPARE:

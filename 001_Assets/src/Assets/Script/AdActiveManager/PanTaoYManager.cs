@@ -714,7 +714,7 @@ public class PanTaoYManager : MonoBehaviour
         {
             List<int> sendHyList = GetCanAddHylist();
             GlobalObject.AddLog("发送添加活动好友0x539");
-            SocketSend.SendDataToServer("d%d%d%d%d%d%d", (short)NetLabel.LABEL_ADACTIVE, (int)NetActiveLink.ADDHY_XY, sendHyList[0], sendHyList[1], sendHyList[2], sendHyList[3], sendHyList[4]);
+            SocketSend.SendDataToServer("d%d%d%d%d%d%d", (int)NetLabel.LABEL_ADACTIVE, (int)NetActiveLink.ADDHY_XY, sendHyList[0], sendHyList[1], sendHyList[2], sendHyList[3], sendHyList[4]);
         }
         ClearAllRes();
         FriendManager.LoadFriendsUI();

@@ -153,6 +153,7 @@ public class TrialsTopManager : MonoBehaviour {
 		phWndObj = UIManager.AddSinglePrefabObj("AdUI_Trail_list" , "AdItem_slph");
 		
 		SocketSend.SendDataToServer("d%d",4371,1);	
+		mSMSLWndObj = DevilTrialManager.getInstance().SMMainWndObj;
 		
 		LoadRankingInfo();
 

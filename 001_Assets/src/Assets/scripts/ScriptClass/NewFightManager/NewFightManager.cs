@@ -2656,6 +2656,7 @@ public class NewFightManager : StoryFightObjClass
             return;
         }
         DuplicateFight = true;
+        ClearDuplicateReward();
     }
 
     public int GetFightProfession(int attack,int pos)

@@ -106,7 +106,7 @@ public class GlobalObject : MonoBehaviour
 
     public static void AddLog(string logstr)
     {
-        if (!Application.isEditor)
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             return;
         }

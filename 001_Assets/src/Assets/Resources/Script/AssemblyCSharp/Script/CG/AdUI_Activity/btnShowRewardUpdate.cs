@@ -79,6 +79,7 @@ public class btnShowRewardUpdate : MonoBehaviour
 
     private void Openshenmoshilian()
     {
+        DevilTrialManager.getInstance().OpenSmslUI();
     }
 
     private void OpenBangpaiRW()

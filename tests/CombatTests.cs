@@ -1,0 +1,106 @@
+using Xunit;
+
+//战斗: 野外战斗、副本、精英副本、扫荡、组队、竞技场、世界BOSS、神魔试炼、行魇长廊 (J38–J46)
+public class CombatTests
+{
+	//走到传送点打开副本界面, 进第一个副本, 点"前进"走向怪物开战, 打完一队
+	const string Dungeon = "touch Transfer\nwait 600\nclick DuplicateItem1\nwait 150\nclick UI_Go\nwait 900\n";
+	const string Leave = "click Button_Leave\nwait 150\n";
+
+	static string Login(string account)
+	{
+		return "wait 5\ntype InputUsername " + account + "\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\n";
+	}
+
+	//先建角色, 记上已通关第一个副本, 再登录
+	static string Cleared(string account)
+	{
+		Harness.Play(Harness.EnterWorld(account));
+		Harness.Server.mWorld.FindRole(account).mDupDone.Add(1);
+		return Login(account);
+	}
+
+	[Fact]
+	public void J38_FieldFight()
+	{
+		string s = Harness.Play(Harness.EnterWorld("cb38") + Dungeon + "screen");
+		Assert.Contains("Label label=\"镇外小径\"", s);
+		Assert.Contains("Title label=\"战斗胜利\"", s);
+		Assert.Contains("jy1 label=\"+66\"", s);
+		Assert.Contains("Tilizhi label=\"90/500\"", s);
+	}
+
+	//打完两队通关回城, 扫荡三次; 再扫荡七次体力不够
+	[Fact]
+	public void J39_J41_ClearThenMopUp()
+	{
+		string[] s = Harness.Play(Harness.EnterWorld("cb39") + Dungeon + Leave + "click UI_Go\nwait 900\nscreen\n" + Leave + "screen\n"
+			+ "touch Transfer\nwait 600\nclick DuplicateItem1/saodang\nclick Button_KSSD\nwait 300\nscreen\ntype MopupNum 7\nclick Button_KSSD\nwait 600\nscreen").Split("MainCamera");
+		Assert.Contains("name label=\"灵草 x1\"", s[1]);
+		Assert.Contains("Label label=\"长安城\"", s[2]);
+		Assert.Contains("第3次扫荡...", s[3]);
+		Assert.Contains("tili label=\"剩余体力值: 60\"", s[3]);
+		Assert.Contains("第6次扫荡...", s[4]);
+		Assert.Contains("体力值不够!", s[4]);
+	}
+
+	//精英副本: 好友助战界面里单人挑战; 今天打过就不能扫荡
+	[Fact]
+	public void J40_J42_EliteAlone()
+	{
+		string[] s = Harness.Play(Cleared("cb40") + "click OpenElitCopyEvent\nwait 10\nclick Boss1/hyzzBtn\nwait 10\nscreen\nclick Button_DR\nwait 150\n"
+			+ "click UI_Go\nwait 900\nscreen\n" + Leave + "click OpenElitCopyEvent\nwait 10\nclick Button_SD\nscreen").Split("MainCamera");
+		Assert.Contains("name label=\"精英·狐王巢穴\"", s[1]);
+		Assert.Contains("Label label=\"单人挑战\"", s[1]);
+		Assert.Contains("name label=\"妖狐皮 x1\"", s[2]);
+		Assert.Contains("没有副本可以扫荡!", s[3]);
+	}
+
+	//竞技场: 胜第五名升到第五; 败给第一名后冷却中不能再挑战
+	[Fact]
+	public void J43_Arena()
+	{
+		string challenge = "wait 900\nclick SureButton\nwait 30\n";
+		string s = Harness.Play(Harness.EnterWorld("cb43") + "click OpenJJCEvent\nwait 30\nclick Player1/IconBack\n" + challenge
+			+ "click Player5/IconBack\n" + challenge + "click Player5/IconBack\nwait 5\nscreen");
+		Assert.Contains("paiming label=\"5\"", s);
+		Assert.Contains("你挑战[9999AA]守擂人戊[-],你胜利了,排名升至[AA00BB]5", s);
+		Assert.Contains("你挑战[9999AA]守擂人甲[-],你失败了,排名不变", s);
+		Assert.Contains("竞技场冷却中...", s);
+	}
+
+	//世界BOSS: 参与, 元宝鼓舞, 走近BOSS开战, 伤害上榜; 魅力不够不能鼓舞
+	[Fact]
+	public void J44_WorldBoss()
+	{
+		string s = Harness.Play(Harness.EnterWorld("cb44") + "click OpenHDEvent\nwait 10\nclick Button_Join\nwait 200\nclick Button_Ybgw\nwait 10\n"
+			+ new System.Text.StringBuilder().Insert(0, "touch monster_1004(Clone)\nwait 40\n", 8) + "wait 600\nscreen\nclick SureButton\nwait 30\nclick Button_Mlgw\nwait 5\nscreen");
+		Assert.Contains("shuzi label=\"攻击力+20%\"", s);
+		Assert.Contains("WarnFrameText label=\"获得奖励 铜钱:", s);
+		Assert.Contains("1 label=\"1.cb44 ", s);
+		Assert.Contains("魅力值不足", s);
+	}
+
+	//神魔试炼: 打铜装BOSS过第一关, 再开是第二关; 排行里有自己
+	[Fact]
+	public void J45_DevilTrial()
+	{
+		string[] s = Harness.Play(Harness.EnterWorld("cb45") + "click Openshenmoshilian\nwait 10\nclick Button_LZ\nwait 900\n" + Leave
+			+ "click Openshenmoshilian\nwait 10\nscreen\nclick Button_SmslBoard\nwait 30\nscreen").Split("MainCamera");
+		Assert.Contains("CurrChuangguan_1 label=\"第2关\"", s[1]);
+		Assert.Contains("currentStarsNum_1 label=\"1\"", s[1]);
+		Assert.Contains("试练者姓名：cb45  等级：2  闯关数：1  总得星：1  排行：1", s[2]);
+	}
+
+	//行魇长廊: 闯第一关, 长廊界面上第二关可闯了, 仙缘令少了5个
+	[Fact]
+	public void J46_Corridor()
+	{
+		string open = "click BottomRightwnd/Button_XY\nwait 10\nclick AdUI_HY/Buttons/Button_XY\nwait 10\nclick AdItem_XyCg\nwait 10\n";
+		string[] s = Harness.Play(Harness.EnterWorld("cb46") + open + "click ChackPoint1/Into\nwait 10\nclick UI_New_XYCG/Button_Fight\nwait 1200\nscreen\n"
+			+ Leave + "screen").Split("MainCamera");
+		Assert.Contains("Title label=\"战斗胜利\"", s[1]);
+		Assert.Contains("Name label=\"行魇第二关\"", s[2]);
+		Assert.Contains("PointOut label=\"剩余仙缘令: 5\"", s[2]);
+	}
+}

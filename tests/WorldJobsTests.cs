@@ -1,0 +1,97 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class WorldJobsTests
+{
+	//向李掌柜接"初入长安城", 走到王捕头处交任务(得80经验, 200铜钱), 引导送来吃桃功能
+	private const string AcceptTask1 = "touch 101\nwait 60\nclick MaskTexture\nclick AdUI_RWDH/AdItem_RWDH3/Button_AcTask\nwait 60\n";
+	private const string SubmitTask1 = AcceptTask1 + "touch 102\nwait 60\nclick AdUI_RWDH/AdItem_RWDH3/Button_AcTask\nwait 80\n";
+	private const string OpenPeach = SubmitTask1 + "click Button_Icon\nwait 100\nclick OpenToutao\n";
+
+	//J9 点地面: 走动时脚下有点击特效, 走到后消失
+	[Fact]
+	public void WalkOnTheMap()
+	{
+		string[] screens = Harness.Play(Harness.EnterWorld("j9walker") + "touch MainMapA\nwait 3\nscreen\nwait 100\nscreen").Split("MainView\n");
+		Assert.Contains("\nclickfloor\n", screens[1]);
+		Assert.DoesNotContain("clickfloor", screens[2]);
+	}
+
+	//J10 世界地图: 点所在的长安城只是走回来, 点城外则换图, 城外有云游道人
+	[Fact]
+	public void TravelByWorldMap()
+	{
+		string[] screens = Harness.Play(Harness.EnterWorld("j10traveler") + "click WorldBtn\nclick AdUI_WorldMap/1001\nwait 60\nscreen\n"
+			+ "click WorldBtn\nclick AdUI_WorldMap/1002\nwait 100\nscreen").Split("MainView\n");
+		Assert.DoesNotContain("AdUI_WorldMap", screens[1]);
+		Assert.Contains("Label label=\"王捕头\"", screens[1]);
+		Assert.Contains("Label label=\"城外\"", screens[2]);
+		Assert.Contains("Label label=\"云游道人\"", screens[2]);
+	}
+
+	//J11 接任务后王捕头头上是问号, 任务窗口列出它; 放弃后列表空了; 可接任务里的主线要2级
+	[Fact]
+	public void AcceptAndGiveUpTask()
+	{
+		string[] screens = Harness.Play(Harness.EnterWorld("j11tasker") + AcceptTask1 + "click Control_Info/AdItem_Function\nscreen\n"
+			+ "click AdUI_RW/Button_FQRW\nwait 60\nscreen\nclick AdUI_RW/ButObj/Button_KJRW\nscreen").Split("MainView\n");
+		Assert.Contains("Icon sprite=I_other_wh1", screens[1]);
+		Assert.Contains("Name label=\"[2DF104]初入长安城[-]\"", screens[1]);
+		Assert.DoesNotContain("初入长安城", screens[2]);
+		Assert.Contains("NeedTasklabel label=\"2级开启\"", screens[3]);
+	}
+
+	//J12 任务窗口"立即前往": 自己走到交任务的王捕头面前, 对话框出来
+	[Fact]
+	public void FindWayToNpc()
+	{
+		string output = Harness.Play(Harness.EnterWorld("j12finder") + AcceptTask1 + "click Control_Info/AdItem_Function\nclick AdUI_RW/Button_LJQW\nwait 80\nscreen");
+		Assert.Contains("NPCtalk label=\"[FFAA00]王捕头:[-]", output);
+		Assert.Contains("wenzi label=\"完成任务\"", output);
+	}
+
+	//J13 剧情窗口里点"初到长安": 主角说话, 山猪精说话, 黑屏字幕
+	[Fact]
+	public void PlayStory()
+	{
+		string[] screens = Harness.Play(Harness.EnterWorld("j13viewer") + "click GuideBtn\nclick AdUI_StoryWnd/CurrStoryGrid/AdItem_StoryMember/Itembutton1\nwait 30\nscreen\n"
+			+ "key Mouse0\nwait 3\nkey Mouse0\nwait 3\nscreen\nkey Mouse0\nwait 3\nkey Mouse0\nwait 3\nscreen").Split("MainView\n");
+		Assert.Contains("Itemtext1 label=\"初到长安\"", screens[1]);
+		Assert.Contains("AdStory_Lefttalk", screens[1]);
+		Assert.Contains("[FF0000]山猪精[-]: ", screens[2]);
+		Assert.Contains("BlackScreentext label=\"数日之后……\"", screens[3]);
+	}
+
+	//J14 交了第一个任务, 引导黑屏送来吃桃图标, 点图标后它飞到右上角
+	[Fact]
+	public void NewbieGuideOpensPeach()
+	{
+		string[] screens = Harness.Play(Harness.EnterWorld("j14newbie") + SubmitTask1 + "screen\nclick Button_Icon\nwait 100\nscreen").Split("MainView\n");
+		Assert.Contains("exp label=\"80/100\"", screens[1]);
+		Assert.Contains("TongQian label=\"5200\"", screens[1]);
+		Assert.Contains("Showtext label=\"恭喜获得新功能: 吃蟠桃! 每天一个, 可回复体力\"", screens[1]);
+		Assert.DoesNotContain("OpenToutao", screens[1]);
+		Assert.DoesNotContain("AdUI_XSBlackScreen", screens[2]);
+		Assert.Contains("OpenToutao", screens[2]);
+	}
+
+	//J15 练功: 每秒得经验, 窗口里的累计经验和经验条都涨
+	[Fact]
+	public void Meditate()
+	{
+		string output = Harness.Play(Harness.EnterWorld("j15monk") + "click Button_Mediation\nwait 1000\nscreen");
+		Match m = Regex.Match(output, "Meditationexp label=\"累计获得   (\\d+)经验\"");
+		Assert.True(m.Success && int.Parse(m.Groups[1].Value) > 0);
+		Assert.DoesNotContain("exp label=\"0/100\"", output);
+	}
+
+	//J16 吃桃加60体力; 再吃一次: 桃子已吃完
+	[Fact]
+	public void EatPeach()
+	{
+		string output = Harness.Play(Harness.EnterWorld("j16eater") + OpenPeach + "click AdUI_TT/Button_TT\nwait 60\nclick AdUI_TT/Button_TT\nscreen");
+		Assert.Contains("Icon_Eatable sprite=I_TT_eaten", output);
+		Assert.Contains("Tilizhi label=\"160/500\"", output);
+		Assert.Contains("AdUI_WarnInfo label=\"桃子已吃完! 请下次再来!\"", output);
+	}
+}
