@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class ActivityTests
@@ -6,7 +7,7 @@ public class ActivityTests
 	[Fact]
 	public void SignInOncePerDay()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j53sign") + "click OpenMRQD\nwait 3\nclick AdUI_MRQD/Button_Sign\nwait 30\nclick AdUI_MRQD/Button_Sign\nwait 3\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j53sign") + "click OpenMRQD\nwait 3\nclick AdUI_MRQD/Button_Sign\nwait 60\nclick AdUI_MRQD/Button_Sign\nwait 3\nscreen");
 		Assert.Contains("lianxu label=\"1天\"", output);
 		Assert.Contains("ylq label=\"已领取\"", output);
 		Assert.Contains("第1天签到奖励已领取", output);
@@ -17,7 +18,7 @@ public class ActivityTests
 	[Fact]
 	public void NoviceOnlineAndClientGifts()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j54gift") + "click getXSLB\nwait 30\nscreen\nclick AdUI_Zxlb\nwait 30\nclick AdUI_Zxlb\nwait 3\nclick AdUI_Wxlb\nwait 30\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j54gift") + "click getXSLB\nwait 60\nscreen\nclick AdUI_Zxlb\nwait 60\nclick AdUI_Zxlb\nwait 3\nclick AdUI_Wxlb\nwait 60\nscreen");
 		Assert.Contains("新手礼包已领取, 铜钱+10000", output);
 		Assert.Contains("TongQian label=\"17000\"", output);
 		Assert.Contains("WarnFrameText label=\"在线5分钟后可领取：铜钱3000\"", output);
@@ -28,7 +29,7 @@ public class ActivityTests
 	[Fact]
 	public void MintTurnsYuanbaoIntoCopper()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j55mint") + "click OpenDianjin\nwait 3\nclick AdUI_dianjin/Button_shitou\nwait 30\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j55mint") + "click OpenDianjin\nwait 3\nclick AdUI_dianjin/Button_shitou\nwait 60\nscreen");
 		Assert.Contains("money label=\"使用4元宝可获得1000铜钱\"", output);
 		Assert.Contains("time label=\"剩余点金次数:4\"", output);
 		Assert.Contains("YuanBao label=\"998\"", output);
@@ -39,7 +40,7 @@ public class ActivityTests
 	[Fact]
 	public void DigThenPayToEndCooldown()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j56dig") + "click OpenWabao\nwait 3\nclick AdUI_Wabao/Buttons/Button_KD1\nwait 30\nscreen\nclick AdUI_Wabao/Buttons/Button_KD1\nwait 3\nscreen\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j56dig") + "click OpenWabao\nwait 3\nclick AdUI_Wabao/Buttons/Button_KD1\nwait 60\nscreen\nclick AdUI_Wabao/Buttons/Button_KD1\nwait 3\nscreen\nclick UI_WarnFrame5/SureButton\nwait 60\nscreen");
 		string[] screens = output.Split("MainView");
 		Assert.Contains("挖宝获得铜钱600", screens[1]);
 		Assert.Matches("ChatLabel label=\"3:59:\\d\\d\"", screens[1]);
@@ -52,7 +53,7 @@ public class ActivityTests
 	[Fact]
 	public void BuyStamina()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j57tili") + "click Button_AddTl\nwait 3\nscreen\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j57tili") + "click Button_AddTl\nwait 3\nscreen\nclick UI_WarnFrame5/SureButton\nwait 60\nscreen");
 		Assert.Contains("WarnFrameText label=\"是否花费20元宝购买体力？\"", output);
 		Assert.Contains("Tilizhi label=\"200/500\"", output);
 		Assert.Contains("YuanBao label=\"980\"", output);
@@ -62,18 +63,19 @@ public class ActivityTests
 	[Fact]
 	public void VipWindowAndLevelRace()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j58vip") + "click Button_vip\nwait 3\nclick AdUI_VIP/Button_AddMoney\nwait 30\nscreen\nclick AdUI_VIP/Button_Close\nclick Openchongjisai\nwait 3\nclick AdUI_Activity/LeftMuliButton/Button_XFchongjisai\nwait 30\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j58vip") + "click Button_vip\nwait 3\nclick AdUI_VIP/Button_AddMoney\nwait 60\nscreen\nclick AdUI_VIP/Button_Close\nclick Openchongjisai\nwait 3\nclick AdUI_Activity/LeftMuliButton/Button_XFchongjisai\nwait 60\nscreen");
 		Assert.Contains("Vip_lev2 label=\"VIP0\"", output);
 		Assert.Contains("Vip_Money label=\"只需要再充值10元宝，您将可以享受VIP1的尊贵特权。\"", output);
 		Assert.Contains("AdItem_vip label=\"1.每日可点金10次\"", output);
-		Assert.Contains("level26 label=\"26级奖励：尚未有友友达到条件，大家加油。\"", output);
+		int n26 = Harness.Server.mWorld.mAccounts.Values.Count(a => a.mRole != null && a.mRole.mGrade >= 26);
+		Assert.Contains(n26 == 0 ? "level26 label=\"26级奖励：尚未有友友达到条件，大家加油。\"" : "level26 label=\"26级奖励：目前已有 [aaff00]" + n26 + "[-] 名友友领取。\"", output);
 	}
 
 	//J59 聚宝盆: 扔58元宝得116礼金; 元宝不够扔第三次(888)时问是否充值
 	[Fact]
 	public void TreasureBowlAndTooLittleYuanbao()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j59jbp") + "click AdUI_JBP\nwait 3\nclick AdUI_jubao/Buttons/Button_jubao\nwait 90\nscreen\nclick AdUI_jubao/Buttons/Button_jubao\nwait 90\nclick AdUI_jubao/Buttons/Button_jubao\nwait 3\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j59jbp") + "click AdUI_JBP\nwait 3\nclick AdUI_jubao/Buttons/Button_jubao\nwait 120\nscreen\nclick AdUI_jubao/Buttons/Button_jubao\nwait 120\nclick AdUI_jubao/Buttons/Button_jubao\nwait 3\nscreen");
 		Assert.Contains("聚宝成功, 获得礼金116", output);
 		Assert.Contains("YuanBao label=\"754\"", output);
 		Assert.Contains("WarnFrameText label=\"元宝不足,是否充值？\"", output);
@@ -86,7 +88,7 @@ public class ActivityTests
 		Harness.Play(Harness.EnterWorld("j60pty"));
 		int id = Harness.Server.mWorld.FindRole("j60pty").mId;
 		string output = Harness.Play("wait 5\ntype InputUsername j60pty\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\nclick BottomRightwnd/Button_XY\nwait 3\nclick AdUI_HY/Buttons/Button_XY\nwait 3\nclick XyHdGrid/AdItem_XyHd\nwait 3\nscreen\nclick ActiveTeamGrid/AdUI_PTY_Item" + id
-			+ "\nwait 60\nscreen\nclick AdUI_PtyTeam/Button_Start\nwait 150\ntouch FightF_1\nwait 300\nscreen");
+			+ "\nwait 100\nscreen\nclick AdUI_PtyTeam/Button_Start\nwait 150\ntouch FightF_1\nwait 300\nscreen");
 		Assert.Contains("TeamName label=\"j60pty的小队     0/6\"", output);
 		Assert.Contains("activetime label=\"本次活动时间: 00:02:00\"", output);
 		Assert.Contains("money label=\"铜钱:500\"", output);
@@ -106,7 +108,7 @@ public class ActivityTests
 	[Fact]
 	public void HidePlayersAndMusic()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j62set") + "click AdHideBtn\nwait 3\nclick AdUI_Hide/Button_All\nwait 3\nclick Button_OpenFun\nwait 30\nclick Button_Music\nwait 3\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j62set") + "click AdHideBtn\nwait 3\nclick AdUI_Hide/Button_All\nwait 3\nclick Button_OpenFun\nwait 60\nclick Button_Music\nwait 3\nscreen");
 		Assert.Contains("dagou1 sprite=dagou", output);
 		Assert.Contains("icon sprite=D_icon_hide2", output);
 		Assert.Contains("LabelUp sprite=I_main_musicoff", output);
@@ -116,7 +118,7 @@ public class ActivityTests
 	[Fact]
 	public void ActivationCodeOnlyOnce()
 	{
-		string code = "touch 105\nwait 150\nclick NpcTasklistGrid/1/weixuanzhong\nwait 3\ntype AdUI_TJHY/InputField xyjnewbie\nclick AdUI_TJHY/Button_Sure\nwait 30\nscreen\n";
+		string code = "touch 105\nwait 150\nclick NpcTasklistGrid/1/weixuanzhong\nwait 3\ntype AdUI_TJHY/InputField xyjnewbie\nclick AdUI_TJHY/Button_Sure\nwait 60\nscreen\n";
 		string output = Harness.Play(Harness.EnterWorld("j63code") + code + code);
 		Assert.Contains("激活成功, 获得元宝50", output);
 		Assert.Contains("YuanBao label=\"1050\"", output);

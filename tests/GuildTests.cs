@@ -47,17 +47,21 @@ public class GuildTests
 		Assert.Contains("label=\"该帮派名称已被使用!\"", b);
 	}
 
-	//J48 成员列表与职位, 帮众退出, 帮主解散
+	//J48 帮主在成员菜单里任命副帮主, 旧帮派界面的成员列表; 帮众退出, 帮主解散
 	[Fact]
 	public void MembersQuitAndDissolve()
 	{
 		TwoMembers("j48a", "j48b", "j48帮");
+		string a = Harness.Play(Open("j48a") + "click AdUI_Bp/grid/AdUI_BpItem#1\nkey Mouse0\nclick AdUI_Bp/AdMenu_BpBz/Button_RMZW\n"
+			+ "click AdUI_Bp/AdUI_BpRMZW/Button_Fbz\nwait 20\nclick AdUI_Bp/Button_Close\nclick Button_Banghui\nwait 20\nscreen");
+		Assert.Contains("Membername label=\"j48b\"\n              Membergrade label=\"20\"\n              MemberPro label=\"副帮主\"", a);
+		Assert.Contains("MyMembersum label=\"帮会人数:  2/20\"", a);
 		string b = Harness.Play(Open("j48b") + "screen\nclick AdUI_Bp/Buttons/Button_Quit\nclick UI_WarnFrame5/SureButton\nwait 20\nscreen");
 		int quit = b.LastIndexOf("MainCamera");
 		Assert.Contains("zw label=\"帮主\"", b.Substring(0, quit));
-		Assert.Contains("zw label=\"帮众\"", b.Substring(0, quit));
+		Assert.Contains("zw label=\"副帮主\"", b.Substring(0, quit));
 		Assert.Contains("label=\"你已退出帮派!\"", b.Substring(quit));
-		string a = Harness.Play(Open("j48a") + "click AdUI_Bp/Buttons/Button_Jsbp\nclick UI_WarnFrame5/SureButton\nclick UI_WarnFrame5/SureButton\nwait 20\nscreen");
+		a = Harness.Play(Open("j48a") + "click AdUI_Bp/Buttons/Button_Jsbp\nclick UI_WarnFrame5/SureButton\nclick UI_WarnFrame5/SureButton\nwait 20\nscreen");
 		Assert.Contains("label=\"j48帮帮派已被帮主j48a解散。\"", a);
 	}
 

@@ -2,6 +2,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 
+//各测试的播放器进程依次跑：同时跑时帧与服务器回复的先后会乱
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 //测试用：进程内起服务器替身，另起一个播放器进程跑玩家输入的命令，返回它的输出
 public static class Harness
 {

@@ -87,14 +87,20 @@ public class SocialTests
 		Assert.Contains("TongQian label=\"0\"", b);
 	}
 
+	//点地图上的另一个玩家: 详情, 再切磋一场; 对方收到战报
 	[Fact]
-	public void J20_Inspect()
+	public void J20_InspectAndDuel()
 	{
 		Harness.Play(Harness.EnterWorld("j20b"));
-		string a = Harness.Play(Harness.EnterWorld("j20a") + AddFriend("j20b") + "click AdUI_HY/Buttons/Button_HY\nclick "
-			+ Hy("j20b") + "Button_CK\nwait 20\nscreen");
+		Process b = Stay("j20b");
+		string a = Harness.Play(Harness.EnterWorld("j20a") + "touch " + Harness.Server.mWorld.FindRole("j20b").mId + "\nwait 30\n"
+			+ "click Ad_Ckrole/AdItem_Function#0\nwait 20\nscreen\nclick Ad_Ckrole/AdItem_Function#4\nwait 1000\nscreen");
+		string output = Finish(b, "wait 30\nclick UI_Msg0/Icon\nscreen");
 		Assert.Contains("AdUI_Role", a);
 		Assert.Contains("name label=\"j20b\"", a);
+		Assert.Contains("NameLeft label=\"j20a的小队\"\n        NameRight label=\"j20b的小队\"", a);
+		Assert.Contains("WarnFrameText label=\"战斗失败!\"", a);
+		Assert.Contains("WarnFrameText label=\"j20a与你切磋, 你胜了\"", output);
 	}
 
 	[Fact]
@@ -106,17 +112,12 @@ public class SocialTests
 		ra.mGrade = rb.mGrade = 15;
 		ra.mFriends[rb.mId] = new Friend { mType = 1, mLike = 100 };
 		rb.mFriends[ra.mId] = new Friend { mType = 1, mLike = 100 };
-		//对方在线才能缔结: j21b 先进入世界并留着
-		Process b = Start(Login("j21b") + "screen\n");
-		string line;
-		while ((line = b.StandardOutput.ReadLine()) != null && !line.Contains("RoleName")) { }
+		//对方在线才能缔结
+		Process b = Stay("j21b");
 		Harness.Play(Login("j21a") + "click Button_XY\nclick AdUI_HY/Buttons/Button_XY\nclick AdUI_HY/AdUI_XY/Friendlist/TeamBack1\n"
 			+ "click AdUI_XzHy/HyGrid/AdItem_XzHy\nwait 10");
-		b.StandardInput.Write("wait 20\nscreen\nclick UI_WarnFrame5/SureButton\nwait 20\nclick Button_XY\nclick AdUI_HY/Buttons/Button_XY\n"
-			+ "screen\nclick AdUI_HY/AdUI_XY/Buttons/Button_Jcxy\nclick UI_WarnFrame5/SureButton\nscreen\nquit\n");
-		b.StandardInput.Close();
-		string output = b.StandardOutput.ReadToEnd();
-		b.WaitForExit();
+		string output = Finish(b, "wait 20\nscreen\nclick UI_WarnFrame5/SureButton\nwait 20\nclick Button_XY\nclick AdUI_HY/Buttons/Button_XY\n"
+			+ "screen\nclick AdUI_HY/AdUI_XY/Buttons/Button_Jcxy\nclick UI_WarnFrame5/SureButton\nscreen");
 		Assert.Contains("j21a欲与您结为仙缘。\n是否接受?", output);
 		Assert.Contains("j21a与您成功缔结仙缘。", output);
 		Assert.Contains("desctext label=\"j21a\n15级\n亲密度 100\"", output);
@@ -133,8 +134,8 @@ public class SocialTests
 		Assert.Contains("TongQian label=\"7000\"", a);
 	}
 
-	//留在世界里的另一个玩家: 命令分段写入
-	static Process Start(string commands)
+	//留在世界里的另一个玩家: 登录后等着, 之后的命令由 Finish 写入
+	static Process Stay(string account)
 	{
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Path.GetDirectoryName(typeof(Harness).Assembly.Location), "Player.dll")
 			+ "\" --server 127.0.0.1:" + Harness.Server.Port + " --data \"" + Path.Combine(Harness.Root, "001_Assets") + "\"");
@@ -142,8 +143,19 @@ public class SocialTests
 		psi.StandardOutputEncoding = Encoding.UTF8;
 		Process p = Process.Start(psi);
 		p.StandardError.ReadToEndAsync();
-		p.StandardInput.Write(commands);
+		p.StandardInput.Write(Login(account) + "screen\n");
 		p.StandardInput.Flush();
+		string line;
+		while ((line = p.StandardOutput.ReadLine()) != null && !line.Contains("RoleName")) { }
 		return p;
+	}
+
+	static string Finish(Process p, string commands)
+	{
+		p.StandardInput.Write(commands + "\nquit\n");
+		p.StandardInput.Close();
+		string output = p.StandardOutput.ReadToEnd();
+		p.WaitForExit();
+		return output;
 	}
 }

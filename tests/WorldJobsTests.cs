@@ -17,16 +17,18 @@ public class WorldJobsTests
 		Assert.DoesNotContain("clickfloor", screens[2]);
 	}
 
-	//J10 世界地图: 点所在的长安城只是走回来, 点城外则换图, 城外有云游道人
+	//J10 世界地图: 没接任务6时没有城外; 点所在的长安城只是走回来; 接了任务6点城外则换图, 城外有云游道人
 	[Fact]
 	public void TravelByWorldMap()
 	{
-		string[] screens = Harness.Play(Harness.EnterWorld("j10traveler") + "click WorldBtn\nclick AdUI_WorldMap/1001\nwait 60\nscreen\n"
-			+ "click WorldBtn\nclick AdUI_WorldMap/1002\nwait 100\nscreen").Split("MainView\n");
-		Assert.DoesNotContain("AdUI_WorldMap", screens[1]);
-		Assert.Contains("Label label=\"王捕头\"", screens[1]);
-		Assert.Contains("Label label=\"城外\"", screens[2]);
-		Assert.Contains("Label label=\"云游道人\"", screens[2]);
+		string[] screens = Harness.Play(Harness.EnterWorld("j10traveler") + "click WorldBtn\nscreen\nclick AdUI_WorldMap/11\nwait 60\nscreen\n"
+			+ WorldTests.AcceptTask6 + "click WorldBtn\nclick AdUI_WorldMap/12\nwait 100\nscreen").Split("MainView\n");
+		Assert.Contains("AdUI_WorldMap", screens[1]);
+		Assert.DoesNotContain("城外", screens[1]);
+		Assert.DoesNotContain("AdUI_WorldMap", screens[2]);
+		Assert.Contains("Label label=\"王捕头\"", screens[2]);
+		Assert.Contains("Label label=\"城外\"", screens[3]);
+		Assert.Contains("Label label=\"云游道人\"", screens[3]);
 	}
 
 	//J11 接任务后王捕头头上是问号, 任务窗口列出它; 放弃后列表空了; 可接任务里的主线要2级

@@ -2,11 +2,14 @@ using Xunit;
 
 public class WorldTests
 {
-	//J6 进入世界: 主界面显示角色名和钱; 世界地图上点城外, 走到后换图, 场景重载为城外
+	//向王捕头接"出城历练"(任务6): 世界地图上的城外接了它才开
+	public const string AcceptTask6 = "touch 102\nwait 60\nclick weixuanzhong\nclick MaskTexture\nclick AdUI_RWDH/AdItem_RWDH3/Button_AcTask\nwait 60\n";
+
+	//J6 进入世界: 主界面显示角色名和钱; 接任务6后世界地图上点城外, 走到后换图, 场景重载为城外
 	[Fact]
 	public void EnterWorldAndChangeMap()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j6hero") + "screen\nclick WorldBtn\nclick AdUI_WorldMap/1002\nwait 60\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j6hero") + "screen\n" + AcceptTask6 + "click WorldBtn\nclick AdUI_WorldMap/12\nwait 60\nscreen");
 		int second = output.LastIndexOf("MainCamera");
 		string first = output.Substring(0, second);
 		Assert.Contains("RoleName label=\"j6hero\"", first);

@@ -29,7 +29,7 @@ public partial class World
 {
 	//每日签到第1~7天的奖励{道具,数量,...}, 在线礼包铜钱及下一个的等待秒数, 聚宝扔进的元宝
 	private static int[][] sSignGifts = { new[] { 300002, 2 }, new[] { 300001, 2 }, new[] { 200001, 5, 300002, 2 }, new[] { 200002, 3 }, new[] { 300002, 5 }, new[] { 300001, 5 }, new[] { 300003, 1, 200001, 10, 500001, 1 } };
-	private static int[] sZxlbCopper = { 2000, 3000, 5000, 8000, 10000 }, sZxlbWait = { 0, 300, 600, 1200, 1800 };
+	private static int[] sZxlbCopper = { 2000, 3000, 5000, 8000, 10000 }, sZxlbWait = { 0, 300, 600, 1200, 1800 };//第1个上线即可领
 	private static int[] sJbpCost = { 58, 188, 888, 3888, 18888 };
 	//vip 表: 累计充值, 2每日点金, 3每日买体力, 27每日消除晶矿冷却, 28银矿数, 29金矿数
 	private static Dictionary<int, int[]> sVip = new Dictionary<int, int[]>
@@ -129,7 +129,6 @@ public partial class World
 		if (me.mSignDay < Today() - 1 || me.mSignNum == 7 && me.mSignDay != Today()) me.mSignNum = 0;
 		s.Send(CommandID.ACTIVITY_SIGNIN, new Msg().Int(me.mSignDay == Today() ? 1 : 0).Int(me.mSignNum));
 		s.Send(CommandID.NOVICE_GIFT, new Msg().Int(me.mNoviceGot ? 0 : 1));
-		if (me.mZxlbTime == 0) me.mZxlbTime = now + sZxlbWait[0];
 		s.Send(CommandID.ACTIVITY_ZXLB, new Msg().Int(me.mZxlbId).Int(Math.Max(0, me.mZxlbTime - now)));
 		s.Send(CommandID.ACTIVITY_WXLB, new Msg().Int(me.mWxlbNum));
 		s.Send(CommandID.ACTIVITY_DJS, new Msg().Int(Daily(ref me.mDjsDay, ref me.mDjsNum)));
@@ -158,6 +157,7 @@ public partial class World
 		return num;
 	}
 
+	//VIP 等级由累计充值定, 取该等级的特权值
 	private int VipValue(Role r, int sort)
 	{
 		int level = 0;

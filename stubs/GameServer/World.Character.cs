@@ -20,6 +20,7 @@ public partial class Role
 	public List<int> mBgTemp = new List<int>();//暂存区的卦象
 	public int[] mBgBag = new int[16], mBgBagExp = new int[16];
 	public int mLingYao = 20, mBgCapacity = 8;
+	public bool[] mBgNpc = { false, true, false, false, false, false };//卜卦师: 袁天罡(1)一直在, 黄大仙 张天师 周文王 伏羲(2..5)要被请出来
 }
 
 public partial class World
@@ -47,11 +48,12 @@ public partial class World
 	private static Dictionary<int, int[]> sMedicines = new Dictionary<int, int[]> { { 400001, new int[] { 200001, 3 } }, { 400008, new int[] { 200001, 3, 200002, 1 } } };
 	//材料折算元宝(item 表 rate)
 	private static Dictionary<int, int> sRates = new Dictionary<int, int> { { 200001, 2 }, { 200002, 5 } };
-	//八卦表(charm): 品阶, 售价, 兑换灵爻
+	//八卦表(charm): 品阶, 售价, 兑换灵爻; 500601 凶卦只能卖
 	private static Dictionary<int, int[]> sCharms = new Dictionary<int, int[]>
 	{
-		{ 1, new int[] { 1, 100, 1 } }, { 2, new int[] { 1, 100, 2 } }, { 3, new int[] { 2, 300, 30 } }
+		{ 1, new int[] { 1, 100, 1 } }, { 2, new int[] { 1, 100, 2 } }, { 3, new int[] { 2, 300, 30 } }, { 500601, new int[] { 0, 50, 0 } }
 	};
+	private Random mBgRand = new Random();
 
 	private bool HandleCharacter(Session s, int cmd, Req r)
 	{
@@ -109,6 +111,17 @@ public partial class World
 		case CommandID.BG_MOVE:
 			BgMove(s, me, r.Int(), r.Int(), r.Int(), r.Int());
 			return true;
+		case CommandID.BG_DIVINATION://卜卦师 1..5; 0 一键卜卦: 总找最后请出的卜卦师, 每卦之后一个间隔, 卜不了就结束
+			id = r.Int();
+			if (id != 0)
+			{
+				BuGua(s, me, id);
+				return true;
+			}
+			while (BuGua(s, me, Array.LastIndexOf(me.mBgNpc, true)))
+				s.Send(CommandID.BG_ONEKEYCONTROL, new Msg().Int(1).Int(300));
+			s.Send(CommandID.BG_ONEKEYCONTROL, new Msg().Int(0).Int(300));
+			return true;
 		case CommandID.BG_EXCHANGE:
 			id = r.Int();
 			to = BgFree(me);
@@ -145,10 +158,11 @@ public partial class World
 		for (int i = 0; i < 16; i++)
 			if (me.mBgBag[i] != 0) SendBg(s, me, 4, i, me.mBgBag[i], me.mBgBagExp[i]);
 		foreach (int id in me.mBgTemp) SendBg(s, me, 3, 0, id, 0);
+		SendBuG(s, me);
 		SendBgState(s, me);
 	}
 
-	//新角色: 主角穿着门派武器和衣服, 带着伙伴101, 学会力量丹和武器进阶的配方, 暂存区有两个卦象
+	//新角色: 主角穿着门派武器和衣服, 带着伙伴101, 学会力量丹和武器进阶的配方
 	private Dictionary<int, Fighter> Fighters(Role r)
 	{
 		if (r.mFighters != null) return r.mFighters;
@@ -162,7 +176,6 @@ public partial class World
 		r.mLineup[4] = 999;
 		r.mLineup[1] = 101;
 		r.mScJn[61] = r.mScJn[sRecipes[sEquips[main.mEquip[1]][7]]] = true;
-		r.mBgTemp.AddRange(new int[] { 1, 2 });
 		return r.mFighters;
 	}
 
@@ -463,13 +476,54 @@ public partial class World
 		SendBg(s, r, 4, pos, id, exp);
 	}
 
+	//卦象并进别的卦象时给的经验: 它的经验 + 品阶x100
+	private static int BgWorth(int id, int exp)
+	{
+		return exp + 100 * sCharms[id][0];
+	}
+
+	//卜卦: 卜卦师 n 花 5000x2^(n-1) 铜钱, 从 charm 表里品阶不过 (n+1)/2 的卦象中随机得一个进暂存区, 越往后凶卦越少;
+	//卜过的卜卦师离开(袁天罡除外), 一半机会请出下一位
+	private bool BuGua(Session s, Role r, int npc)
+	{
+		if (npc < 1 || npc > 5 || !r.mBgNpc[npc])
+		{
+			Warn(s, "卜卦师还没有出现!");
+			return false;
+		}
+		if (r.mBgTemp.Count >= 32)
+		{
+			Warn(s, "暂存区已满");
+			return false;
+		}
+		if (!Pay(s, r, 5000 << (npc - 1), 0)) return false;
+		List<int> ids = new List<int>();
+		foreach (KeyValuePair<int, int[]> c in sCharms)
+			if (c.Value[0] > 0 && c.Value[0] <= (npc + 1) / 2) ids.Add(c.Key);
+		int id = mBgRand.Next(20) < 6 - npc ? 500601 : ids[mBgRand.Next(ids.Count)];
+		r.mBgTemp.Add(id);
+		SendBg(s, r, 3, 0, id, 0);
+		r.mBgNpc[npc] = npc == 1;
+		if (npc < 5 && mBgRand.Next(2) == 0) r.mBgNpc[npc + 1] = true;
+		SendBuG(s, r);
+		return true;
+	}
+
+	//{userid, 黄大仙, 张天师, 周文王, 伏羲 是否在}
+	private void SendBuG(Session s, Role r)
+	{
+		Msg m = new Msg().Int(r.mId);
+		for (int i = 2; i < 6; i++) m.Int(r.mBgNpc[i] ? 1 : 0);
+		s.Send(CommandID.BG_DIVINATION, m);
+	}
+
 	//卦象装备位: 20级1个, 此后每10级多1个, 最多8个
 	private static int BgSlots(int grade)
 	{
 		return Math.Min(8, Math.Max(0, grade / 10 - 1));
 	}
 
-	//1 拾取 2 一键拾取 3 出售 6 一键融合 8 背包->装备 9 装备->背包
+	//1 拾取 2 一键拾取 3 出售 6 一键融合 8 背包->装备 9 装备->背包 10 11 契合
 	private void BgMove(Session s, Role r, int type, int a, int b, int c)
 	{
 		switch (type)
@@ -479,6 +533,11 @@ public partial class World
 			int at = type == 1 ? b : 0;
 			for (int n = type == 1 ? 1 : r.mBgTemp.Count; n > 0 && at < r.mBgTemp.Count; n--)
 			{
+				if (r.mBgTemp[at] == 500601)
+				{
+					at++;
+					continue;
+				}
 				if (BgFree(r) < 0)
 				{
 					Warn(s, "卦象背包已满!");
@@ -502,7 +561,7 @@ public partial class World
 			{
 				if (r.mBgBag[i] == 0) continue;
 				if (first < 0) { first = i; continue; }
-				exp += r.mBgBagExp[i] + 100 * sCharms[r.mBgBag[i]][0];
+				exp += BgWorth(r.mBgBag[i], r.mBgBagExp[i]);
 				BgPut(s, r, i, 0, 0);
 			}
 			if (exp == 0) return;
@@ -515,19 +574,41 @@ public partial class World
 			break;
 		case 8:
 		case 9:
+		case 10://契合: 背包的卦象并进装备的
+		case 11://契合: 装备的卦象并进背包的
 			Fighter f = Fighter(r, a);
 			if (f == null) return;
-			int bag = type == 8 ? b : c, slot = type == 8 ? c : b, postype = f.mId == 999 ? 5 : f.mId;
+			int bag = type % 2 == 0 ? b : c, slot = type % 2 == 0 ? c : b, postype = f.mId == 999 ? 5 : f.mId;
 			if (slot >= BgSlots(r.mGrade) || bag >= r.mBgCapacity)
 			{
 				Warn(s, "该位置未开启!");
 				return;
 			}
 			int id = r.mBgBag[bag], bexp = r.mBgBagExp[bag];
-			BgPut(s, r, bag, f.mBgId[slot], f.mBgExp[slot]);
-			f.mBgId[slot] = id;
-			f.mBgExp[slot] = bexp;
-			SendBg(s, r, postype, slot, id, bexp);
+			bool both = id != 0 && f.mBgId[slot] != 0;
+			if (type > 9 && !both) return;
+			if (type < 10 && both)//两边都有卦象: 先问是否契合, 确定后按 type+2 发回
+			{
+				s.Send(CommandID.BG_MOVE, new Msg().Int(type).Int(a).Int(c).Int(b).Int(type + 2).Str("两个卦象将契合为一个, 经验相加, 确定契合?"));
+				return;
+			}
+			if (type == 10)
+			{
+				f.mBgExp[slot] += BgWorth(id, bexp);
+				BgPut(s, r, bag, 0, 0);
+			}
+			else if (type == 11)
+			{
+				BgPut(s, r, bag, id, bexp + BgWorth(f.mBgId[slot], f.mBgExp[slot]));
+				f.mBgId[slot] = f.mBgExp[slot] = 0;
+			}
+			else
+			{
+				BgPut(s, r, bag, f.mBgId[slot], f.mBgExp[slot]);
+				f.mBgId[slot] = id;
+				f.mBgExp[slot] = bexp;
+			}
+			SendBg(s, r, postype, slot, f.mBgId[slot], f.mBgExp[slot]);
 			break;
 		}
 	}

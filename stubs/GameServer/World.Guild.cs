@@ -96,7 +96,7 @@ public partial class World
 				s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
 				break;
 			}
-			a.mAsks[me] = Guild.Now;
+			a.mAsks[me] = me.mSeen = Guild.Now;
 			s.Send(CommandID.UI_WARNINFO, new Msg().Str("已向" + a.mName + "发出申请"));
 			s.Send(cmd, BhRecord(new Msg(), a, me));
 			break;

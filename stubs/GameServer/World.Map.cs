@@ -19,12 +19,13 @@ public partial class World
 	private const int MeditationTime = 6 * 3600, MaxPhy = 500;
 
 	//各地图的 NPC (与 room 表一致)
-	private Dictionary<int, int[]> mMapNpcs = new Dictionary<int, int[]> { { 1001, new[] { 101, 102, 105 } }, { 1002, new[] { 103 } } };
+	private Dictionary<int, int[]> mMapNpcs = new Dictionary<int, int[]> { { 11, new[] { 101, 102, 105 } }, { 12, new[] { 103 } } };
 
 	//任务: 类型(0主线), 等级, 前置任务, 经验, 铜钱 (与 task 表一致)
 	private Dictionary<int, int[]> mTaskDefs = new Dictionary<int, int[]>
 	{
 		{ 1, new[] { 1, 1, 0, 80, 200 } }, { 2, new[] { 1, 1, 1, 200, 300 } }, { 3, new[] { 1, 2, 2, 300, 500 } }, { 4, new[] { 0, 2, 0, 150, 100 } },
+		{ 6, new[] { 1, 1, 0, 100, 100 } },
 	};
 
 	private bool HandleMap(Session s, int cmd, Req r)

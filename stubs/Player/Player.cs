@@ -24,10 +24,11 @@ public static class Player
 		}
 		Console.OutputEncoding = Encoding.UTF8;
 		TextReader input = script == null ? Console.In : new StreamReader(script);
-		//工作目录：本次运行的临时目录，里面有开发机的 F 盘（代码把日志写到 F:/asset.log）
+		//工作目录：本次运行的临时目录，像 PC 版的安装目录一样有 client.txt（设置），还有开发机的 F 盘（代码把日志写到 F:/asset.log）
 		string scratch = Path.Combine(Path.GetTempPath(), "player-" + Environment.ProcessId);
 		Directory.CreateDirectory(Path.Combine(scratch, "F:"));
 		data = Path.GetFullPath(data);
+		File.Copy(Path.Combine(data, "update", "client.txt"), Path.Combine(scratch, "client.txt"));
 		Directory.SetCurrentDirectory(scratch);
 		Setup(server, data, host, platform);
 		string line;

@@ -288,6 +288,22 @@ public static class SocketReceive
             case CommandID.BG_DJDL://融合大吉大利{获得经验}
                 BaGBagManager.getInstance().BaGuaDjDl(ReadInt(data, ref pos));
                 break;
+            case CommandID.BG_DIVINATION://卜卦师{userid,黄大仙,张天师,周文王,伏羲 是否在}
+                BaGManager.getInstance().BuGResult(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                break;
+            case CommandID.BG_ONEKEYCONTROL://一键卜卦{1一卦卜完 0全部卜完,每卦间隔毫秒}: 卜完前一卦一卦排队, 卜完后逐卦播放
+                if (ReadInt(data, ref pos) == 1 && MainClientUpdate.GetOneKeyBG())
+                {
+                    BaGManager.getInstance().SaveBuGuaMess(treaty, data);
+                    break;
+                }
+                MainClientUpdate.SetSatartOneKeyBG(false);
+                BaGManager.getInstance().SatartBuGTime(ReadInt(data, ref pos));
+                break;
+            case CommandID.BG_MOVE://问是否契合{类型,角色,目标位置,源位置,契合时的类型,提示}
+                BaGBagManager.getInstance().setInosculation(ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos), ReadInt(data, ref pos));
+                WarnInfoManager.getInstance().ShowWarnFram5(ReadString(data, ref pos), 21);
+                break;
             //道具: 背包、商店与回购、随机商店
             case CommandID.ROLE_BAGINFO://{背包容量,(位置,道具id,数量,强化等级)...}
                 BagManager.getInstance().bagCapaCity = ReadInt(data, ref pos);

@@ -65,4 +65,24 @@ public class BaGBagUpdate : AllWndEvent
     {
         BaGManager.getInstance().LoadGxdgWnd();
     }
+    //转到卜卦面板
+    private void GotoBg()
+    {
+        BaGManager.getInstance().LoadBgWnd();
+    }
+    //卜卦: 卜卦师(NPC/1~5)卜一卦, 一键卜卦(0)时回来的消息先排队, 再逐卦播放
+    private void BuGua(GameObject butobj)
+    {
+        if (BaGManager.getInstance().CheckTempIsFull())
+        {
+            return;
+        }
+        int type = 0;
+        if (!int.TryParse(butobj.name, out type))
+        {
+            MainClientUpdate.SetSatartOneKeyBG(true);
+            BaGManager.getInstance().bGCWndObj.transform.FindChild("StopPanel").gameObject.SetActive(true);
+        }
+        SocketSend.SendDataToServer("d%d", new object[] { 1538, type });
+    }
 }
