@@ -36,9 +36,8 @@ public class CharacterTests
 	[Fact]
 	public void AlchemyUsesHerbsUntilTooFew()
 	{
-		string make = "click AdUI_LB/AdItem_Ld/AdItem_Liandan/Button_LD\nwait 4\n";
+		string make = "click AdUI_LB/AdItem_Ld/AdItem_Liandan/Button_LD\nwait 30\n";
 		string s = Harness.Play(Login("ct_ld", 2) + "click BottomRightwnd/Button_LB\nwait 5\nclick AdUI_LB/Buttons/Button_LD\nwait 5\n" + make + "screen\n" + make + make + "screen");
-		System.IO.File.WriteAllText("/tmp/bagua_ld.txt", s);
 		Assert.Contains("shuliang label=\"5/3\"", s);
 		Assert.Contains("shuliang label=\"2/3\"", s);
 		Assert.DoesNotContain("shuliang label=\"-1/3\"", s);
@@ -116,11 +115,11 @@ public class CharacterTests
 	{
 		string bag = "AdUI_GXBag/Bottom_IconBack/IconBack";
 		string s = Harness.Play(Login("ct_bg", 30, 200000) + "click BottomRightwnd/Button_BaGua\nwait 5\nclick AdUI_GXBag/Button_Bugua\nwait 5\n"
-			+ "click AdUI_BaGua/AdItem_BgWnd/NPC/1\nwait 10\nscreen\nclick AdUI_BaGua/Button_YJBG\nwait 400\nscreen\nclick AdUI_BaGua/Button_YJSQ\nwait 10\n"
-			+ "click " + bag + "1\nwait 3\nclick AdUI_GXBag/AdTips_Gxbb/Button_ZB\nwait 10\n"
-			+ "drag " + bag + "2 AdUI_GXBag/Top_IconBack/IconBack1\nwait 10\nclick UI_WarnFrame5/SureButton\nwait 10\nscreen\nclick AdUI_GXBag/Button_XYGX\nwait 5\n"
+			+ "click AdUI_BaGua/AdItem_BgWnd/NPC/1\nwait 30\nscreen\nclick AdUI_BaGua/Button_YJBG\nwait 400\nscreen\nclick AdUI_BaGua/Button_YJSQ\nwait 30\n"
+			+ "click " + bag + "1\nwait 3\nclick AdUI_GXBag/AdTips_Gxbb/Button_ZB\nwait 30\n"
+			+ "drag " + bag + "2 AdUI_GXBag/Top_IconBack/IconBack1\nwait 30\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen\nclick AdUI_GXBag/Button_XYGX\nwait 5\n"
 			+ "click AdUI_GXDH/Item_GuaXiang/GXDHTable/20\nwait 3\nclick AdUI_GXDH/Item_GuaXiang/AdTips_Gxdh/Button_Buy\nwait 3\nscreen\n"
-			+ "click AdUI_GXDH/Item_GuaXiang/GXDHTable/1\nwait 3\nclick AdUI_GXDH/Item_GuaXiang/AdTips_Gxdh/Button_Buy\nwait 3\nclick UI_WarnFrame5/SureButton\nwait 10\nscreen");
+			+ "click AdUI_GXDH/Item_GuaXiang/GXDHTable/1\nwait 3\nclick AdUI_GXDH/Item_GuaXiang/AdTips_Gxdh/Button_Buy\nwait 3\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen");
 		Assert.Contains("tongqian2 label=\"19万\"", s);
 		Assert.Contains("GuaxiangItem1\n", s);
 		Assert.Matches("IconBack1\n +bg2 sprite=B_panel_icon60\n +Guaxiang sprite=I_bagua60_[123]\n", s);

@@ -10,7 +10,7 @@ public class Session
 	private World mWorld;
 	public Account mAccount;
 
-	public Session(Socket socket, World world) { mSocket = socket; mSocket.NoDelay = true; mWorld = world; }
+	public Session(Socket socket, World world) { mSocket = socket; mWorld = world; }
 
 	public void Run()
 	{

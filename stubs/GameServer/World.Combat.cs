@@ -680,7 +680,7 @@ public partial class World
 	//按组队阵型开战: 好友的主角和伙伴按好友的属性
 	private List<Unit> TeamUnits(List<KeyValuePair<int, Msg>> msgs, Role me, int type)
 	{
-		Role friend = FindRoleById(me.mTeamFriend);
+		Role friend = RoleOfId(me.mTeamFriend);
 		Fighters(me);
 		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Msg().Int(type)));
 		msgs.Add(Pair(CommandID.ROLE_BASEINFO, BaseInfo(me)));
@@ -733,12 +733,5 @@ public partial class World
 		Gain(s, 100, 200, g[4]);
 		s.Send(CommandID.XYCG_ENTER, new Msg().Str(Record(me.mCgDone, 1)));
 		s.Send(CommandID.XYCG_BUYXYL, new Msg().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
-	}
-
-	private Role FindRoleById(int id)
-	{
-		foreach (Account a in mAccounts.Values)
-			if (a.mRole != null && a.mRole.mId == id) return a.mRole;
-		return null;
 	}
 }

@@ -21,11 +21,9 @@ public class Guild
 
 	public void Log(int type, Role who, Role aim, int canshu)
 	{
-		mLogs.Add(new object[] { type, who.mName, aim == null ? string.Empty : aim.mName, canshu, Now });
+		mLogs.Add(new object[] { type, who.mName, aim == null ? string.Empty : aim.mName, canshu, World.Now() });
 	}
 
-	public static int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
-	public static int Today { get { return (Now + 8 * 3600) / 86400; } }
 }
 
 public partial class Role
@@ -96,7 +94,7 @@ public partial class World
 				s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
 				break;
 			}
-			a.mAsks[me] = me.mSeen = Guild.Now;
+			a.mAsks[me] = me.mSeen = World.Now();
 			s.Send(CommandID.UI_WARNINFO, new Msg().Str("已向" + a.mName + "发出申请"));
 			s.Send(cmd, BhRecord(new Msg(), a, me));
 			break;
@@ -205,7 +203,7 @@ public partial class World
 			type = r.Int();
 			int[] cost = { 10000, 20, 60 }, prestige = { 10, 80, 500 };
 			if (g == null || type < 0 || type > 2) break;
-			err = me.mSxDay == Guild.Today ? "今天已经上过香了" : (type == 0 ? me.mSilver : me.mGold) < cost[type] ? (type == 0 ? "铜钱不足，上香失败" : "元宝不足，上香失败") : null;
+			err = me.mSxDay == World.Today() ? "今天已经上过香了" : (type == 0 ? me.mSilver : me.mGold) < cost[type] ? (type == 0 ? "铜钱不足，上香失败" : "元宝不足，上香失败") : null;
 			if (err != null)
 			{
 				s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
@@ -213,13 +211,13 @@ public partial class World
 			}
 			if (type == 0) me.mSilver -= cost[type]; else me.mGold -= cost[type];
 			s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
-			me.mSxDay = Guild.Today;
+			me.mSxDay = World.Today();
 			me.mSxType = type;
 			me.mContri = prestige[type];
 			me.mSumCon += prestige[type];
 			g.mExp += prestige[type];
 			g.Log(1, me, null, prestige[type]);
-			g.mSxLogs.Insert(0, new object[] { me.mName, type, Guild.Now });
+			g.mSxLogs.Insert(0, new object[] { me.mName, type, World.Now() });
 			SendSx(s, g);
 			ToGuild(g, CommandID.BH_MEMBERLIST, Member(1, g, me));
 			ToGuild(g, CommandID.BH_DETAILS, Details(g));
@@ -275,8 +273,8 @@ public partial class World
 	//跑环: 今天第一次有人问起时重新开始
 	private void RwDay(Guild g)
 	{
-		if (g.mRwDay == Guild.Today) return;
-		g.mRwDay = Guild.Today;
+		if (g.mRwDay == World.Today()) return;
+		g.mRwDay = World.Today();
 		g.mRound = 0;
 		g.mRunner = g.mZhipai = null;
 		g.mFinish.Clear();
@@ -290,7 +288,7 @@ public partial class World
 		who.mTaskKill[BhTaskId] = 0;
 		if (SessionOf(who) != null) SessionOf(who).Send(CommandID.TASK_RECEIVE, new Msg().Int(BhTaskId).Int(1).Int(0));
 		foreach (Session o in GuildSessions(g)) SendRw(o, g);
-		ToGuild(g, CommandID.BH_MRRW_LOG, new Msg().Str(who.mName).Int(0).Int(0).Int(0).Str(who.mName).Int(BhTaskId).Int(g.mRound + 1).Int(Guild.Now));
+		ToGuild(g, CommandID.BH_MRRW_LOG, new Msg().Str(who.mName).Int(0).Int(0).Int(0).Str(who.mName).Int(BhTaskId).Int(g.mRound + 1).Int(World.Now()));
 	}
 
 	//跑环状态: {能否抢跑环, 第几环}, 跑完的人, 是否轮到自己指派
@@ -308,7 +306,7 @@ public partial class World
 	private void SendSx(Session s, Guild g)
 	{
 		Role me = s.mAccount.mRole;
-		bool today = me.mSxDay == Guild.Today;
+		bool today = me.mSxDay == World.Today();
 		s.Send(CommandID.BH_SHANGXIANG, new Msg().Int(today ? 1 : 0).Int(today && me.mSxType == 0 ? 1 : 0).Int(today && me.mSxType == 1 ? 1 : 0).Int(today && me.mSxType == 2 ? 1 : 0));
 		Msg logs = new Msg();
 		for (int i = 0; i < g.mSxLogs.Count && i < 3; i++) logs.Str((string)g.mSxLogs[i][0]).Int((int)g.mSxLogs[i][1]).Int((int)g.mSxLogs[i][2]);
@@ -361,8 +359,8 @@ public partial class World
 	//{userid,名字,性别,职业,等级,排名,今日贡献,总贡献,登录时间,申请时间}
 	private Msg MemberRecord(Msg msg, Role m, int asktime)
 	{
-		if (SessionOf(m) != null) m.mSeen = Guild.Now;
-		return msg.Int(m.mId).Str(m.mName).Int(m.mSex).Int(m.mSchool).Int(m.mGrade).Int(0).Int(m.mSxDay == Guild.Today ? m.mContri : 0)
+		if (SessionOf(m) != null) m.mSeen = World.Now();
+		return msg.Int(m.mId).Str(m.mName).Int(m.mSex).Int(m.mSchool).Int(m.mGrade).Int(0).Int(m.mSxDay == World.Today() ? m.mContri : 0)
 			.Int(m.mSumCon).Int(m.mSeen).Int(asktime);
 	}
 

@@ -260,7 +260,7 @@ public partial class World
 			return true;
 		case CommandID.RSHOP_UPDATE://0查询(每小时补货) 1刷宝(前3次免费，之后2^n元宝，每天10次)
 			{
-				int hour = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600);
+				int hour = Now() / 3600;
 				if (role.mRShop == null || role.mRShopHour != hour)
 				{
 					role.mRShop = new int[10];

@@ -226,9 +226,9 @@ public partial class World
 		}
 	}
 
-	private static int Today()
+	public static int Today()
 	{
-		return (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 8 * 3600) / 86400);
+		return (Now() + 8 * 3600) / 86400;
 	}
 
 	private static void Mark(List<int> ids, int id)

@@ -109,18 +109,6 @@ public partial class World
 		}
 	}
 
-	private static int Now()
-	{
-		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-	}
-
-	private Role RoleOfId(int id)
-	{
-		foreach (Account a in mAccounts.Values)
-			if (a.mRole != null && a.mRole.mId == id) return a.mRole;
-		return null;
-	}
-
 	//频道 1系统 2世界 4帮派 16私聊; 私聊对方不在线时留作离线消息
 	private void Chat(Session s, int channel, string name, string text)
 	{

@@ -49,6 +49,18 @@ public partial class World
 		return null;
 	}
 
+	public Role RoleOfId(int id)
+	{
+		foreach (Account a in mAccounts.Values)
+			if (a.mRole != null && a.mRole.mId == id) return a.mRole;
+		return null;
+	}
+
+	public static int Now()
+	{
+		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
 	//登录成功：没有角色的帐号先看开场、建角色；有角色的进地图
 	public void Enter(Session s)
 	{
@@ -58,7 +70,7 @@ public partial class World
 			s.Send(CommandID.LOGINGAME_PC, new Msg().Int(2));
 			return;
 		}
-		s.Send(CommandID.LOGINGAME_PC, new Msg().Int(1).Int(role.mId).Int((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+		s.Send(CommandID.LOGINGAME_PC, new Msg().Int(1).Int(role.mId).Int(Now()));
 		s.Send(CommandID.ROLE_BASEINFO, BaseInfo(role));
 		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(role.mGold).Int(role.mGift).Int(role.mSilver));
 		SendBag(s);
@@ -71,9 +83,17 @@ public partial class World
 		EnterMap(s, role.mMapId);
 	}
 
+	//下线：好友看到离线，同地图的人看到离开
 	public void Leave(Session s)
 	{
-		mSessions.Remove(s);
+		if (!mSessions.Remove(s)) return;
+		Role me = s.mAccount.mRole;
+		foreach (Session o in mSessions)
+		{
+			Role other = o.mAccount.mRole;
+			if (other.mFriends.ContainsKey(me.mId)) SendFriend(o, other, me);
+			if (other.mMapId == me.mMapId) o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(me.mId).Int(0).Int(me.mPosX).Int(me.mPosY));
+		}
 	}
 
 	//角色属性随等级算出
