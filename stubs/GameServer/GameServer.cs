@@ -70,11 +70,11 @@ public class GameServer
 }
 
 //消息体：int32 小端，字符串 UTF-8 以 0 结尾
-public class Msg
+public class Reply
 {
 	public List<byte> mData = new List<byte>();
-	public Msg Int(int v) { mData.AddRange(TypeConvert.getBytes(v, false)); return this; }
-	public Msg Str(string v) { mData.AddRange(Encoding.UTF8.GetBytes(v)); mData.Add(0); return this; }
+	public Reply Int(int v) { mData.AddRange(TypeConvert.getBytes(v, false)); return this; }
+	public Reply Str(string v) { mData.AddRange(Encoding.UTF8.GetBytes(v)); mData.Add(0); return this; }
 }
 
 //解读客户端发来的报文体

@@ -39,7 +39,7 @@ public class Session
 		mSocket.Close();
 	}
 
-	public void Send(int treaty, Msg m)
+	public void Send(int treaty, Reply m)
 	{
 		try { mSocket.Send(GameServer.Pack(treaty, m.mData.ToArray())); }
 		catch (SocketException) { }
@@ -51,7 +51,7 @@ public class Session
 		switch (cmd)
 		{
 		case CommandID.NEWLOGIN:
-			Send(cmd, new Msg().Int(mWorld.Register(r.Str(), r.Str()) ? 1 : 0));
+			Send(cmd, new Reply().Int(mWorld.Register(r.Str(), r.Str()) ? 1 : 0));
 			break;
 		case CommandID.LOGINGAME_PC:
 			r.Str();
@@ -63,7 +63,7 @@ public class Session
 			Login(mWorld.SdkLogin(token, uid));
 			break;
 		case CommandID.CHECKUSERNAME:
-			Send(cmd, new Msg().Int(mWorld.FindRole(r.Str()) == null ? 1 : 0));
+			Send(cmd, new Reply().Int(mWorld.FindRole(r.Str()) == null ? 1 : 0));
 			break;
 		default:
 			mWorld.Handle(this, cmd, r);
@@ -75,8 +75,8 @@ public class Session
 	{
 		if (acc == null)
 		{
-			Send(CommandID.UI_WARNINFO, new Msg().Str("帐号或密码错误"));
-			Send(CommandID.LOGINGAME_PC, new Msg().Int(0));
+			Send(CommandID.UI_WARNINFO, new Reply().Str("帐号或密码错误"));
+			Send(CommandID.LOGINGAME_PC, new Reply().Int(0));
 			return;
 		}
 		mAccount = acc;

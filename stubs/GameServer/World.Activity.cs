@@ -59,7 +59,7 @@ public partial class World
 			return true;
 		case CommandID.ACTIVITY_WXLB:
 			if (me.mWxlbNum > 0 && Gift(s, "温馨礼包", 0, 500001, 2)) me.mWxlbNum = 0;
-			s.Send(CommandID.ACTIVITY_WXLB, new Msg().Int(me.mWxlbNum));
+			s.Send(CommandID.ACTIVITY_WXLB, new Reply().Int(me.mWxlbNum));
 			return true;
 		case CommandID.ACTIVITY_DJS:
 			Mint(s, r.Int());
@@ -84,7 +84,7 @@ public partial class World
 					n26 += a.mRole.mGrade >= 26 ? 1 : 0;
 					n32 += a.mRole.mGrade >= 32 ? 1 : 0;
 				}
-			s.Send(CommandID.ACTIVITY_CJS, new Msg().Int(n26).Int(n32));
+			s.Send(CommandID.ACTIVITY_CJS, new Reply().Int(n26).Int(n32));
 			return true;
 		case CommandID.ACTIVITY_JBP:
 			Jubao(s);
@@ -127,16 +127,16 @@ public partial class World
 		Role me = s.mAccount.mRole;
 		int now = Now();
 		if (me.mSignDay < Today() - 1 || me.mSignNum == 7 && me.mSignDay != Today()) me.mSignNum = 0;
-		s.Send(CommandID.ACTIVITY_SIGNIN, new Msg().Int(me.mSignDay == Today() ? 1 : 0).Int(me.mSignNum));
-		s.Send(CommandID.NOVICE_GIFT, new Msg().Int(me.mNoviceGot ? 0 : 1));
-		s.Send(CommandID.ACTIVITY_ZXLB, new Msg().Int(me.mZxlbId).Int(Math.Max(0, me.mZxlbTime - now)));
-		s.Send(CommandID.ACTIVITY_WXLB, new Msg().Int(me.mWxlbNum));
-		s.Send(CommandID.ACTIVITY_DJS, new Msg().Int(Daily(ref me.mDjsDay, ref me.mDjsNum)));
+		s.Send(CommandID.ACTIVITY_SIGNIN, new Reply().Int(me.mSignDay == Today() ? 1 : 0).Int(me.mSignNum));
+		s.Send(CommandID.NOVICE_GIFT, new Reply().Int(me.mNoviceGot ? 0 : 1));
+		s.Send(CommandID.ACTIVITY_ZXLB, new Reply().Int(me.mZxlbId).Int(Math.Max(0, me.mZxlbTime - now)));
+		s.Send(CommandID.ACTIVITY_WXLB, new Reply().Int(me.mWxlbNum));
+		s.Send(CommandID.ACTIVITY_DJS, new Reply().Int(Daily(ref me.mDjsDay, ref me.mDjsNum)));
 		SendKuang(s, 0, 1, 2, 3, 4, 5, 6, 7, 8);
-		s.Send(CommandID.ACTIVITY_BUY_TILI, new Msg().Int(Daily(ref me.mTiliDay, ref me.mTiliNum)));
-		s.Send(CommandID.VIPGOLD, new Msg().Int(me.mPaid));
+		s.Send(CommandID.ACTIVITY_BUY_TILI, new Reply().Int(Daily(ref me.mTiliDay, ref me.mTiliNum)));
+		s.Send(CommandID.VIPGOLD, new Reply().Int(me.mPaid));
 		if (me.mJbpEnd == 0) me.mJbpEnd = now + 3 * 24 * 3600;
-		s.Send(CommandID.ACTIVITY_JBP, new Msg().Int(me.mJbpNum).Int(Math.Max(0, me.mJbpEnd - now)));
+		s.Send(CommandID.ACTIVITY_JBP, new Reply().Int(me.mJbpNum).Int(Math.Max(0, me.mJbpEnd - now)));
 		if (me.mPtyDay != Today() && !mPtyRooms.ContainsKey(me.mId))
 		{
 			me.mPtyDay = Today();
@@ -200,7 +200,7 @@ public partial class World
 			return;
 		me.mSignDay = Today();
 		me.mSignNum = day;
-		s.Send(CommandID.ACTIVITY_SIGNIN, new Msg().Int(1).Int(day));
+		s.Send(CommandID.ACTIVITY_SIGNIN, new Reply().Int(1).Int(day));
 	}
 
 	//在线礼包: 到时间才能领, 领完告诉下一个和还要等的秒数(0 表示领完了)
@@ -215,7 +215,7 @@ public partial class World
 		Gift(s, "在线礼包", sZxlbCopper[id - 1]);
 		me.mZxlbId = id < sZxlbWait.Length ? id + 1 : 0;
 		me.mZxlbTime = me.mZxlbId == 0 ? 0 : Now() + sZxlbWait[id];
-		s.Send(CommandID.ACTIVITY_ZXLB, new Msg().Int(me.mZxlbId).Int(me.mZxlbId == 0 ? 0 : sZxlbWait[id]));
+		s.Send(CommandID.ACTIVITY_ZXLB, new Reply().Int(me.mZxlbId).Int(me.mZxlbId == 0 ? 0 : sZxlbWait[id]));
 	}
 
 	//点金: 第 n 次的元宝价同客户端(前9次 2n, 30次内20, 50次内50, 100次内100, 以后200), 每次得 golden 表当前等级的铜钱
@@ -234,7 +234,7 @@ public partial class World
 		me.mSilver += times * GoldenCoin(me.mGrade);
 		me.mDjsNum += times;
 		SendMoney(s, me);
-		s.Send(CommandID.ACTIVITY_DJS, new Msg().Int(me.mDjsNum));
+		s.Send(CommandID.ACTIVITY_DJS, new Reply().Int(me.mDjsNum));
 	}
 
 	//golden 表: 每级点金的铜钱, 挖矿所得(铜、银、金矿)铜钱与经验
@@ -245,7 +245,7 @@ public partial class World
 	private void SendKuang(Session s, params int[] sorts)
 	{
 		Role me = s.mAccount.mRole;
-		Msg m = new Msg();
+		Reply m = new Reply();
 		foreach (int i in sorts)
 			m.Int(i).Int(me.mKuang[i]).Int(me.mKuangEnd[i]).Int(Daily(ref me.mKuangCdDay, ref me.mKuangCdNum));
 		s.Send(CommandID.ACTIVITY_WABAO_LEVEL, m);
@@ -333,8 +333,8 @@ public partial class World
 		me.mPhy = Math.Min(MaxPhy, me.mPhy + 100);
 		me.mTiliNum = t;
 		SendMoney(s, me);
-		s.Send(CommandID.ROLE_PHYSICALLEN, new Msg().Int(me.mPhy));
-		s.Send(CommandID.ACTIVITY_BUY_TILI, new Msg().Int(t));
+		s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
+		s.Send(CommandID.ACTIVITY_BUY_TILI, new Reply().Int(t));
 	}
 
 	//聚宝盆: 扔进元宝, 得双倍礼金, 共5次, 财神离开后不能再聚
@@ -353,7 +353,7 @@ public partial class World
 		me.mJbpNum++;
 		SendMoney(s, me);
 		Warn(s, "聚宝成功, 获得礼金" + cost * 2);
-		s.Send(CommandID.ACTIVITY_JBP, new Msg().Int(me.mJbpNum).Int(Math.Max(0, me.mJbpEnd - Now())));
+		s.Send(CommandID.ACTIVITY_JBP, new Reply().Int(me.mJbpNum).Int(Math.Max(0, me.mJbpEnd - Now())));
 	}
 
 	//激活码: 有效且没人用过的得元宝
@@ -374,9 +374,9 @@ public partial class World
 
 	/*******************************蟠桃园**********************************/
 	//房间信息{类型2,房间号,房主名,创建时间,开始时间,活动时长,人数,状态}
-	private Msg PtyInfoMsg(PtyRoom room)
+	private Reply PtyInfoMsg(PtyRoom room)
 	{
-		return new Msg().Int(2).Int(room.mId).Str(room.mName).Int(room.mCreate).Int(room.mStart).Int(90 + 30 * room.mMembers.Count).Int(room.mMembers.Count).Int(room.mState);
+		return new Reply().Int(2).Int(room.mId).Str(room.mName).Int(room.mCreate).Int(room.mStart).Int(90 + 30 * room.mMembers.Count).Int(room.mMembers.Count).Int(room.mState);
 	}
 
 	//to 为空时发给所有人
@@ -387,7 +387,7 @@ public partial class World
 				o.Send(CommandID.XYHD_ROOMSTATE, PtyInfoMsg(room));
 	}
 
-	private void PtySend(PtyRoom room, int treaty, Msg m)
+	private void PtySend(PtyRoom room, int treaty, Reply m)
 	{
 		foreach (Session o in mSessions)
 			if (room.mMembers.Contains(o.mAccount.mRole.mId))
@@ -407,14 +407,14 @@ public partial class World
 		foreach (int id in room.mMembers)
 		{
 			s.Send(CommandID.ROLE_BASEINFO, BaseInfo(RoleOfId(id)));
-			s.Send(CommandID.XYHD_INROOM, new Msg().Int(id).Int(2).Int(roomid).Int(room.mMembers.IndexOf(id)));
+			s.Send(CommandID.XYHD_INROOM, new Reply().Int(id).Int(2).Int(roomid).Int(room.mMembers.IndexOf(id)));
 		}
 		room.mMembers.Add(me.mId);
 		PtyInfo(room, null);
 		foreach (Session o in mSessions)
 			if (o != s && room.mMembers.Contains(o.mAccount.mRole.mId))
 				o.Send(CommandID.ROLE_BASEINFO, BaseInfo(me));
-		PtySend(room, CommandID.XYHD_INROOM, new Msg().Int(me.mId).Int(2).Int(roomid).Int(room.mMembers.Count - 1));
+		PtySend(room, CommandID.XYHD_INROOM, new Reply().Int(me.mId).Int(2).Int(roomid).Int(room.mMembers.Count - 1));
 	}
 
 	//房主开始: 5个位置各长出一个桃, 到时活动结束
@@ -442,7 +442,7 @@ public partial class World
 	private void PtyGrow(PtyRoom room, int pos)
 	{
 		room.mPeach[pos] = true;
-		PtySend(room, CommandID.XYHD_PTCTREATE, new Msg().Int(2).Int(room.mId).Int(pos).Int(3));
+		PtySend(room, CommandID.XYHD_PTCTREATE, new Reply().Int(2).Int(room.mId).Int(pos).Int(3));
 	}
 
 	//走到长好的桃下就摘到: 轮流得铜钱、经验、声望、蛀虫(停5秒)、体力, 桃再长出来
@@ -452,7 +452,7 @@ public partial class World
 		PtyRoom room;
 		if (!mPtyRooms.TryGetValue(roomid, out room) || !room.mMembers.Contains(me.mId))
 			return;
-		PtySend(room, CommandID.XYHD_MOVEROOM, new Msg().Int(me.mId).Int(2).Int(roomid).Int(pos));
+		PtySend(room, CommandID.XYHD_MOVEROOM, new Reply().Int(me.mId).Int(2).Int(roomid).Int(pos));
 		if (room.mState != 1 || pos >= 5 || !room.mPeach[pos])
 			return;
 		room.mPeach[pos] = false;
@@ -460,8 +460,8 @@ public partial class World
 		int[] reward = { kind == 0 ? 500 : 0, kind == 2 ? 10 : 0, kind == 1 ? 100 : 0, kind == 3 ? 1 : 0, 0, kind == 4 ? 5 : 0 };
 		me.mSilver += reward[0];
 		me.mPhy = Math.Min(MaxPhy, me.mPhy + reward[5]);
-		PtySend(room, CommandID.XYHD_PTDROPUP, new Msg().Int(2).Int(roomid).Int(pos).Int(kind == 3 ? 3 : 1));
-		Msg m = new Msg().Int(me.mId).Int(2).Int(roomid).Int(pos);
+		PtySend(room, CommandID.XYHD_PTDROPUP, new Reply().Int(2).Int(roomid).Int(pos).Int(kind == 3 ? 3 : 1));
+		Reply m = new Reply().Int(me.mId).Int(2).Int(roomid).Int(pos);
 		foreach (int v in reward) m.Int(v);
 		PtySend(room, CommandID.XYHD_PTREWARD, m);
 		if (reward[2] > 0) AddExp(s, reward[2]);
@@ -475,7 +475,7 @@ public partial class World
 		PtyRoom room;
 		if (!mPtyRooms.TryGetValue(roomid, out room) || !room.mMembers.Contains(me.mId))
 			return;
-		PtySend(room, CommandID.XYHD_OUTROOM, new Msg().Int(me.mId).Int(2).Int(roomid));
+		PtySend(room, CommandID.XYHD_OUTROOM, new Reply().Int(me.mId).Int(2).Int(roomid));
 		room.mMembers.Remove(me.mId);
 		if (room.mState == 0)
 			PtyInfo(room, null);

@@ -119,8 +119,8 @@ public partial class World
 				return true;
 			}
 			while (BuGua(s, me, Array.LastIndexOf(me.mBgNpc, true)))
-				s.Send(CommandID.BG_ONEKEYCONTROL, new Msg().Int(1).Int(300));
-			s.Send(CommandID.BG_ONEKEYCONTROL, new Msg().Int(0).Int(300));
+				s.Send(CommandID.BG_ONEKEYCONTROL, new Reply().Int(1).Int(300));
+			s.Send(CommandID.BG_ONEKEYCONTROL, new Reply().Int(0).Int(300));
 			return true;
 		case CommandID.BG_EXCHANGE:
 			id = r.Int();
@@ -202,7 +202,7 @@ public partial class World
 
 	private void SendMoney(Session s, Role r)
 	{
-		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(r.mGold).Int(r.mGift).Int(r.mSilver));
+		s.Send(CommandID.ROLE_MONYINFO, new Reply().Int(r.mGold).Int(r.mGift).Int(r.mSilver));
 	}
 
 	private bool Pay(Session s, Role r, int copper, int yuanbao)
@@ -232,7 +232,7 @@ public partial class World
 		int[] e = new int[5];
 		for (int pos = 1; pos < 7; pos++)
 			for (int i = 0; i < 5; i++) e[i] += EquipValue(f, pos, i);
-		Msg m = new Msg().Int(r.mId).Int(f.mId).Int(f.mState).Int(g).Int(0).Int(g * 100).Int(a[0]).Int(a[1]).Int(a[2]).Int(a[3]);
+		Reply m = new Reply().Int(r.mId).Int(f.mId).Int(f.mState).Int(g).Int(0).Int(g * 100).Int(a[0]).Int(a[1]).Int(a[2]).Int(a[3]);
 		m.Int(a[3] * 10 + e[0]).Int(a[0] * 2 + e[1]).Int(a[3] + e[2]).Int(a[1] * 2 + e[3]).Int(a[1] + e[4]);
 		for (int i = 0; i < 8; i++) m.Int(a[2]);
 		s.Send(CommandID.ROLE_PARNERMESS, m.Int(a[0] + a[1] + a[2] + a[3] + e[0] / 10 + e[1] + e[2] + e[3] + e[4]));
@@ -247,7 +247,7 @@ public partial class World
 	//{角色id,伙伴id(主角0),部位,装备id(0为卸下),强化等级,需求等级,生命,4项攻防,8项等级}
 	private void SendEquip(Session s, Role r, Fighter f, int pos)
 	{
-		Msg m = new Msg().Int(r.mId).Int(f.mId == 999 ? 0 : f.mId).Int(pos).Int(f.mEquip[pos]).Int(f.mQh[pos]).Int(1);
+		Reply m = new Reply().Int(r.mId).Int(f.mId == 999 ? 0 : f.mId).Int(pos).Int(f.mEquip[pos]).Int(f.mQh[pos]).Int(1);
 		for (int i = 0; i < 5; i++) m.Int(EquipValue(f, pos, i));
 		for (int i = 0; i < 8; i++) m.Int(0);
 		s.Send(CommandID.EQUIPMENT_INFO, m);
@@ -255,19 +255,19 @@ public partial class World
 
 	private void SendLineup(Session s, Role r)
 	{
-		Msg m = new Msg().Int(r.mId);
+		Reply m = new Reply().Int(r.mId);
 		foreach (int id in r.mLineup) m.Int(id);
 		s.Send(CommandID.FIGHT_LIENUPMESS, m);
 	}
 
 	private void SendSt(Session s, Role r, Fighter f)
 	{
-		s.Send(CommandID.DUPLICATE_MAGICALPOWER, new Msg().Int(r.mId).Int(f.mId).Int(f.mSt[0]).Int(f.mSt[1]).Int(f.mSt[2]));
+		s.Send(CommandID.DUPLICATE_MAGICALPOWER, new Reply().Int(r.mId).Int(f.mId).Int(f.mSt[0]).Int(f.mSt[1]).Int(f.mSt[2]));
 	}
 
 	private void SendPy(Session s, Role r, Fighter f, int cmd, int[] v)
 	{
-		s.Send(cmd, new Msg().Int(r.mId).Int(f.mId).Int(v[0]).Int(v[1]).Int(v[2]).Int(v[3]));
+		s.Send(cmd, new Reply().Int(r.mId).Int(f.mId).Int(v[0]).Int(v[1]).Int(v[2]).Int(v[3]));
 	}
 
 	//已学配方, 十六进制位串, 高位在前
@@ -280,7 +280,7 @@ public partial class World
 			for (int k = 0; k < 8; k++) b = b * 2 + (r.mScJn[i + k] ? 1 : 0);
 			hex.Append(b.ToString("X2"));
 		}
-		s.Send(CommandID.ITEM_CSJN, new Msg().Str(hex.ToString()));
+		s.Send(CommandID.ITEM_CSJN, new Reply().Str(hex.ToString()));
 	}
 
 	//强化: 等级低于主角等级, 花费 武器100 其它80 铜钱 x 新等级 (同 equip_intensify 表)
@@ -297,7 +297,7 @@ public partial class World
 		f.mQh[pos] = grade;
 		SendEquip(s, me, f, pos);
 		if (f.mId != 999) SendFighter(s, me, f);
-		s.Send(CommandID.EQUIP_INTENSIFY, new Msg().Int(0));
+		s.Send(CommandID.EQUIP_INTENSIFY, new Reply().Int(0));
 	}
 
 	//从背包取出某种材料, 最多 num 个
@@ -385,7 +385,7 @@ public partial class World
 		if (!PayMaterials(s, me, sMedicines[id], 0, yuanbao == 1)) return;
 		AddItem(me, id, 1, 0, changed);
 		SendBagPos(s, changed.ToArray());
-		s.Send(CommandID.LD_MAKE, new Msg().Int(id));
+		s.Send(CommandID.LD_MAKE, new Reply().Int(id));
 	}
 
 	//服食丹药: 400001 起, 力量 灵力 身法 体质各7级
@@ -396,7 +396,7 @@ public partial class World
 		if (id < 400001 || id > 400028 || f == null) return;
 		int type = (id - 400001) / 7;
 		f.mDy[type, (id - 400001) % 7]++;
-		Msg m = new Msg().Int(me.mId).Int(f.mId).Int(type);
+		Reply m = new Reply().Int(me.mId).Int(f.mId).Int(type);
 		for (int k = 0; k < 9; k++) m.Int(k < 7 ? f.mDy[type, k] : 0);
 		s.Send(CommandID.ITEM_DYLOG, m);
 		if (f.mId != 999) SendFighter(s, me, f);
@@ -453,13 +453,13 @@ public partial class World
 	//八卦: postype 3暂存区 4背包 5主角装备 >100伙伴装备
 	private void SendBg(Session s, Role r, int postype, int pos, int id, int exp)
 	{
-		s.Send(CommandID.BG_INFO, new Msg().Int(r.mId).Int(postype).Int(pos).Int(id).Int(exp));
+		s.Send(CommandID.BG_INFO, new Reply().Int(r.mId).Int(postype).Int(pos).Int(id).Int(exp));
 	}
 
 	//{背包容量, 灵爻}
 	private void SendBgState(Session s, Role r)
 	{
-		s.Send(CommandID.BG_LY, new Msg().Int(r.mBgCapacity).Int(r.mLingYao));
+		s.Send(CommandID.BG_LY, new Reply().Int(r.mBgCapacity).Int(r.mLingYao));
 	}
 
 	private int BgFree(Role r)
@@ -512,7 +512,7 @@ public partial class World
 	//{userid, 黄大仙, 张天师, 周文王, 伏羲 是否在}
 	private void SendBuG(Session s, Role r)
 	{
-		Msg m = new Msg().Int(r.mId);
+		Reply m = new Reply().Int(r.mId);
 		for (int i = 2; i < 6; i++) m.Int(r.mBgNpc[i] ? 1 : 0);
 		s.Send(CommandID.BG_DIVINATION, m);
 	}
@@ -567,7 +567,7 @@ public partial class World
 			if (exp == 0) return;
 			if (new Random().Next(5) == 0)
 			{
-				s.Send(CommandID.BG_DJDL, new Msg().Int(exp));
+				s.Send(CommandID.BG_DJDL, new Reply().Int(exp));
 				exp *= 2;
 			}
 			BgPut(s, r, first, r.mBgBag[first], r.mBgBagExp[first] + exp);
@@ -589,7 +589,7 @@ public partial class World
 			if (type > 9 && !both) return;
 			if (type < 10 && both)//两边都有卦象: 先问是否契合, 确定后按 type+2 发回
 			{
-				s.Send(CommandID.BG_MOVE, new Msg().Int(type).Int(a).Int(c).Int(b).Int(type + 2).Str("两个卦象将契合为一个, 经验相加, 确定契合?"));
+				s.Send(CommandID.BG_MOVE, new Reply().Int(type).Int(a).Int(c).Int(b).Int(type + 2).Str("两个卦象将契合为一个, 经验相加, 确定契合?"));
 				return;
 			}
 			if (type == 10)

@@ -46,7 +46,7 @@ public partial class World
 	};
 
 	private List<Role> mArena;//竞技场排名(第一名在前)
-	private List<List<KeyValuePair<int, Msg>>> mFightLogs = new List<List<KeyValuePair<int, Msg>>>();//竞技场战报, 下标即流水号
+	private List<List<KeyValuePair<int, Reply>>> mFightLogs = new List<List<KeyValuePair<int, Reply>>>();//竞技场战报, 下标即流水号
 	private Dictionary<int, int> mBossHp = new Dictionary<int, int> { { 9001, BossMaxHp }, { 9002, BossMaxHp } };
 	private Dictionary<int, Dictionary<Role, int>> mBossHarm = new Dictionary<int, Dictionary<Role, int>>
 	{
@@ -101,18 +101,18 @@ public partial class World
 			if (left > 0 && Pay(s, me, 0, (left + 59) / 60))
 			{
 				me.mJjcCool = 0;
-				s.Send(CommandID.JJC_FAILCOLDTIME, new Msg().Int(0));
+				s.Send(CommandID.JJC_FAILCOLDTIME, new Reply().Int(0));
 			}
 			return true;
 		case CommandID.FIGHT_PLAYBACK:
 			r.Int();
 			int serial = r.Int();
 			if (serial >= 0 && serial < mFightLogs.Count)
-				foreach (KeyValuePair<int, Msg> m in mFightLogs[serial]) s.Send(m.Key, m.Value);
+				foreach (KeyValuePair<int, Reply> m in mFightLogs[serial]) s.Send(m.Key, m.Value);
 			return true;
 		case CommandID.WBOSS_GUWU:
 			if (r.Int() == 0 || Pay(s, me, 0, 20))
-				s.Send(CommandID.WBOSS_GUWU, new Msg().Int(++me.mGuwu));
+				s.Send(CommandID.WBOSS_GUWU, new Reply().Int(++me.mGuwu));
 			return true;
 		case CommandID.PROTOCOL_GT_START:
 			TrialFight(s, r.Int());
@@ -148,7 +148,7 @@ public partial class World
 			{
 				me.mXylBuy++;
 				me.mXyl++;
-				s.Send(CommandID.XYCG_BUYXYL, new Msg().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
+				s.Send(CommandID.XYCG_BUYXYL, new Reply().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
 			}
 			return true;
 		default:
@@ -160,14 +160,14 @@ public partial class World
 	public void EnterCombat(Session s)
 	{
 		Role me = s.mAccount.mRole;
-		s.Send(CommandID.ROLE_PHYSICALLEN, new Msg().Int(me.mPhy));
-		s.Send(CommandID.FIGHT_COPYRECORD, new Msg().Str(Record(me.mDupDone, 16)));
+		s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
+		s.Send(CommandID.FIGHT_COPYRECORD, new Reply().Str(Record(me.mDupDone, 16)));
 		SendEliteRecord(s);
 		foreach (int boss in mBossHp.Keys)
-			s.Send(CommandID.WBOSS_STATE, new Msg().Int(boss).Int(mBossHp[boss] > 0 ? 2 : 3));
+			s.Send(CommandID.WBOSS_STATE, new Reply().Int(boss).Int(mBossHp[boss] > 0 ? 2 : 3));
 		SendTrial(s);
-		s.Send(CommandID.XYCG_ENTER, new Msg().Str(Record(me.mCgDone, 1)));
-		s.Send(CommandID.XYCG_BUYXYL, new Msg().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
+		s.Send(CommandID.XYCG_ENTER, new Reply().Str(Record(me.mCgDone, 1)));
+		s.Send(CommandID.XYCG_BUYXYL, new Reply().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
 	}
 
 	/*******************************副本**********************************/
@@ -189,7 +189,7 @@ public partial class World
 		if (d[0] != 9)
 		{
 			me.mPhy -= 10;
-			s.Send(CommandID.ROLE_PHYSICALLEN, new Msg().Int(me.mPhy));
+			s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
 		}
 		me.mDupFrom = me.mMapId;
 		me.mDupId = id;
@@ -198,11 +198,11 @@ public partial class World
 		me.mTeamNext = false;
 		if (me.mDupTeamed) me.mFriends[me.mTeamFriend].mHelpNum--;
 		s.Send(CommandID.FIGHT_MONSTERMESS, DupMonsters(id));
-		s.Send(CommandID.FIGHT_UPDATECOPY, new Msg().Int(me.mId).Int(1).Int(id).Int(d[6]).Int(d[7]).Int(d[8]));
+		s.Send(CommandID.FIGHT_UPDATECOPY, new Reply().Int(me.mId).Int(1).Int(id).Int(d[6]).Int(d[7]).Int(d[8]));
 		if (d[0] == 9)
 		{
-			s.Send(CommandID.WBOSS_GUWU, new Msg().Int(me.mGuwu));
-			s.Send(CommandID.WBOSS_CDTIME, new Msg().Int(Math.Max(0, me.mBossCd - Now())).Int(me.mBossCdUse));
+			s.Send(CommandID.WBOSS_GUWU, new Reply().Int(me.mGuwu));
+			s.Send(CommandID.WBOSS_CDTIME, new Reply().Int(Math.Max(0, me.mBossCd - Now())).Int(me.mBossCdUse));
 			s.Send(CommandID.WBOSS_HPINFO, BossInfo(me, d[6], 0));
 		}
 		me.mMapId = id;
@@ -221,9 +221,9 @@ public partial class World
 	}
 
 	//副本三队怪, 每队 9 个位置
-	private Msg DupMonsters(int id)
+	private Reply DupMonsters(int id)
 	{
-		Msg m = new Msg();
+		Reply m = new Reply();
 		for (int t = 6; t < 9; t++)
 			for (int i = 0; i < 9; i++)
 				m.Int(sDups[id][t] == 0 ? 0 : sMonsterTeams[sDups[id][t]][i]);
@@ -237,7 +237,7 @@ public partial class World
 		int[] d = sDups[me.mDupId];
 		int team = me.mDupTeam;
 		if (team > 2 || d[6 + team] == 0) return;
-		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
+		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
 		List<Unit> units = me.mDupTeamed ? TeamUnits(msgs, me, team) : Prepare(msgs, me, team);
 		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, DupMonsters(me.mDupId)));
 		AddMonsters(units, sMonsterTeams[d[6 + team]], 100);
@@ -260,7 +260,7 @@ public partial class World
 		if (clear)
 		{
 			Gain(s, d[3], d[4], d[5]);
-			s.Send(CommandID.FIGHT_COPYRECORD, new Msg().Str(Record(me.mDupDone, 16)));
+			s.Send(CommandID.FIGHT_COPYRECORD, new Reply().Str(Record(me.mDupDone, 16)));
 			SendEliteRecord(s);
 		}
 	}
@@ -281,7 +281,7 @@ public partial class World
 			return;
 		}
 		me.mPhy -= 10;
-		s.Send(CommandID.ROLE_PHYSICALLEN, new Msg().Int(me.mPhy));
+		s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
 		for (int t = 0; t < 3 && d[6 + t] != 0; t++)
 		{
 			s.Send(CommandID.FIGHT_REWARD, Reward(me, t + 1, d[3] / 3, d[4] / 3, 0, 0).Value);
@@ -309,30 +309,30 @@ public partial class World
 
 	private void SendEliteRecord(Session s)
 	{
-		s.Send(CommandID.ELITDUPLICATE_RECORD, new Msg().Str(Record(EliteDone(s.mAccount.mRole), 16)));
+		s.Send(CommandID.ELITDUPLICATE_RECORD, new Reply().Str(Record(EliteDone(s.mAccount.mRole), 16)));
 	}
 
 	/*******************************战斗**********************************/
-	private static KeyValuePair<int, Msg> Pair(int treaty, Msg m)
+	private static KeyValuePair<int, Reply> Pair(int treaty, Reply m)
 	{
-		return new KeyValuePair<int, Msg>(treaty, m);
+		return new KeyValuePair<int, Reply>(treaty, m);
 	}
 
 	//开战: 准备, 自己的数据与阵型; 返回我方各位置
-	private List<Unit> Prepare(List<KeyValuePair<int, Msg>> msgs, Role me, int type)
+	private List<Unit> Prepare(List<KeyValuePair<int, Reply>> msgs, Role me, int type)
 	{
-		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Msg().Int(type)));
+		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Reply().Int(type)));
 		List<Unit> units = new List<Unit>();
 		AddRole(msgs, units, me, 0);
 		return units;
 	}
 
 	//一个角色的数据、阵型, 以及他阵上的主角和伙伴
-	private void AddRole(List<KeyValuePair<int, Msg>> msgs, List<Unit> units, Role r, int side)
+	private void AddRole(List<KeyValuePair<int, Reply>> msgs, List<Unit> units, Role r, int side)
 	{
 		Fighters(r);
 		msgs.Add(Pair(CommandID.ROLE_BASEINFO, BaseInfo(r)));
-		Msg line = new Msg().Int(r.mId);
+		Reply line = new Reply().Int(r.mId);
 		for (int pos = 0; pos < 9; pos++)
 		{
 			line.Int(r.mLineup[pos]);
@@ -381,21 +381,21 @@ public partial class World
 
 	//双方按位置轮流出手, 打对方最前面活着的; 伤害 攻击-防御/2, 每六次一暴击(1.5倍, 结果4);
 	//出手加怒气25、挨打加10, 满100放神通(伤害1.5倍); 一方全倒或回合用完为止. 返回我方是否胜利, hurt 为我方造成的伤害
-	private bool Battle(List<KeyValuePair<int, Msg>> msgs, List<Unit> units, int team, int rounds, Role me, out int hurt)
+	private bool Battle(List<KeyValuePair<int, Reply>> msgs, List<Unit> units, int team, int rounds, Role me, out int hurt)
 	{
 		foreach (Unit u in units)
 		{
-			msgs.Add(Pair(CommandID.FIGHT_ANGERANDLIFT, new Msg().Int(u.mSide).Int(u.mPos).Int(u.mLife).Int(u.mAnger)));
+			msgs.Add(Pair(CommandID.FIGHT_ANGERANDLIFT, new Reply().Int(u.mSide).Int(u.mPos).Int(u.mLife).Int(u.mAnger)));
 			if (u.mLife < u.mMaxLife)
-				msgs.Add(Pair(CommandID.FIGHT_UPDATELIFE, new Msg().Int(u.mSide).Int(u.mPos).Int(u.mMaxLife).Int(u.mLife)));
+				msgs.Add(Pair(CommandID.FIGHT_UPDATELIFE, new Reply().Int(u.mSide).Int(u.mPos).Int(u.mMaxLife).Int(u.mLife)));
 		}
-		msgs.Add(Pair(CommandID.FIGHT_START, new Msg().Int(team)));
+		msgs.Add(Pair(CommandID.FIGHT_START, new Reply().Int(team)));
 		units.Sort((a, b) => a.mPos * 2 + a.mSide - b.mPos * 2 - b.mSide);
 		hurt = 0;
 		int acts = me.mFights++;
 		for (int round = 1; round <= rounds && Alive(units, 0) && Alive(units, 1); round++)
 		{
-			msgs.Add(Pair(CommandID.FIGHT_HUIHSHOW, new Msg().Int(round)));
+			msgs.Add(Pair(CommandID.FIGHT_HUIHSHOW, new Reply().Int(round)));
 			foreach (Unit u in units)
 			{
 				Unit aim = units.Find(t => t.mSide != u.mSide && t.mLife > 0);
@@ -403,7 +403,7 @@ public partial class World
 				int dmg = Math.Max(1, u.mAttack - aim.mDefense / 2), result = 0;
 				if (u.mAnger >= 100 && u.mSkill != 0)
 				{
-					msgs.Add(Pair(CommandID.FIGHT_SKILL, new Msg().Int(u.mSide).Int(u.mPos).Int(u.mSkill).Int(1)));
+					msgs.Add(Pair(CommandID.FIGHT_SKILL, new Reply().Int(u.mSide).Int(u.mPos).Int(u.mSkill).Int(1)));
 					dmg = dmg * 3 / 2;
 					u.mAnger -= 100;
 				}
@@ -417,9 +417,9 @@ public partial class World
 				if (u.mSide == 0) hurt += dmg;
 				u.mAnger += 25;
 				aim.mAnger += 10;
-				msgs.Add(Pair(CommandID.FIGHT_ANIMATION, new Msg().Int(u.mSide).Int(aim.mSide).Int(u.mPos).Int(aim.mPos).Int(result).Int(0).Int(dmg).Int(0)));
-				msgs.Add(Pair(CommandID.FIGHT_UPDATELIFE, new Msg().Int(aim.mSide).Int(aim.mPos).Int(aim.mMaxLife).Int(aim.mLife)));
-				msgs.Add(Pair(CommandID.FIGHT_UPDATEANGER, new Msg().Int(u.mSide).Int(u.mPos).Int(u.mAnger)));
+				msgs.Add(Pair(CommandID.FIGHT_ANIMATION, new Reply().Int(u.mSide).Int(aim.mSide).Int(u.mPos).Int(aim.mPos).Int(result).Int(0).Int(dmg).Int(0)));
+				msgs.Add(Pair(CommandID.FIGHT_UPDATELIFE, new Reply().Int(aim.mSide).Int(aim.mPos).Int(aim.mMaxLife).Int(aim.mLife)));
+				msgs.Add(Pair(CommandID.FIGHT_UPDATEANGER, new Reply().Int(u.mSide).Int(u.mPos).Int(u.mAnger)));
 			}
 		}
 		return !Alive(units, 1);
@@ -431,18 +431,18 @@ public partial class World
 	}
 
 	//{角色id,类型(1~3第几队 4通关),经验,元宝,铜钱,声望,阅历,5×(道具,数量)}
-	private static KeyValuePair<int, Msg> Reward(Role me, int type, int exp, int copper, int prestige, int item)
+	private static KeyValuePair<int, Reply> Reward(Role me, int type, int exp, int copper, int prestige, int item)
 	{
-		Msg m = new Msg().Int(me.mId).Int(type).Int(exp).Int(0).Int(copper).Int(prestige).Int(0).Int(item).Int(item == 0 ? 0 : 1);
+		Reply m = new Reply().Int(me.mId).Int(type).Int(exp).Int(0).Int(copper).Int(prestige).Int(0).Int(item).Int(item == 0 ? 0 : 1);
 		for (int i = 0; i < 8; i++) m.Int(0);
 		return Pair(CommandID.FIGHT_REWARD, m);
 	}
 
 	//战斗结束: 结果, 整场发出
-	private static void Over(Session s, List<KeyValuePair<int, Msg>> msgs, bool win)
+	private static void Over(Session s, List<KeyValuePair<int, Reply>> msgs, bool win)
 	{
-		msgs.Add(Pair(CommandID.FIGHT_OVER, new Msg().Int(win ? 1 : 0).Int(0)));
-		foreach (KeyValuePair<int, Msg> m in msgs) s.Send(m.Key, m.Value);
+		msgs.Add(Pair(CommandID.FIGHT_OVER, new Reply().Int(win ? 1 : 0).Int(0)));
+		foreach (KeyValuePair<int, Reply> m in msgs) s.Send(m.Key, m.Value);
 	}
 
 	//得到奖励: 经验, 铜钱, 道具
@@ -485,18 +485,18 @@ public partial class World
 	{
 		Role me = s.mAccount.mRole;
 		int rank = ArenaRank(me);
-		s.Send(CommandID.JJC_MYSELFINFO, new Msg().Int(rank).Int(me.mJjcTimes));
+		s.Send(CommandID.JJC_MYSELFINFO, new Reply().Int(rank).Int(me.mJjcTimes));
 		for (int i = Math.Max(0, rank - 6); i < rank - 1; i++)
 			s.Send(CommandID.JJC_RANKINGINFO, ArenaRole(mArena[i], i + 1));
 		for (int i = 0; heroes && i < 5 && i < mArena.Count; i++)
 			s.Send(CommandID.JJC_HERORS, ArenaRole(mArena[i], i + 1));
-		if (me.mJjcCool > Now()) s.Send(CommandID.JJC_FAILCOLDTIME, new Msg().Int(me.mJjcCool - Now()));
+		if (me.mJjcCool > Now()) s.Send(CommandID.JJC_FAILCOLDTIME, new Reply().Int(me.mJjcCool - Now()));
 	}
 
 	//{id,名字,性别,门派,等级,排名,战斗力}
-	private static Msg ArenaRole(Role r, int rank)
+	private static Reply ArenaRole(Role r, int rank)
 	{
-		return new Msg().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(r.mGrade).Int(rank).Int(300 * r.mGrade);
+		return new Reply().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(r.mGrade).Int(rank).Int(300 * r.mGrade);
 	}
 
 	//挑战排名在前的人: 胜了交换排名, 败了冷却十分钟; 战报留着回放
@@ -514,7 +514,7 @@ public partial class World
 			return;
 		}
 		Role enemy = mArena[rank - 1];
-		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
+		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
 		List<Unit> units = Prepare(msgs, me, 3);
 		AddRole(msgs, units, enemy, 1);
 		int hurt;
@@ -529,7 +529,7 @@ public partial class World
 		}
 		else
 			me.mJjcCool = Now() + JjcCoolTime;
-		Msg log = new Msg().Int(win ? 1 : 0).Str(me.mName).Int(me.mId).Int(mArena.IndexOf(me) + 1).Str(enemy.mName).Int(enemy.mId)
+		Reply log = new Reply().Int(win ? 1 : 0).Str(me.mName).Int(me.mId).Int(mArena.IndexOf(me) + 1).Str(enemy.mName).Int(enemy.mId)
 			.Int(mArena.IndexOf(enemy) + 1).Int(Now()).Int(mFightLogs.Count - 1);
 		foreach (Session o in mSessions)
 			if (o == s || o.mAccount.mRole == enemy) o.Send(CommandID.JJC_CHALLENGERESULT, log);
@@ -538,10 +538,10 @@ public partial class World
 
 	/*******************************世界BOSS**********************************/
 	//{bossid,血量,最大血量,这次伤害,我的伤害,前十的(名字,伤害)}
-	private Msg BossInfo(Role me, int boss, int hurt)
+	private Reply BossInfo(Role me, int boss, int hurt)
 	{
 		Dictionary<Role, int> harm = mBossHarm[boss];
-		Msg m = new Msg().Int(boss).Int(mBossHp[boss]).Int(BossMaxHp).Int(hurt).Int(harm.ContainsKey(me) ? harm[me] : 0);
+		Reply m = new Reply().Int(boss).Int(mBossHp[boss]).Int(BossMaxHp).Int(hurt).Int(harm.ContainsKey(me) ? harm[me] : 0);
 		List<Role> top = new List<Role>(harm.Keys);
 		top.Sort((a, b) => harm[b] - harm[a]);
 		for (int i = 0; i < top.Count && i < 10; i++) m.Str(top[i].mName).Int(harm[top[i]]);
@@ -559,10 +559,10 @@ public partial class World
 			Warn(s, mBossHp[boss] <= 0 ? "世界BOSS已被击杀" : "冷却中...");
 			return;
 		}
-		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
+		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
 		List<Unit> units = Prepare(msgs, me, 9);
 		foreach (Unit u in units) u.mAttack = u.mAttack * (5 + me.mGuwu) / 5;
-		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, new Msg().Int(0).Int(0).Int(0).Int(0).Int(boss).Int(0).Int(0).Int(0).Int(0)));
+		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, new Reply().Int(0).Int(0).Int(0).Int(0).Int(boss).Int(0).Int(0).Int(0).Int(0)));
 		AddMonsters(units, sMonsterTeams[boss], 100);
 		Unit bossUnit = units.Find(u => u.mSide == 1);
 		bossUnit.mMaxLife = BossMaxHp;
@@ -578,11 +578,11 @@ public partial class World
 		Over(s, msgs, kill);
 		Gain(s, 0, hurt / 10 + (kill ? 5000 : 0), 0);
 		me.mBossCd = Now() + BossCoolTime;
-		s.Send(CommandID.WBOSS_CDTIME, new Msg().Int(BossCoolTime).Int(me.mBossCdUse));
+		s.Send(CommandID.WBOSS_CDTIME, new Reply().Int(BossCoolTime).Int(me.mBossCdUse));
 		foreach (Session o in mSessions)
 		{
 			if (o.mAccount.mRole.mMapId == me.mMapId) o.Send(CommandID.WBOSS_HPINFO, BossInfo(o.mAccount.mRole, boss, hurt));
-			if (kill) o.Send(CommandID.WBOSS_STATE, new Msg().Int(boss).Int(3));
+			if (kill) o.Send(CommandID.WBOSS_STATE, new Reply().Int(boss).Int(3));
 		}
 	}
 
@@ -596,7 +596,7 @@ public partial class World
 			me.mTrialDay = Today();
 			me.mTrialTimes = 3;
 		}
-		s.Send(CommandID.PROTOCOL_GT_INFO, new Msg().Int(me.mTrialTimes).Int(0).Int(me.mTrialTimes > 0 ? 1 : 0).Int((me.mTrialRound - 1) / 3 + 1)
+		s.Send(CommandID.PROTOCOL_GT_INFO, new Reply().Int(me.mTrialTimes).Int(0).Int(me.mTrialTimes > 0 ? 1 : 0).Int((me.mTrialRound - 1) / 3 + 1)
 			.Int(me.mTrialMax).Int(me.mTrialRound).Int(me.mTrialStars).Int(me.mTrialCurStars)
 			.Int(me.mTrialBuff[0]).Int(me.mTrialBuff[1]).Int(me.mTrialBuff[2]).Int(3).Int(15).Int(30));
 	}
@@ -611,7 +611,7 @@ public partial class World
 			Warn(s, "今日挑战次数已用完");
 			return;
 		}
-		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
+		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
 		List<Unit> units = Prepare(msgs, me, 6);
 		foreach (Unit u in units)
 		{
@@ -620,7 +620,7 @@ public partial class World
 			u.mDefense = u.mDefense * (100 + me.mTrialBuff[2]) / 100;
 		}
 		int[] team = sMonsterTeams[4 - type];
-		Msg list = new Msg();
+		Reply list = new Reply();
 		foreach (int id in team) list.Int(id);
 		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, list));
 		AddMonsters(units, team, 100 + me.mTrialRound * 10);
@@ -652,7 +652,7 @@ public partial class World
 			if (a.mRole != null && a.mRole.mTrialMax > 0) all.Add(a.mRole);
 		all.Sort((a, b) => a.mTrialMax != b.mTrialMax ? b.mTrialMax - a.mTrialMax : b.mTrialStars - a.mTrialStars);
 		for (int i = 0; i < all.Count && i < 20; i++)
-			s.Send(CommandID.PROTOCOL_GT_RankingList, new Msg().Int(i + 1).Str(all[i].mName).Int(all[i].mId).Int(all[i].mGrade)
+			s.Send(CommandID.PROTOCOL_GT_RankingList, new Reply().Int(i + 1).Str(all[i].mName).Int(all[i].mId).Int(all[i].mGrade)
 				.Int(all[i].mSex).Int(all[i].mSchool).Int(all[i].mTrialMax).Int(all[i].mTrialStars));
 	}
 
@@ -672,21 +672,21 @@ public partial class World
 	private void SendTeamLine(Session s)
 	{
 		Role me = s.mAccount.mRole;
-		Msg m = new Msg().Int(me.mId).Int(me.mTeamFriend);
+		Reply m = new Reply().Int(me.mId).Int(me.mTeamFriend);
 		foreach (int v in TeamLine(me)) m.Int(v);
 		s.Send(CommandID.XY_ZUDUI, m);
 	}
 
 	//按组队阵型开战: 好友的主角和伙伴按好友的属性
-	private List<Unit> TeamUnits(List<KeyValuePair<int, Msg>> msgs, Role me, int type)
+	private List<Unit> TeamUnits(List<KeyValuePair<int, Reply>> msgs, Role me, int type)
 	{
 		Role friend = RoleOfId(me.mTeamFriend);
 		Fighters(me);
-		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Msg().Int(type)));
+		msgs.Add(Pair(CommandID.FIGHT_PREPARE, new Reply().Int(type)));
 		msgs.Add(Pair(CommandID.ROLE_BASEINFO, BaseInfo(me)));
 		List<Unit> units = new List<Unit>();
 		int[] line = TeamLine(me);
-		Msg ids = new Msg().Int(me.mId);
+		Reply ids = new Reply().Int(me.mId);
 		for (int pos = 0; pos < 9; pos++)
 		{
 			Role owner = line[pos * 2] == 0 ? me : friend;
@@ -714,9 +714,9 @@ public partial class World
 			return;
 		}
 		SendTeamLine(s);
-		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
+		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
 		List<Unit> units = TeamUnits(msgs, me, 5);
-		Msg list = new Msg();
+		Reply list = new Reply();
 		foreach (int m in sMonsterTeams[g[3]]) list.Int(m);
 		msgs.Add(Pair(CommandID.FIGHT_MONSTERMESS, list));
 		AddMonsters(units, sMonsterTeams[g[3]], 100);
@@ -731,7 +731,7 @@ public partial class World
 		Over(s, msgs, win);
 		if (!win) return;
 		Gain(s, 100, 200, g[4]);
-		s.Send(CommandID.XYCG_ENTER, new Msg().Str(Record(me.mCgDone, 1)));
-		s.Send(CommandID.XYCG_BUYXYL, new Msg().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
+		s.Send(CommandID.XYCG_ENTER, new Reply().Str(Record(me.mCgDone, 1)));
+		s.Send(CommandID.XYCG_BUYXYL, new Reply().Int(me.mId).Int(me.mXylBuy).Int(me.mXyl));
 	}
 }

@@ -46,14 +46,14 @@ public partial class World
 		{
 		case CommandID.BH_LIST:
 			me.mBhPage = r.Int();
-			Msg list = new Msg();
+			Reply list = new Reply();
 			List<Guild> ranked = RankedGuilds();
 			for (int i = (me.mBhPage - 1) * 14; i < ranked.Count && i < me.mBhPage * 14; i++) BhRecord(list, ranked[i], me);
 			s.Send(cmd, list);
 			break;
 		case CommandID.BH_QUERY:
 			string text = r.Str();
-			Msg found = new Msg();
+			Reply found = new Reply();
 			foreach (Guild o in RankedGuilds()) if (o.mName.Contains(text)) BhRecord(found, o, me);
 			s.Send(cmd, found);
 			break;
@@ -61,10 +61,10 @@ public partial class World
 			Guild d = FindGuild(r.Str());
 			if (d == null)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("该帮派不存在!"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str("该帮派不存在!"));
 				break;
 			}
-			s.Send(CommandID.BH_LIST, BhRecord(new Msg(), d, me));
+			s.Send(CommandID.BH_LIST, BhRecord(new Reply(), d, me));
 			SendDetails(s, d);
 			break;
 		case CommandID.BH_CREATEBH:
@@ -73,17 +73,17 @@ public partial class World
 				: me.mGrade < 20 ? "创建帮派需要角色等级达到20级！" : me.mSilver < 100000 ? "铜钱不足" : null;
 			if (err != null)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
-				s.Send(cmd, new Msg().Int(0));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str(err));
+				s.Send(cmd, new Reply().Int(0));
 				break;
 			}
 			g = new Guild { mId = mNextGuildId++, mName = name };
 			mGuilds.Add(g);
 			me.mSilver -= 100000;
-			s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
+			s.Send(CommandID.ROLE_MONYINFO, new Reply().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
 			Join(g, me, 5);
 			g.Log(0, me, null, 0);
-			s.Send(cmd, new Msg().Int(1));
+			s.Send(cmd, new Reply().Int(1));
 			SendMyGuild(s);
 			break;
 		case CommandID.BH_ASKFORJOINBH:
@@ -91,22 +91,22 @@ public partial class World
 			err = a == null ? "该帮派不存在!" : g != null ? "你已经有帮派了!" : a.mAsks.ContainsKey(me) ? "已经申请过该帮派" : a.mMembers.Count >= a.MaxNum ? "该帮派人数已满" : null;
 			if (err != null)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str(err));
 				break;
 			}
 			a.mAsks[me] = me.mSeen = World.Now();
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("已向" + a.mName + "发出申请"));
-			s.Send(cmd, BhRecord(new Msg(), a, me));
+			s.Send(CommandID.UI_WARNINFO, new Reply().Str("已向" + a.mName + "发出申请"));
+			s.Send(cmd, BhRecord(new Reply(), a, me));
 			break;
 		case CommandID.BH_CANCELASKFOR:
 			Guild c = FindGuild(r.Str());
 			if (c == null) break;
 			c.mAsks.Remove(me);
-			s.Send(cmd, BhRecord(new Msg(), c, me));
+			s.Send(cmd, BhRecord(new Reply(), c, me));
 			break;
 		case CommandID.BH_ASKFORLIST:
 			r.Str();
-			Msg asks = new Msg();
+			Reply asks = new Reply();
 			if (g != null && me.mPost != 0)
 				foreach (KeyValuePair<Role, int> ask in g.mAsks) MemberRecord(asks.Int(0), ask.Key, ask.Value);
 			s.Send(cmd, asks);
@@ -119,7 +119,7 @@ public partial class World
 			if (type != 0) break;
 			if (who.mGuild != null || g.mMembers.Count >= g.MaxNum)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str(who.mGuild != null ? who.mName + "已加入其他帮派" : "帮派人数已达上限!"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str(who.mGuild != null ? who.mName + "已加入其他帮派" : "帮派人数已达上限!"));
 				break;
 			}
 			foreach (Guild o in mGuilds) o.mAsks.Remove(who);
@@ -138,7 +138,7 @@ public partial class World
 			break;
 		case CommandID.BH_MEMBERLOGLIST:
 			r.Str();
-			Msg logs = new Msg();
+			Reply logs = new Reply();
 			if (g != null)
 				for (int i = g.mLogs.Count - 1; i >= 0; i--)
 					logs.Int((int)g.mLogs[i][0]).Str((string)g.mLogs[i][1]).Str((string)g.mLogs[i][2]).Int((int)g.mLogs[i][3]).Int((int)g.mLogs[i][4]);
@@ -150,7 +150,7 @@ public partial class World
 			if (g == null || me.mPost != 5 || who == null || who.mGuild != g || who.mPost == post || who == me) break;
 			if (post == 4 && g.mMembers.FindAll(m => m.mPost == 4).Count >= 2)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("副帮主人数已达上限！"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str("副帮主人数已达上限！"));
 				break;
 			}
 			who.mPost = post;
@@ -179,19 +179,19 @@ public partial class World
 			if (g == null) break;
 			if (me.mPost == 5)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("帮主不能退出帮派, 请先转让帮主或解散帮派"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str("帮主不能退出帮派, 请先转让帮主或解散帮派"));
 				break;
 			}
 			g.Log(7, me, null, 0);
 			Leave(g, me);
-			s.Send(cmd, new Msg().Int(1));
+			s.Send(cmd, new Reply().Int(1));
 			ToGuild(g, CommandID.BH_MEMBERLIST, Member(0, g, me));
 			ToGuild(g, CommandID.BH_DETAILS, Details(g));
 			break;
 		case CommandID.BH_DISMISS:
 			r.Int();
 			if (g == null || me.mPost != 5) break;
-			ToGuild(g, cmd, new Msg().Int(0));
+			ToGuild(g, cmd, new Reply().Int(0));
 			foreach (Role m in g.mMembers.ToArray()) Leave(g, m);
 			mGuilds.Remove(g);
 			break;
@@ -206,11 +206,11 @@ public partial class World
 			err = me.mSxDay == World.Today() ? "今天已经上过香了" : (type == 0 ? me.mSilver : me.mGold) < cost[type] ? (type == 0 ? "铜钱不足，上香失败" : "元宝不足，上香失败") : null;
 			if (err != null)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str(err));
 				break;
 			}
 			if (type == 0) me.mSilver -= cost[type]; else me.mGold -= cost[type];
-			s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
+			s.Send(CommandID.ROLE_MONYINFO, new Reply().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
 			me.mSxDay = World.Today();
 			me.mSxType = type;
 			me.mContri = prestige[type];
@@ -226,7 +226,7 @@ public partial class World
 			r.Int();
 			if (g == null) break;
 			SendRw(s, g);
-			Msg rwlog = new Msg();
+			Reply rwlog = new Reply();
 			if (g.mRunner != null) rwlog.Str(g.mRunner.mName).Int(0).Int(0).Int(0);
 			foreach (object[] l in g.mLogs) if ((int)l[0] == 9) rwlog.Str((string)l[2]).Int(BhTaskId).Int((int)l[3]).Int((int)l[4]);
 			s.Send(cmd, rwlog);
@@ -253,7 +253,7 @@ public partial class World
 		if (cmd == CommandID.TASK_RECEIVE)
 		{
 			if (g.mRound == 0 && g.mRunner == null) StartRw(g, me, me);
-			else s.Send(CommandID.UI_WARNINFO, new Msg().Str("今天的跑环已经开始了"));
+			else s.Send(CommandID.UI_WARNINFO, new Reply().Str("今天的跑环已经开始了"));
 			return true;
 		}
 		if (g.mRunner != me) return false;
@@ -263,9 +263,9 @@ public partial class World
 		g.mFinish.Add(me.mId);
 		g.mZhipai = g.mFinish.Count < g.mMembers.Count ? me : null;
 		me.mSilver += 1000;
-		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
+		s.Send(CommandID.ROLE_MONYINFO, new Reply().Int(me.mGold).Int(me.mGift).Int(me.mSilver));
 		AddExp(s, 500 * (100 + 5 * g.mRound) / 100);
-		s.Send(CommandID.TASK_RECORD, new Msg().Str(Record(new List<int>(me.mTaskDone) { BhTaskId }, 32)).Int(BhTaskId));
+		s.Send(CommandID.TASK_RECORD, new Reply().Str(Record(new List<int>(me.mTaskDone) { BhTaskId }, 32)).Int(BhTaskId));
 		foreach (Session o in GuildSessions(g)) SendRw(o, g);
 		return true;
 	}
@@ -286,20 +286,20 @@ public partial class World
 		g.mRunner = who;
 		g.Log(9, from, who, g.mRound + 1);
 		who.mTaskKill[BhTaskId] = 0;
-		if (SessionOf(who) != null) SessionOf(who).Send(CommandID.TASK_RECEIVE, new Msg().Int(BhTaskId).Int(1).Int(0));
+		if (SessionOf(who) != null) SessionOf(who).Send(CommandID.TASK_RECEIVE, new Reply().Int(BhTaskId).Int(1).Int(0));
 		foreach (Session o in GuildSessions(g)) SendRw(o, g);
-		ToGuild(g, CommandID.BH_MRRW_LOG, new Msg().Str(who.mName).Int(0).Int(0).Int(0).Str(who.mName).Int(BhTaskId).Int(g.mRound + 1).Int(World.Now()));
+		ToGuild(g, CommandID.BH_MRRW_LOG, new Reply().Str(who.mName).Int(0).Int(0).Int(0).Str(who.mName).Int(BhTaskId).Int(g.mRound + 1).Int(World.Now()));
 	}
 
 	//跑环状态: {能否抢跑环, 第几环}, 跑完的人, 是否轮到自己指派
 	private void SendRw(Session s, Guild g)
 	{
 		RwDay(g);
-		Msg finish = new Msg();
+		Reply finish = new Reply();
 		foreach (int id in g.mFinish) finish.Int(id);
-		s.Send(CommandID.BH_MRRW_START, new Msg().Int(g.mRound == 0 && g.mRunner == null ? 1 : 0).Int(g.mRound));
+		s.Send(CommandID.BH_MRRW_START, new Reply().Int(g.mRound == 0 && g.mRunner == null ? 1 : 0).Int(g.mRound));
 		s.Send(CommandID.BH_MRRW_FINISH, finish);
-		s.Send(CommandID.BH_MRRW_ZPRW, new Msg().Int(g.mZhipai == s.mAccount.mRole ? 1 : 0));
+		s.Send(CommandID.BH_MRRW_ZPRW, new Reply().Int(g.mZhipai == s.mAccount.mRole ? 1 : 0));
 	}
 
 	//上香: {今天上过的次数, 三种香是否上过}, 最近三条记录
@@ -307,8 +307,8 @@ public partial class World
 	{
 		Role me = s.mAccount.mRole;
 		bool today = me.mSxDay == World.Today();
-		s.Send(CommandID.BH_SHANGXIANG, new Msg().Int(today ? 1 : 0).Int(today && me.mSxType == 0 ? 1 : 0).Int(today && me.mSxType == 1 ? 1 : 0).Int(today && me.mSxType == 2 ? 1 : 0));
-		Msg logs = new Msg();
+		s.Send(CommandID.BH_SHANGXIANG, new Reply().Int(today ? 1 : 0).Int(today && me.mSxType == 0 ? 1 : 0).Int(today && me.mSxType == 1 ? 1 : 0).Int(today && me.mSxType == 2 ? 1 : 0));
+		Reply logs = new Reply();
 		for (int i = 0; i < g.mSxLogs.Count && i < 3; i++) logs.Str((string)g.mSxLogs[i][0]).Int((int)g.mSxLogs[i][1]).Int((int)g.mSxLogs[i][2]);
 		s.Send(CommandID.BH_SHANGXIANG_LOG, logs);
 	}
@@ -331,33 +331,33 @@ public partial class World
 	private void SendMyGuild(Session s)
 	{
 		Role me = s.mAccount.mRole;
-		s.Send(CommandID.BH_USERINFO, new Msg().Int(me.mGuild.mId).Int(me.mPost).Str(me.mGuild.mName));
+		s.Send(CommandID.BH_USERINFO, new Reply().Int(me.mGuild.mId).Int(me.mPost).Str(me.mGuild.mName));
 		SendDetails(s, me.mGuild);
 	}
 
 	private void SendDetails(Session s, Guild g)
 	{
 		s.Send(CommandID.BH_DETAILS, Details(g));
-		Msg members = new Msg();
+		Reply members = new Reply();
 		foreach (Role m in g.mMembers) members.mData.AddRange(Member(1, g, m).mData);
 		s.Send(CommandID.BH_MEMBERLIST, members);
 	}
 
 	//{id,名字,帮主,等级,排名,人数,上限,经验,升级经验,公告,宣言}
-	private Msg Details(Guild g)
+	private Reply Details(Guild g)
 	{
-		return new Msg().Int(g.mId).Str(g.mName).Str(g.Leader.mName).Int(g.Grade).Int(RankedGuilds().IndexOf(g) + 1).Int(g.mMembers.Count)
+		return new Reply().Int(g.mId).Str(g.mName).Str(g.Leader.mName).Int(g.Grade).Int(RankedGuilds().IndexOf(g) + 1).Int(g.mMembers.Count)
 			.Int(g.MaxNum).Int(g.mExp).Int(g.Grade * 1000).Str(g.mNotice).Str(g.mDeclare);
 	}
 
 	//{0删除/1更新, 帮派id, 职位} + 成员信息
-	private Msg Member(int control, Guild g, Role m)
+	private Reply Member(int control, Guild g, Role m)
 	{
-		return MemberRecord(new Msg().Int(control).Int(g.mId).Int(m.mPost), m, 0).Int(SessionOf(m) != null ? 1 : 0);
+		return MemberRecord(new Reply().Int(control).Int(g.mId).Int(m.mPost), m, 0).Int(SessionOf(m) != null ? 1 : 0);
 	}
 
 	//{userid,名字,性别,职业,等级,排名,今日贡献,总贡献,登录时间,申请时间}
-	private Msg MemberRecord(Msg msg, Role m, int asktime)
+	private Reply MemberRecord(Reply msg, Role m, int asktime)
 	{
 		if (SessionOf(m) != null) m.mSeen = World.Now();
 		return msg.Int(m.mId).Str(m.mName).Int(m.mSex).Int(m.mSchool).Int(m.mGrade).Int(0).Int(m.mSxDay == World.Today() ? m.mContri : 0)
@@ -365,7 +365,7 @@ public partial class World
 	}
 
 	//帮派列表的一条: {总页数,页,排名,名字,id,帮主,等级,人数,是否已申请}, 页是这个人正在看的那页
-	private Msg BhRecord(Msg m, Guild g, Role me)
+	private Reply BhRecord(Reply m, Guild g, Role me)
 	{
 		List<Guild> ranked = RankedGuilds();
 		return m.Int((ranked.Count + 13) / 14).Int(me.mBhPage).Int(ranked.IndexOf(g) + 1).Str(g.mName).Int(g.mId).Str(g.Leader.mName)
@@ -401,7 +401,7 @@ public partial class World
 		return a.mGuild != null && a.mGuild == b.mGuild;
 	}
 
-	private void ToGuild(Guild g, int treaty, Msg m)
+	private void ToGuild(Guild g, int treaty, Reply m)
 	{
 		foreach (Session o in GuildSessions(g)) o.Send(treaty, m);
 	}

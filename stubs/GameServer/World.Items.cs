@@ -45,7 +45,7 @@ public partial class World
 				r.mBagNum[i / 2] = sStartItems[i + 1];
 			}
 		}
-		Msg m = new Msg().Int(r.mBagCap);
+		Reply m = new Reply().Int(r.mBagCap);
 		for (int i = 0; i < r.mBagCap; i++)
 			if (r.mBagId[i] != 0) m.Int(i).Int(r.mBagId[i]).Int(r.mBagNum[i]).Int(r.mBagQh[i]);
 		s.Send(CommandID.ROLE_BAGINFO, m);
@@ -54,7 +54,7 @@ public partial class World
 	private void SendBagPos(Session s, params int[] poses)
 	{
 		Role r = s.mAccount.mRole;
-		Msg m = new Msg();
+		Reply m = new Reply();
 		foreach (int p in poses) m.Int(p).Int(r.mBagId[p]).Int(r.mBagNum[p]).Int(r.mBagQh[p]);
 		s.Send(CommandID.CONTROL_UPDATEBAG, m);
 	}
@@ -108,7 +108,7 @@ public partial class World
 
 	private void Warn(Session s, string text)
 	{
-		s.Send(CommandID.UI_WARNINFO, new Msg().Str(text));
+		s.Send(CommandID.UI_WARNINFO, new Reply().Str(text));
 	}
 
 	private bool HandleItems(Session s, int cmd, Req r)
@@ -182,7 +182,7 @@ public partial class World
 				role.mGold -= gold;
 				role.mBagCap = pos + 1;
 				SendMoney(s, role);
-				s.Send(CommandID.BAG_ENTEND, new Msg().Int(role.mBagCap));
+				s.Send(CommandID.BAG_ENTEND, new Reply().Int(role.mBagCap));
 			}
 			return true;
 		case CommandID.ITEM_USE://1,背包位置,对象(999主角),0：用掉一个，礼包打开得道具
@@ -219,7 +219,7 @@ public partial class World
 				TakeItem(role, pos, num);
 				SendBagPos(s, pos);
 				SendMoney(s, role);
-				s.Send(CommandID.SHOP_SALE, new Msg().Int(role.mBuyBackId).Int(id).Int(num));
+				s.Send(CommandID.SHOP_SALE, new Reply().Int(role.mBuyBackId).Int(id).Int(num));
 			}
 			return true;
 		case CommandID.SHOP_BUY://买一组(堆叠数)
@@ -254,7 +254,7 @@ public partial class World
 					role.mBuyBack.Remove(b);
 					SendBagPos(s, changed.ToArray());
 					SendMoney(s, role);
-					s.Send(CommandID.ITEM_BUYBACK, new Msg().Int(bid));
+					s.Send(CommandID.ITEM_BUYBACK, new Reply().Int(bid));
 				}
 			}
 			return true;
@@ -322,7 +322,7 @@ public partial class World
 	private void SendRShop(Session s)
 	{
 		Role r = s.mAccount.mRole;
-		Msg m = new Msg().Int(r.mId).Int(r.mSbNum);
+		Reply m = new Reply().Int(r.mId).Int(r.mSbNum);
 		foreach (int v in r.mSbGoods) m.Int(v);
 		foreach (int v in r.mRShop) m.Int(v);
 		s.Send(CommandID.RSHOP_UPDATE, m);

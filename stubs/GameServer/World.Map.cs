@@ -36,7 +36,7 @@ public partial class World
 		case CommandID.ROLE_MOVE:
 			me.mPosX = r.Int();
 			me.mPosY = r.Int();
-			ToMap(s, CommandID.ROLE_MOVE, new Msg().Int(me.mId).Int(me.mPosX).Int(me.mPosY));
+			ToMap(s, CommandID.ROLE_MOVE, new Reply().Int(me.mId).Int(me.mPosX).Int(me.mPosY));
 			return true;
 		case CommandID.TASK_RECEIVE:
 			ReceiveTask(s, r.Int());
@@ -47,19 +47,19 @@ public partial class World
 		case CommandID.TASK_GIVEUP:
 			int giveup = r.Int();
 			if (me.mTaskKill.ContainsKey(giveup) && mTaskDefs[giveup][0] == 0)
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("主线任务不能放弃"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str("主线任务不能放弃"));
 			else if (!me.mTaskKill.Remove(giveup))
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("没有接这个任务"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str("没有接这个任务"));
 			else
-				s.Send(CommandID.TASK_GIVEUP, new Msg().Int(giveup));
+				s.Send(CommandID.TASK_GIVEUP, new Reply().Int(giveup));
 			return true;
 		case CommandID.STORY_PLAY:
 			Mark(me.mStoryPlayed, r.Int());
-			s.Send(CommandID.STORY_PLAY, new Msg().Str(Record(me.mStoryPlayed, 16)));
+			s.Send(CommandID.STORY_PLAY, new Reply().Str(Record(me.mStoryPlayed, 16)));
 			return true;
 		case CommandID.NEWBIE_GUIDE:
 			Mark(me.mGuideDone, r.Int());
-			s.Send(CommandID.NEWBIE_GUIDE, new Msg().Str(Record(me.mGuideDone, 8)));
+			s.Send(CommandID.NEWBIE_GUIDE, new Reply().Str(Record(me.mGuideDone, 8)));
 			return true;
 		case CommandID.ROLE_MADITATION:
 			Meditate(s, r.Int() != 0);
@@ -79,15 +79,15 @@ public partial class World
 		if (me.mMapSession != s)
 		{
 			me.mMapSession = s;
-			s.Send(CommandID.TASK_RECORD, new Msg().Str(Record(me.mTaskDone, 32)).Int(0));
+			s.Send(CommandID.TASK_RECORD, new Reply().Str(Record(me.mTaskDone, 32)).Int(0));
 			foreach (KeyValuePair<int, int> t in me.mTaskKill)
-				s.Send(CommandID.TASK_RECEIVE, new Msg().Int(t.Key).Int(1).Int(t.Value));
-			s.Send(CommandID.STORY_PLAY, new Msg().Str(Record(me.mStoryPlayed, 16)));
-			s.Send(CommandID.NEWBIE_GUIDE, new Msg().Str(Record(me.mGuideDone, 8)));
-			s.Send(CommandID.ACTIVITY_TT, new Msg().Int(me.mPeachDay == Today() ? 0 : 1));
+				s.Send(CommandID.TASK_RECEIVE, new Reply().Int(t.Key).Int(1).Int(t.Value));
+			s.Send(CommandID.STORY_PLAY, new Reply().Str(Record(me.mStoryPlayed, 16)));
+			s.Send(CommandID.NEWBIE_GUIDE, new Reply().Str(Record(me.mGuideDone, 8)));
+			s.Send(CommandID.ACTIVITY_TT, new Reply().Int(me.mPeachDay == Today() ? 0 : 1));
 		}
 		int[] npcs;
-		Msg layout = new Msg().Int(mapId);
+		Reply layout = new Reply().Int(mapId);
 		if (mMapNpcs.TryGetValue(mapId, out npcs))
 			foreach (int npc in npcs) layout.Int(npc);
 		s.Send(CommandID.SCENE_NPCLAYOUT, layout);
@@ -96,17 +96,17 @@ public partial class World
 			Role other = o.mAccount.mRole;
 			if (o == s) continue;
 			if (other.mMapId == me.mShownMap && me.mShownMap != mapId)
-				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(me.mId).Int(0).Int(me.mPosX).Int(me.mPosY));
+				o.Send(CommandID.ROLE_INOUTSCENE, new Reply().Int(me.mId).Int(0).Int(me.mPosX).Int(me.mPosY));
 			if (other.mMapId != mapId) continue;
 			s.Send(CommandID.ROLE_BASEINFO, BaseInfo(other));
-			s.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(other.mId).Int(mapId).Int(other.mPosX).Int(other.mPosY));
+			s.Send(CommandID.ROLE_INOUTSCENE, new Reply().Int(other.mId).Int(mapId).Int(other.mPosX).Int(other.mPosY));
 			o.Send(CommandID.ROLE_BASEINFO, BaseInfo(me));
 		}
 		me.mShownMap = mapId;
 	}
 
 	//发给同一地图的其他人
-	private void ToMap(Session s, int treaty, Msg m)
+	private void ToMap(Session s, int treaty, Reply m)
 	{
 		foreach (Session o in mSessions)
 			if (o != s && o.mAccount.mRole.mMapId == s.mAccount.mRole.mMapId)
@@ -126,11 +126,11 @@ public partial class World
 		else if (t[2] != 0 && !me.mTaskDone.Contains(t[2])) err = "请先完成前一个任务";
 		if (err != null)
 		{
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str(err));
+			s.Send(CommandID.UI_WARNINFO, new Reply().Str(err));
 			return;
 		}
 		me.mTaskKill[id] = 0;
-		s.Send(CommandID.TASK_RECEIVE, new Msg().Int(id).Int(1).Int(0));
+		s.Send(CommandID.TASK_RECEIVE, new Reply().Int(id).Int(1).Int(0));
 	}
 
 	//交任务: 得经验和铜钱, 记录完成
@@ -140,14 +140,14 @@ public partial class World
 		Role me = s.mAccount.mRole;
 		if (!me.mTaskKill.Remove(id))
 		{
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("没有接这个任务"));
+			s.Send(CommandID.UI_WARNINFO, new Reply().Str("没有接这个任务"));
 			return;
 		}
 		Mark(me.mTaskDone, id);
 		me.mSilver += mTaskDefs[id][4];
 		SendMoney(s, me);
 		AddExp(s, mTaskDefs[id][3]);
-		s.Send(CommandID.TASK_RECORD, new Msg().Str(Record(me.mTaskDone, 32)).Int(id));
+		s.Send(CommandID.TASK_RECORD, new Reply().Str(Record(me.mTaskDone, 32)).Int(id));
 	}
 
 	//经验满了升级, 同一地图的人都看到
@@ -159,8 +159,8 @@ public partial class World
 			me.mExp -= me.mGrade * 100;
 		s.Send(CommandID.ROLE_BASEINFO, BaseInfo(me));
 		if (me.mGrade == grade) return;
-		s.Send(CommandID.USER_UPGRADE, new Msg().Int(me.mId).Int(me.mGrade));
-		ToMap(s, CommandID.USER_UPGRADE, new Msg().Int(me.mId).Int(me.mGrade));
+		s.Send(CommandID.USER_UPGRADE, new Reply().Int(me.mId).Int(me.mGrade));
+		ToMap(s, CommandID.USER_UPGRADE, new Reply().Int(me.mId).Int(me.mGrade));
 	}
 
 	//练功: 每秒得经验(等级×5), 最长 6 小时
@@ -173,15 +173,15 @@ public partial class World
 			me.mMeditationStart = DateTime.UtcNow;
 			me.mMeditationExp = 0;
 			me.mMeditation = new Timer(MeditationTick, s, 1000, 1000);
-			s.Send(CommandID.ROLE_MADITATION, new Msg().Int(1).Int(MeditationTime).Int(0));
+			s.Send(CommandID.ROLE_MADITATION, new Reply().Int(1).Int(MeditationTime).Int(0));
 		}
 		else
 		{
 			me.mMeditation.Dispose();
 			me.mMeditation = null;
-			s.Send(CommandID.ROLE_MADITATION, new Msg().Int(0).Int(0).Int(me.mMeditationExp));
+			s.Send(CommandID.ROLE_MADITATION, new Reply().Int(0).Int(0).Int(me.mMeditationExp));
 		}
-		ToMap(s, CommandID.ROLE_ANIMATION, new Msg().Int(me.mId).Int(start ? 1 : 0));
+		ToMap(s, CommandID.ROLE_ANIMATION, new Reply().Int(me.mId).Int(start ? 1 : 0));
 	}
 
 	private void MeditationTick(object state)
@@ -205,7 +205,7 @@ public partial class World
 			}
 			me.mMeditationExp += me.mGrade * 5;
 			AddExp(s, me.mGrade * 5);
-			s.Send(CommandID.ROLE_MADITATION, new Msg().Int(1).Int(left).Int(me.mMeditationExp));
+			s.Send(CommandID.ROLE_MADITATION, new Reply().Int(1).Int(left).Int(me.mMeditationExp));
 		}
 	}
 
@@ -214,15 +214,15 @@ public partial class World
 	{
 		Role me = s.mAccount.mRole;
 		if (me.mPeachDay == Today())
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("桃子已吃完! 请下次再来!"));
+			s.Send(CommandID.UI_WARNINFO, new Reply().Str("桃子已吃完! 请下次再来!"));
 		else if (me.mPhy >= MaxPhy)
-			s.Send(CommandID.UI_WARNINFO, new Msg().Str("体力已满! 无法领取!"));
+			s.Send(CommandID.UI_WARNINFO, new Reply().Str("体力已满! 无法领取!"));
 		else
 		{
 			me.mPeachDay = Today();
 			me.mPhy = Math.Min(MaxPhy, me.mPhy + 60);
-			s.Send(CommandID.ROLE_PHYSICALLEN, new Msg().Int(me.mPhy));
-			s.Send(CommandID.ACTIVITY_TT, new Msg().Int(0));
+			s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
+			s.Send(CommandID.ACTIVITY_TT, new Reply().Int(0));
 		}
 	}
 

@@ -19,7 +19,7 @@ public partial class Role
 {
 	public Dictionary<int, Friend> mFriends = new Dictionary<int, Friend>();
 	public List<Mail> mMails = new List<Mail>();
-	public List<Msg> mOfflineChat = new List<Msg>();
+	public List<Reply> mOfflineChat = new List<Reply>();
 	public int mLoginDay;
 }
 
@@ -37,7 +37,7 @@ public partial class World
 			return true;
 		case CommandID.GM_PROBLEMLIST:
 			if (!mGmCalls.Contains(me.mId)) mGmCalls.Add(me.mId);
-			s.Send(CommandID.UI_CHATINFO, new Msg().Int(1).Int(0).Str("GM").Str("已收到您的呼叫, 您前面还有" + mGmCalls.IndexOf(me.mId) + "位玩家等待, 请稍候").Str(string.Empty).Int(0));
+			s.Send(CommandID.UI_CHATINFO, new Reply().Int(1).Int(0).Str("GM").Str("已收到您的呼叫, 您前面还有" + mGmCalls.IndexOf(me.mId) + "位玩家等待, 请稍候").Str(string.Empty).Int(0));
 			return true;
 		case CommandID.UI_ADDFRIEND:
 			AddFriend(s, r.Int(), r.Str());
@@ -46,7 +46,7 @@ public partial class World
 			r.Int();
 			int delid = r.Int();
 			me.mFriends.Remove(delid);
-			s.Send(CommandID.UI_DELFRIEND, new Msg().Int(delid));
+			s.Send(CommandID.UI_DELFRIEND, new Reply().Int(delid));
 			return true;
 		case CommandID.UI_FRIENDPRESENT:
 			Present(s, r.Int(), r.Int());
@@ -86,7 +86,7 @@ public partial class World
 		Role me = s.mAccount.mRole;
 		foreach (int id in me.mFriends.Keys)
 			SendFriend(s, me, RoleOfId(id));
-		foreach (Msg m in me.mOfflineChat)
+		foreach (Reply m in me.mOfflineChat)
 			s.Send(CommandID.CHAT_OFFLINELOG, m);
 		me.mOfflineChat.Clear();
 		int now = Now();
@@ -105,7 +105,7 @@ public partial class World
 		foreach (Account a in mAccounts.Values)
 		{
 			if (a.mRole == null || a.mRole == me || me.mFriends.ContainsKey(a.mRole.mId) || n++ >= 10) continue;
-			s.Send(CommandID.FRIEND_YJZY, new Msg().Str(a.mRole.mName).Int(a.mRole.mId).Int(a.mRole.mSex).Int(a.mRole.mGrade).Int(a.mRole.mSchool));
+			s.Send(CommandID.FRIEND_YJZY, new Reply().Str(a.mRole.mName).Int(a.mRole.mId).Int(a.mRole.mSex).Int(a.mRole.mGrade).Int(a.mRole.mSchool));
 		}
 	}
 
@@ -118,7 +118,7 @@ public partial class World
 		{
 			foreach (Session o in mSessions)
 				if (channel != 4 || SameGuild(o.mAccount.mRole, me))
-					o.Send(CommandID.UI_CHATINFO, new Msg().Int(channel).Int(me.mId).Str(me.mName).Str(text).Str(string.Empty).Int(0));
+					o.Send(CommandID.UI_CHATINFO, new Reply().Int(channel).Int(me.mId).Str(me.mName).Str(text).Str(string.Empty).Int(0));
 			return;
 		}
 		Role to = FindRole(name);
@@ -135,13 +135,13 @@ public partial class World
 		}
 		MeetStranger(s, me, to);
 		MeetStranger(SessionOf(to), to, me);
-		Msg m = new Msg().Int(16).Int(me.mId).Str(me.mName).Str(text).Str(to.mName).Int(to.mId);
+		Reply m = new Reply().Int(16).Int(me.mId).Str(me.mName).Str(text).Str(to.mName).Int(to.mId);
 		s.Send(CommandID.UI_CHATINFO, m);
 		Session os = SessionOf(to);
 		if (os != null)
 			os.Send(CommandID.UI_CHATINFO, m);
 		else
-			to.mOfflineChat.Add(new Msg().Int(me.mId).Str(me.mName).Str(text));
+			to.mOfflineChat.Add(new Reply().Int(me.mId).Str(me.mName).Str(text));
 	}
 
 	//私聊过的人不在名单里时记为陌生人
@@ -222,7 +222,7 @@ public partial class World
 			Warn(s, "对方不在附近");
 			return;
 		}
-		List<KeyValuePair<int, Msg>> msgs = new List<KeyValuePair<int, Msg>>();
+		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
 		List<Unit> units = Prepare(msgs, me, 4);
 		AddRole(msgs, units, enemy, 1);
 		int hurt;
@@ -248,7 +248,7 @@ public partial class World
 			else if (theirs == null || theirs.mType != 1)
 				Warn(s, to.mName + "还未加你为好友");
 			else
-				os.Send(CommandID.XY_CONNECTXY, new Msg().Int(to.mId).Int(me.mId).Int(kind).Int(0));
+				os.Send(CommandID.XY_CONNECTXY, new Reply().Int(to.mId).Int(me.mId).Int(kind).Int(0));
 			break;
 		case 1:
 			if (theirs == null) return;
@@ -279,7 +279,7 @@ public partial class World
 	{
 		if (s == null) return;
 		SendFriend(s, me, friend);
-		s.Send(CommandID.XY_CONNECTXY, new Msg().Int(me.mId).Int(friend.mId).Int(kind).Int(result));
+		s.Send(CommandID.XY_CONNECTXY, new Reply().Int(me.mId).Int(friend.mId).Int(kind).Int(result));
 	}
 
 	//领奖: 过期的要花元宝(先扣赠送元宝), 过了保留期的不能再领
@@ -324,15 +324,15 @@ public partial class World
 			to.mMails.Add(m);
 	}
 
-	private Msg MailMsg(Role to, Mail m)
+	private Reply MailMsg(Role to, Mail m)
 	{
-		return new Msg().Int(to.mId).Int(m.mRewardId).Int(m.mType).Str(m.mText).Int(m.mTimeOut).Int(m.mGold).Int(m.mPast).Int(m.mAward).Int(m.mParam1).Int(0).Int(0);
+		return new Reply().Int(to.mId).Int(m.mRewardId).Int(m.mType).Str(m.mText).Int(m.mTimeOut).Int(m.mGold).Int(m.mPast).Int(m.mAward).Int(m.mParam1).Int(0).Int(0);
 	}
 
 	private void SendFriend(Session s, Role me, Role other)
 	{
 		Friend f = me.mFriends[other.mId];
-		s.Send(CommandID.ROLE_MYFRIEND, new Msg().Int(f.mType).Int(other.mId).Str(other.mName).Int(other.mGrade).Int(other.mSchool).Int(other.mSex)
+		s.Send(CommandID.ROLE_MYFRIEND, new Reply().Int(f.mType).Int(other.mId).Str(other.mName).Int(other.mGrade).Int(other.mSchool).Int(other.mSex)
 			.Int(f.mLike).Int(SessionOf(other) != null ? 1 : 0).Int(f.mXyType).Int(f.mXyTime).Int(f.mHelpNum));
 	}
 }

@@ -67,12 +67,12 @@ public partial class World
 		Role role = s.mAccount.mRole;
 		if (role == null)
 		{
-			s.Send(CommandID.LOGINGAME_PC, new Msg().Int(2));
+			s.Send(CommandID.LOGINGAME_PC, new Reply().Int(2));
 			return;
 		}
-		s.Send(CommandID.LOGINGAME_PC, new Msg().Int(1).Int(role.mId).Int(Now()));
+		s.Send(CommandID.LOGINGAME_PC, new Reply().Int(1).Int(role.mId).Int(Now()));
 		s.Send(CommandID.ROLE_BASEINFO, BaseInfo(role));
-		s.Send(CommandID.ROLE_MONYINFO, new Msg().Int(role.mGold).Int(role.mGift).Int(role.mSilver));
+		s.Send(CommandID.ROLE_MONYINFO, new Reply().Int(role.mGold).Int(role.mGift).Int(role.mSilver));
 		SendBag(s);
 		EnterCombat(s);
 		SendCharacter(s);
@@ -92,14 +92,14 @@ public partial class World
 		{
 			Role other = o.mAccount.mRole;
 			if (other.mFriends.ContainsKey(me.mId)) SendFriend(o, other, me);
-			if (other.mMapId == me.mMapId) o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(me.mId).Int(0).Int(me.mPosX).Int(me.mPosY));
+			if (other.mMapId == me.mMapId) o.Send(CommandID.ROLE_INOUTSCENE, new Reply().Int(me.mId).Int(0).Int(me.mPosX).Int(me.mPosY));
 		}
 	}
 
 	//角色属性随等级算出
-	private Msg BaseInfo(Role r)
+	private Reply BaseInfo(Role r)
 	{
-		Msg m = new Msg().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(0).Int(r.mGrade).Int(r.mExp).Int(r.mGrade * 100);
+		Reply m = new Reply().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(0).Int(r.mGrade).Int(r.mExp).Int(r.mGrade * 100);
 		int g = r.mGrade;
 		foreach (int v in new int[] { 10 + g, 10 + g, 10 + g, 10 + g, 100 * g, 20 * g, 10 * g, 20 * g, 10 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 0 })
 			m.Int(v);
@@ -113,7 +113,7 @@ public partial class World
 		MapEnter(s, mapId);
 		foreach (Session o in mSessions)
 			if (o.mAccount.mRole.mMapId == mapId)
-				o.Send(CommandID.ROLE_INOUTSCENE, new Msg().Int(role.mId).Int(mapId).Int(role.mPosX).Int(role.mPosY));
+				o.Send(CommandID.ROLE_INOUTSCENE, new Reply().Int(role.mId).Int(mapId).Int(role.mPosX).Int(role.mPosY));
 	}
 
 	//各功能的请求各在自己的文件里处理
@@ -128,7 +128,7 @@ public partial class World
 			string name = r.Str();
 			if (s.mAccount.mRole != null || name == string.Empty || FindRole(name) != null)
 			{
-				s.Send(CommandID.UI_WARNINFO, new Msg().Str("该名字已被使用"));
+				s.Send(CommandID.UI_WARNINFO, new Reply().Str("该名字已被使用"));
 				break;
 			}
 			s.mAccount.mRole = new Role { mId = mNextRoleId++, mName = name, mSex = r.Int(), mSchool = r.Int() };
