@@ -39,7 +39,7 @@ public class AccountTests
 	public void LoginWithRoleEntersWorld()
 	{
 		Harness.Play(Harness.EnterWorld("j3hero"));
-		string output = Harness.Play("wait 5\ntype InputUsername j3hero\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\nscreen");
+		string output = Harness.Play(Harness.Login("j3hero") + "screen");
 		Assert.Contains("RoleName label=\"j3hero\"", output);
 	}
 

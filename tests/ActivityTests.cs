@@ -87,7 +87,7 @@ public class ActivityTests
 	{
 		Harness.Play(Harness.EnterWorld("j60pty"));
 		int id = Harness.Server.mWorld.FindRole("j60pty").mId;
-		string output = Harness.Play("wait 5\ntype InputUsername j60pty\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\nclick BottomRightwnd/Button_XY\nwait 3\nclick AdUI_HY/Buttons/Button_XY\nwait 3\nclick XyHdGrid/AdItem_XyHd\nwait 3\nscreen\nclick ActiveTeamGrid/AdUI_PTY_Item" + id
+		string output = Harness.Play(Harness.Login("j60pty") + "click BottomRightwnd/Button_XY\nwait 3\nclick AdUI_HY/Buttons/Button_XY\nwait 3\nclick XyHdGrid/AdItem_XyHd\nwait 3\nscreen\nclick ActiveTeamGrid/AdUI_PTY_Item" + id
 			+ "\nwait 100\nscreen\nclick AdUI_PtyTeam/Button_Start\nwait 150\ntouch FightF_1\nwait 300\nscreen");
 		Assert.Contains("TeamName label=\"j60pty的小队     0/6\"", output);
 		Assert.Contains("activetime label=\"本次活动时间: 00:02:00\"", output);

@@ -2,13 +2,10 @@ using Xunit;
 
 public class CharacterTests
 {
-	//服务器上放一个已有角色的帐号(等级、铜钱由测试定), 返回登录进主场景、展开功能按钮的命令
+	//服务器上放一个已有角色的帐号(等级、铜钱由测试定), 登录进主场景、展开功能按钮
 	static string Login(string account, int grade, int silver = 5000)
 	{
-		World w = Harness.Server.mWorld;
-		lock (w)
-			w.mAccounts[account] = new Account { mName = account, mPwd = "123456", mRole = new Role { mId = 80000 + w.mAccounts.Count, mName = account, mSchool = 1, mGrade = grade, mSilver = silver } };
-		return "wait 5\ntype InputUsername " + account + "\ntype InputPassword 123456\nclick ButtonStartGame\nwait 200\nclick BottomRightwnd/Button_OpenFun\nwait 30\n";
+		return Harness.Login(account, grade, silver) + "click BottomRightwnd/Button_OpenFun\nwait 30\n";
 	}
 
 	[Fact]

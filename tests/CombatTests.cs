@@ -7,17 +7,12 @@ public class CombatTests
 	const string Dungeon = "touch Transfer\nwait 600\nclick DuplicateItem1\nwait 150\nclick UI_Go\nwait 900\n";
 	const string Leave = "click Button_Leave\nwait 150\n";
 
-	static string Login(string account)
-	{
-		return "wait 5\ntype InputUsername " + account + "\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\n";
-	}
-
 	//先建角色, 记上已通关第一个副本, 再登录
 	static string Cleared(string account)
 	{
 		Harness.Play(Harness.EnterWorld(account));
 		Harness.Server.mWorld.FindRole(account).mDupDone.Add(1);
-		return Login(account);
+		return Harness.Login(account);
 	}
 
 	[Fact]

@@ -2,17 +2,10 @@ using Xunit;
 
 public class GuildTests
 {
-	static int sNextId = 90001;
-
 	//20 级的角色(建帮的等级门槛), 登录后打开帮派界面
 	static string Open(string account, int silver = 200000)
 	{
-		World w = Harness.Server.mWorld;
-		lock (w)
-			if (w.Register(account, "123456"))
-				w.mAccounts[account].mRole = new Role { mId = sNextId++, mName = account, mSchool = 1, mGrade = 20, mSilver = silver };
-		return "wait 5\ntype InputUsername " + account + "\ntype InputPassword 123456\nclick ButtonStartGame\nwait 200\n"
-			+ "click Button_OpenFun\nwait 30\nclick OpenBp\nwait 20\n";
+		return Harness.Login(account, 20, silver) + "click Button_OpenFun\nwait 30\nclick OpenBp\nwait 20\n";
 	}
 
 	static string Create(string name)

@@ -34,6 +34,17 @@ public static class Harness
 			+ "wait 100\ntype createrole/InputName " + account + "\nclick ButtonCreate\nwait 300\n";
 	}
 
+	//已有角色的帐号登录进主场景的命令；grade 大于 0 时先在服务器上放好这个帐号和角色(等级、铜钱由测试定)
+	public static string Login(string account, int grade = 0, int silver = 5000)
+	{
+		World w = Server.mWorld;
+		if (grade > 0)
+			lock (w)
+				if (w.Register(account, "123456"))
+					w.mAccounts[account].mRole = new Role { mId = 80000 + w.mAccounts.Count, mName = account, mSchool = 1, mGrade = grade, mSilver = silver };
+		return "wait 5\ntype InputUsername " + account + "\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\n";
+	}
+
 	public static string Play(string commands, string platform = "WindowsPlayer", string host = null)
 	{
 		string player = Path.Combine(Path.GetDirectoryName(typeof(Harness).Assembly.Location), "Player.dll");

@@ -10,11 +10,6 @@ public class SocialTests
 	const string Reward = "click GetRewardEvent\nwait 3\n";
 	const string TakeReward = "click AdUI_LXJL/LxjlWnd/Item/LxjlGrid/AdItem_JLP/JL1/Button_LQ\nwait 20\n";
 
-	static string Login(string account)
-	{
-		return "wait 5\ntype InputUsername " + account + "\ntype InputPassword 123456\nclick ButtonStartGame\nwait 300\n";
-	}
-
 	static string Whisper(string name, string text)
 	{
 		return "click Chat_Info\nclick AdUI_Chat/Buttons/Button_SL\ntype AdUI_Chat/Item_Chat/sl/SlNameInput " + name
@@ -47,7 +42,7 @@ public class SocialTests
 		Assert.Contains("[系统][-][00A9AA]GM:[-]已收到您的呼叫", a);
 		Assert.Contains("请先加入帮派", a);
 		Assert.Contains("玩家[j17x]不存在", a);
-		string b = Harness.Play(Login("j17b") + "click Chat_Info\nclick AdUI_Chat/Buttons/Button_SL\nscreen");
+		string b = Harness.Play(Harness.Login("j17b") + "click Chat_Info\nclick AdUI_Chat/Buttons/Button_SL\nscreen");
 		Assert.Contains("[00A9AA]j17a[-]对你说:你好", b);
 	}
 
@@ -61,7 +56,7 @@ public class SocialTests
 		Assert.Contains("name label=\"[aaaaaa]j18b\"", a);
 		Assert.Contains("[AA00BB]j18b[-]已是你的好友!", a);
 		string hy = Hy("j18a");
-		string[] b = Harness.Play(Login("j18b") + "click UI_Msg0/Icon\nscreen\nclick UI_WarnFrame5/SureButton\nwait 20\nclick Button_XY\n"
+		string[] b = Harness.Play(Harness.Login("j18b") + "click UI_Msg0/Icon\nscreen\nclick UI_WarnFrame5/SureButton\nwait 20\nclick Button_XY\n"
 			+ "click " + hy + "Button_HMD\nwait 20\nclick AdUI_HY/Buttons/Button_HMD\nscreen\nclick " + hy + "Button_DEL\n"
 			+ "click UI_WarnFrame5/SureButton\nwait 20\nscreen").Split("MainCamera");
 		Assert.Contains("j18a添加你为好友, 确定添加?", b[1]);
@@ -77,11 +72,11 @@ public class SocialTests
 		Harness.Play(Harness.EnterWorld("j19a") + Reward + TakeReward);
 		string gift = "click AdUI_Bag/BagItem/Item" + Array.IndexOf(Harness.Server.mWorld.FindRole("j19a").mBagId, 500001)
 			+ "\nwait 3\nclick AdTips_Item/Button_ZB\nwait 3\n";
-		string a = Harness.Play(Login("j19a") + "click Button_OpenFun\nwait 20\nclick Button_Bag\n" + gift + "screen\n" + AddFriend("j19b") + gift
+		string a = Harness.Play(Harness.Login("j19a") + "click Button_OpenFun\nwait 20\nclick Button_Bag\n" + gift + "screen\n" + AddFriend("j19b") + gift
 			+ "click AdUI_DynMenu/MenuList/Item1\nwait 30\nscreen");
 		Assert.Contains("没有可以选择的好友!", a);
 		Assert.Contains("赠送成功, 与j19b的亲密度+10", a);
-		string b = Harness.Play(Login("j19b") + "click UI_Msg1/Icon\nscreen\nclick UI_GetWish_1/Button_TQ\nwait 30\nscreen");
+		string b = Harness.Play(Harness.Login("j19b") + "click UI_Msg1/Icon\nscreen\nclick UI_GetWish_1/Button_TQ\nwait 30\nscreen");
 		Assert.Contains("j19a送你一份祝福礼包, 亲密度+10, 是否回赠祝福?", b);
 		Assert.Contains("祝福已送出, 与j19a的亲密度+20", b);
 		Assert.Contains("TongQian label=\"0\"", b);
@@ -114,7 +109,7 @@ public class SocialTests
 		rb.mFriends[ra.mId] = new Friend { mType = 1, mLike = 100 };
 		//对方在线才能缔结
 		Process b = Stay("j21b");
-		Harness.Play(Login("j21a") + "click Button_XY\nclick AdUI_HY/Buttons/Button_XY\nclick AdUI_HY/AdUI_XY/Friendlist/TeamBack1\n"
+		Harness.Play(Harness.Login("j21a") + "click Button_XY\nclick AdUI_HY/Buttons/Button_XY\nclick AdUI_HY/AdUI_XY/Friendlist/TeamBack1\n"
 			+ "click AdUI_XzHy/HyGrid/AdItem_XzHy\nwait 10");
 		string output = Finish(b, "wait 20\nscreen\nclick UI_WarnFrame5/SureButton\nwait 20\nclick Button_XY\nclick AdUI_HY/Buttons/Button_XY\n"
 			+ "screen\nclick AdUI_HY/AdUI_XY/Buttons/Button_Jcxy\nclick UI_WarnFrame5/SureButton\nscreen");
@@ -143,7 +138,7 @@ public class SocialTests
 		psi.StandardOutputEncoding = Encoding.UTF8;
 		Process p = Process.Start(psi);
 		p.StandardError.ReadToEndAsync();
-		p.StandardInput.Write(Login(account) + "screen\n");
+		p.StandardInput.Write(Harness.Login(account) + "screen\n");
 		p.StandardInput.Flush();
 		string line;
 		while ((line = p.StandardOutput.ReadLine()) != null && !line.Contains("RoleName")) { }
