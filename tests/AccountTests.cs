@@ -55,13 +55,14 @@ public class AccountTests
 		Assert.Contains("开始游戏", last);
 	}
 
-	//J4 注册: 成功提示, 新帐号填进登录框
+	//J4 注册: 成功提示, 新帐号填进登录框; 名字含过滤字符(乄)的帐号注册与登录都发过滤后的名字, 能登录进开场剧情
 	[Fact]
 	public void RegisterFillsLoginBox()
 	{
-		string output = Harness.Play(string.Format(Register, "j4new") + "screen");
+		string output = Harness.Play(string.Format(Register, "j4乄new") + "screen\ntype InputPassword 123456\nclick ButtonStartGame\nwait 100\nscreen");
 		Assert.Contains("创建账号成功!", output);
-		Assert.Contains("InputUsername input=\"j4new\"", output);
+		Assert.Contains("InputUsername input=\"j4乄new\"", output);
+		Assert.Contains("Ad_OpenAni", output);
 	}
 
 	//J5 新帐号: 开场剧情一页页点过, 随机名字通过检查后创建角色进入世界

@@ -117,7 +117,7 @@ public class LoginUpdate : MonoBehaviour {
 				}else{
 					if(m_UsernameInput.text!=string.Empty){
 						string str = NameManager.getInstance().FilterChar(m_UsernameInput.text);
-						SocketSend.SendDataToServer("d%s%s%s",263,"v0.930",m_UsernameInput.text,m_PassInput.text);
+						SocketSend.SendDataToServer("d%s%s%s",263,"v0.930",str,m_PassInput.text);
 					}
 				}
 				break;
