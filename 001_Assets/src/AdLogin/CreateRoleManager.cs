@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 创建角色: 开场动画结束后渐显LoginPanel下的createrole面板(本脚本挂在面板上)
-/// 面板: InputName名字输入, SchoolName门派名, 性别按钮名为0女/1男, 门派按钮名为门派id
+/// 面板: InputName名字输入, 性别按钮名为0女/1男, 门派按钮名为门派id
 /// </summary>
 public class CreateRoleManager : MonoBehaviour
 {
@@ -31,7 +31,6 @@ public class CreateRoleManager : MonoBehaviour
     {
         mNameInput = transform.FindChild("InputName").GetComponent<UIInput>();
         NameManager.getInstance().onGetRandomName += SetRandomName;
-        ShowSchoolName();
         RandomNameEvent();
     }
 
@@ -45,11 +44,6 @@ public class CreateRoleManager : MonoBehaviour
         mNameInput.text = name;
     }
 
-    void ShowSchoolName()
-    {
-        transform.FindChild("SchoolName").GetComponent<UILabel>().text = FamilyManager.getInstance().GetFamilyName(mSchool);
-    }
-
     void ChoiceSexEvent(GameObject btnobj)
     {
         mSex = DataManager.getInstance().ConvertToInt(btnobj.name);
@@ -59,7 +53,6 @@ public class CreateRoleManager : MonoBehaviour
     void ChoiceSchoolEvent(GameObject btnobj)
     {
         mSchool = DataManager.getInstance().ConvertToInt(btnobj.name);
-        ShowSchoolName();
     }
 
     void RandomNameEvent()
