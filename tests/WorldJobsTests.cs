@@ -31,16 +31,18 @@ public class WorldJobsTests
 		Assert.Contains("Label label=\"云游道人\"", screens[3]);
 	}
 
-	//J11 接任务后王捕头头上是问号, 任务窗口列出它; 放弃后列表空了; 可接任务里的主线要2级
+	//J11 接任务后王捕头头上是问号, 任务窗口列出它; 放弃后列表空了; 可接任务里的主线要2级; 再接再交, 背包里有任务奖励的小还丹×2
 	[Fact]
 	public void AcceptAndGiveUpTask()
 	{
 		string[] screens = Harness.Play(Harness.EnterWorld("j11tasker") + AcceptTask1 + "click Control_Info/AdItem_Function\nscreen\n"
-			+ "click AdUI_RW/Button_FQRW\nwait 60\nscreen\nclick AdUI_RW/ButObj/Button_KJRW\nscreen").Split("MainView\n");
+			+ "click AdUI_RW/Button_FQRW\nwait 60\nscreen\nclick AdUI_RW/ButObj/Button_KJRW\nscreen\n"
+			+ "click AdUI_RW/Button_Close\n" + SubmitTask1 + "click Button_OpenFun\nwait 30\nclick Button_Bag\nwait 5\nscreen").Split("MainView\n");
 		Assert.Contains("Icon sprite=I_other_wh1", screens[1]);
 		Assert.Contains("Name label=\"[2DF104]初入长安城[-]\"", screens[1]);
 		Assert.DoesNotContain("初入长安城", screens[2]);
 		Assert.Contains("NeedTasklabel label=\"2级开启\"", screens[3]);
+		Assert.Matches("Icon sprite=I_Icon_300002\\s+Label\\s+Label label=\"2\"", screens[4]);
 	}
 
 	//J12 任务窗口"立即前往": 自己走到交任务的王捕头面前, 对话框出来

@@ -1,6 +1,7 @@
 // Stand-in for the game server: 世界：走路、地图、NPC 与任务、剧情、新手引导、打坐、蟠桃 (J9–J16).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 
 public partial class Role
@@ -27,6 +28,8 @@ public partial class World
 		{ 1, new[] { 1, 1, 0, 80, 200 } }, { 2, new[] { 1, 1, 1, 200, 300 } }, { 3, new[] { 1, 2, 2, 300, 500 } }, { 4, new[] { 0, 2, 0, 150, 100 } },
 		{ 6, new[] { 1, 1, 0, 100, 100 } },
 	};
+	//任务奖励的道具 {道具, 数量, …}: 读客户端读的那张任务表 task.unity3d 的 item_0..item_4, item_num_0..item_num_4
+	private static Dictionary<int, List<int>> sTaskItems = TaskItems(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "task.unity3d")));
 
 	private bool HandleMap(Session s, int cmd, Req r)
 	{
@@ -133,7 +136,7 @@ public partial class World
 		s.Send(CommandID.TASK_RECEIVE, new Reply().Int(id).Int(1).Int(0));
 	}
 
-	//交任务: 得经验和铜钱, 记录完成
+	//交任务: 得经验、铜钱和任务表里的道具, 记录完成
 	private void SubmitTask(Session s, int id)
 	{
 		if (GuildTask(s, CommandID.TASK_RECORD, id)) return;
@@ -146,6 +149,9 @@ public partial class World
 		Mark(me.mTaskDone, id);
 		me.mSilver += mTaskDefs[id][4];
 		SendMoney(s, me);
+		List<int> changed = new List<int>();
+		for (int i = 0; i < sTaskItems[id].Count; i += 2) AddItem(me, sTaskItems[id][i], sTaskItems[id][i + 1], 0, changed);
+		if (changed.Count > 0) SendBagPos(s, changed.ToArray());
 		AddExp(s, mTaskDefs[id][3]);
 		s.Send(CommandID.TASK_RECORD, new Reply().Str(Record(me.mTaskDone, 32)).Int(id));
 	}
@@ -224,6 +230,22 @@ public partial class World
 			s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
 			s.Send(CommandID.ACTIVITY_TT, new Reply().Int(0));
 		}
+	}
+
+	private static Dictionary<int, List<int>> TaskItems(string[] lines)
+	{
+		Dictionary<int, List<int>> items = new Dictionary<int, List<int>>();
+		List<string> head = new List<string>(lines[1].Split('\t'));
+		for (int i = 2; i < lines.Length; i++)
+		{
+			string[] row = lines[i].Split('\t');
+			if (row[0] == string.Empty) continue;
+			List<int> list = items[int.Parse(row[0])] = new List<int>();
+			for (int k = 0, c; k < 5; k++)
+				if ((c = head.IndexOf("item_" + k)) >= 0 && row[c] != "0" && row[c] != string.Empty)
+					list.AddRange(new[] { int.Parse(row[c]), int.Parse(row[head.IndexOf("item_num_" + k)]) });
+		}
+		return items;
 	}
 
 	public static int Today()
