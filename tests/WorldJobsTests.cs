@@ -79,14 +79,16 @@ public class WorldJobsTests
 		Assert.Contains("OpenToutao", screens[2]);
 	}
 
-	//J15 练功: 每秒得经验, 窗口里的累计经验和经验条都涨
+	//J15 练功: 每秒得经验, 窗口里的累计经验和经验条都涨; 走开就停: 窗口滑走, 经验不再涨
 	[Fact]
 	public void Meditate()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j15monk") + "click Button_Mediation\nwait 1000\nscreen");
-		Match m = Regex.Match(output, "Meditationexp label=\"累计获得   (\\d+)经验\"");
+		string[] screens = Harness.Play(Harness.EnterWorld("j15monk") + "click Button_Mediation\nwait 1000\nscreen\ntouch MainMapA\nwait 30\nscreen\nwait 1000\nscreen").Split("MainView\n");
+		Match m = Regex.Match(screens[1], "Meditationexp label=\"累计获得   (\\d+)经验\"");
 		Assert.True(m.Success && int.Parse(m.Groups[1].Value) > 0);
-		Assert.DoesNotContain("exp label=\"0/100\"", output);
+		Assert.DoesNotContain("exp label=\"0/100\"", screens[1]);
+		Assert.DoesNotContain("AdUI_NewMeditation", screens[2]);
+		Assert.Equal(Regex.Match(screens[2], " exp label=\"\\d+/").Value, Regex.Match(screens[3], " exp label=\"\\d+/").Value);
 	}
 
 	//J16 吃桃加60体力; 再吃一次: 桃子已吃完

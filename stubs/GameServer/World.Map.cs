@@ -37,6 +37,7 @@ public partial class World
 		switch (cmd)
 		{
 		case CommandID.ROLE_MOVE:
+			Meditate(s, false);//走动就停止练功
 			me.mPosX = r.Int();
 			me.mPosY = r.Int();
 			ToMap(s, CommandID.ROLE_MOVE, new Reply().Int(me.mId).Int(me.mPosX).Int(me.mPosY));
