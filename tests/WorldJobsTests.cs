@@ -45,13 +45,17 @@ public class WorldJobsTests
 		Assert.Matches("Icon sprite=I_Icon_300002\\s+Label\\s+Label label=\"2\"", screens[4]);
 	}
 
-	//J12 任务窗口"立即前往": 自己走到交任务的王捕头面前, 对话框出来
+	//J12 任务窗口"立即前往": 自己走到交任务的王捕头面前, 对话框出来; 交了再接他列表里的"清除妖兽", 立即前往: 走到传送点, 副本窗口里镇外小径上有提示
 	[Fact]
 	public void FindWayToNpc()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j12finder") + AcceptTask1 + "click Control_Info/AdItem_Function\nclick AdUI_RW/Button_LJQW\nwait 80\nscreen");
-		Assert.Contains("NPCtalk label=\"[FFAA00]王捕头:[-]", output);
-		Assert.Contains("wenzi label=\"完成任务\"", output);
+		string[] screens = Harness.Play(Harness.EnterWorld("j12finder") + AcceptTask1 + "click Control_Info/AdItem_Function\nclick AdUI_RW/Button_LJQW\nwait 80\nscreen\n"
+			+ "click AdUI_RWDH/AdItem_RWDH3/Button_AcTask\nwait 80\nclick Button_Icon\nwait 100\ntouch 102\nwait 60\nclick AdUI_RWDH/AdItem_RWDH1/NpcTasklistGrid/AdItem_Tasklist#0/weixuanzhong\n"
+			+ "click MaskTexture\nclick AdUI_RWDH/AdItem_RWDH3/Button_AcTask\nwait 60\nclick Control_Info/AdItem_Function\nclick AdUI_RW/Button_LJQW\nwait 600\nscreen").Split("MainView\n");
+		Assert.Contains("NPCtalk label=\"[FFAA00]王捕头:[-]", screens[1]);
+		Assert.Contains("wenzi label=\"完成任务\"", screens[1]);
+		Assert.Contains("AdUI_Prompt", screens[2]);
+		Assert.DoesNotContain("DuplicateItem3", screens[2]);
 	}
 
 	//J13 剧情窗口里点"初到长安": 主角说话, 山猪精说话, 黑屏字幕

@@ -94,17 +94,21 @@ public static class Player
 		}
 	}
 
-	//按路径找物体，找不到再按名字；"父/名字#n" 是父物体下第 n 个(从 0 数)叫这个名字的子物体
+	//按路径找物体，找不到再按名字；路径中任一段 "父/名字#n" 是父物体下第 n 个(从 0 数)叫这个名字的子物体
 	private static GameObject Find(string path)
 	{
-		int mark = path.LastIndexOf('#'), slash = path.LastIndexOf('/');
+		int mark = path.LastIndexOf('#'), slash = path.LastIndexOf('/', Math.Max(mark, 0)), end = (path + "/").IndexOf('/', mark + 1);
 		if (mark > slash && slash > 0)
 		{
 			Transform parent = Find(path.Substring(0, slash)).transform;
 			string name = path.Substring(slash + 1, mark - slash - 1);
-			int n = int.Parse(path.Substring(mark + 1));
+			int n = int.Parse(path.Substring(mark + 1, end - mark - 1));
 			for (int i = 0; i < parent.childCount; i++)
-				if (parent.GetChild(i).name == name && n-- == 0) return parent.GetChild(i).gameObject;
+				if (parent.GetChild(i).name == name && n-- == 0)
+				{
+					Transform t = end < path.Length ? parent.GetChild(i).Find(path.Substring(end + 1)) : parent.GetChild(i);
+					if (t != null) return t.gameObject;
+				}
 		}
 		GameObject go = Engine.Find(path) ?? GameObject.Find(path);
 		if (go == null) throw new ArgumentException("no object " + path);
