@@ -379,6 +379,7 @@ public static class SocketReceive
                 {
                     int[] v = ReadInts(data, 14);
                     DevilTrialManager.getInstance().SaveTrialInfo(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11], v[12], v[13]);
+                    DevilTrialManager.getInstance().UpdateSMSLInfo();
                 }
                 break;
             case CommandID.PROTOCOL_GT_RankingList://{名次,名字,id,等级,性别,门派,最高关,总星数}

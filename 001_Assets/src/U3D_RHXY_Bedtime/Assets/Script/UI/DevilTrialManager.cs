@@ -327,7 +327,7 @@ public class DevilTrialManager : MonoBehaviour
 				if(tztrialStru.currentStarsNum>=3)
 				{
 					SocketSend.SendDataToServer("d%d",new object[]{4370,1});
-					Destroy(gameObject);
+					Destroy(bufferobj);
 				}
 				else
 				{
@@ -338,7 +338,7 @@ public class DevilTrialManager : MonoBehaviour
 				if(tztrialStru.currentStarsNum>=15)
 				{
 					SocketSend.SendDataToServer("d%d",new object[]{4370,2});
-					Destroy(gameObject);
+					Destroy(bufferobj);
 				}
 				else
 				{
@@ -349,7 +349,7 @@ public class DevilTrialManager : MonoBehaviour
 				if(tztrialStru.currentStarsNum>=30)
 				{
 					SocketSend.SendDataToServer("d%d",new object[]{4370,3});
-					Destroy(gameObject);
+					Destroy(bufferobj);
 				}
 				else
 				{
