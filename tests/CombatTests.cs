@@ -39,16 +39,25 @@ public class CombatTests
 		Assert.Contains("体力值不够!", s[4]);
 	}
 
-	//精英副本: 好友助战界面里单人挑战; 今天打过就不能扫荡
+	//精英副本: 组队进入, 和好友组队开战(用掉好友一次助战); 今天打过就不能扫荡, 花200元宝刷新后组队进入里单人挑战
 	[Fact]
-	public void J40_J42_EliteAlone()
+	public void J40_J42_Elite()
 	{
-		string[] s = Harness.Play(Cleared("cb40") + "click OpenElitCopyEvent\nwait 10\nclick Boss1/hyzzBtn\nwait 10\nscreen\nclick Button_DR\nwait 150\n"
-			+ "click UI_Go\nwait 900\nscreen\n" + Leave + "click OpenElitCopyEvent\nwait 10\nclick Button_SD\nscreen").Split("MainCamera");
+		string login = Cleared("cb40");
+		Harness.Login("cb40f", 30);
+		World w = Harness.Server.mWorld;
+		Friend f = w.FindRole("cb40").mFriends[w.FindRole("cb40f").mId] = new Friend { mType = 1 };
+		string[] s = Harness.Play(login + "click OpenElitCopyEvent\nwait 10\nclick Button_JRFB\nwait 10\nscreen\nclick Button_QD\nwait 20\nclick AdItem_BZ/Button_KSZD\nwait 150\n"
+			+ "click UI_Go\nwait 900\nscreen\n" + Leave + "click OpenElitCopyEvent\nwait 10\nclick Button_SD\nscreen\nclick Button_Update\nclick SureButton\nwait 30\n"
+			+ "click Button_JRFB\nwait 10\nclick Button_DR\nwait 150\nscreen").Split("MainCamera");
 		Assert.Contains("name label=\"精英·狐王巢穴\"", s[1]);
+		Assert.Contains("name label=\"cb40f\"", s[1]);
 		Assert.Contains("Label label=\"单人挑战\"", s[1]);
 		Assert.Contains("name label=\"妖狐皮 x1\"", s[2]);
+		Assert.Equal(2, f.mHelpNum);
 		Assert.Contains("没有副本可以扫荡!", s[3]);
+		Assert.Contains("YuanBao label=\"800\"", s[4]);
+		Assert.Contains("Label label=\"精英·狐...\"", s[4]);
 	}
 
 	//竞技场: 胜第五名升到第五; 败给第一名后冷却中不能再挑战
@@ -64,15 +73,17 @@ public class CombatTests
 		Assert.Contains("竞技场冷却中...", s);
 	}
 
-	//世界BOSS: 参与, 元宝鼓舞, 走近BOSS开战, 伤害上榜; 魅力不够不能鼓舞
+	//世界BOSS: 参与, 元宝鼓舞, 走近BOSS开战, 伤害上榜, 花5元宝结束冷却; 魅力不够不能鼓舞
 	[Fact]
 	public void J44_WorldBoss()
 	{
 		string s = Harness.Play(Harness.EnterWorld("cb44") + "click OpenHDEvent\nwait 10\nclick Button_Join\nwait 200\nclick Button_Ybgw\nwait 10\n"
-			+ new System.Text.StringBuilder().Insert(0, "touch monster_1004(Clone)\nwait 40\n", 8) + "wait 600\nscreen\nclick SureButton\nwait 30\nclick Button_Mlgw\nwait 5\nscreen");
+			+ new System.Text.StringBuilder().Insert(0, "touch monster_1004(Clone)\nwait 40\n", 8) + "wait 600\nscreen\nclick SureButton\nwait 30\nclick Button_LQJS\nclick SureButton\nwait 60\nclick Button_Mlgw\nwait 5\nscreen");
 		Assert.Contains("shuzi label=\"攻击力+20%\"", s);
 		Assert.Contains("WarnFrameText label=\"获得奖励 铜钱:", s);
 		Assert.Contains("1 label=\"1.cb44 ", s);
+		Assert.Contains("time label=\"冷却:0:00\"", s);
+		Assert.Contains("YuanBao label=\"975\"", s);
 		Assert.Contains("魅力值不足", s);
 	}
 

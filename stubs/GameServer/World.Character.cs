@@ -218,8 +218,8 @@ public partial class World
 		return true;
 	}
 
-	//伙伴属性: 表中基础值 + 等级成长 + 培养 + 服食丹药, 生命与攻防再加装备
-	private void SendFighter(Session s, Role r, Fighter f)
+	//伙伴属性: 表中基础值 + 等级成长 + 培养 + 服食丹药, 生命与攻防再加装备; 返回战斗力(最后一项), s 为 null 时只算不发
+	private int SendFighter(Session s, Role r, Fighter f)
 	{
 		int[] p = sPartners[f.mId];
 		int g = r.mGrade;
@@ -235,7 +235,19 @@ public partial class World
 		Reply m = new Reply().Int(r.mId).Int(f.mId).Int(f.mState).Int(g).Int(0).Int(g * 100).Int(a[0]).Int(a[1]).Int(a[2]).Int(a[3]);
 		m.Int(a[3] * 10 + e[0]).Int(a[0] * 2 + e[1]).Int(a[3] + e[2]).Int(a[1] * 2 + e[3]).Int(a[1] + e[4]);
 		for (int i = 0; i < 8; i++) m.Int(a[2]);
-		s.Send(CommandID.ROLE_PARNERMESS, m.Int(a[0] + a[1] + a[2] + a[3] + e[0] / 10 + e[1] + e[2] + e[3] + e[4]));
+		int power = a[0] + a[1] + a[2] + a[3] + e[0] / 10 + e[1] + e[2] + e[3] + e[4];
+		if (s != null) s.Send(CommandID.ROLE_PARNERMESS, m.Int(power));
+		return power;
+	}
+
+	//队伍战斗力, 同客户端 GetSumZDL: 阵上的主角(同 BaseInfo, 300×级)与伙伴相加
+	private int Power(Role r)
+	{
+		Fighters(r);
+		int sum = 0;
+		foreach (int id in r.mLineup)
+			if (id != 0) sum += id == 999 ? 300 * r.mGrade : SendFighter(null, r, Fighter(r, id));
+		return sum;
 	}
 
 	//装备属性(生命 物攻 物防 法攻 法防)每强化一级多一成

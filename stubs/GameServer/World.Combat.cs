@@ -6,7 +6,7 @@ public partial class Role
 {
 	public int mDupId, mDupTeam, mDupFrom, mFights;//所在副本, 下一队怪(0起), 进副本前的地图, 打过的场数
 	public List<int> mDupDone = new List<int>(), mEliteDone = new List<int>();//通关的副本编号, 今日打过的精英副本编号
-	public int mEliteDay, mJjcTimes, mJjcDay, mJjcCool, mBossCd, mBossCdUse, mGuwu;
+	public int mEliteDay, mEliteRefDay, mEliteRefNum, mJjcTimes, mJjcDay, mJjcCool, mBossCd, mBossCdUse, mGuwu;
 	public int mTrialTimes = 3, mTrialRound = 1, mTrialMax, mTrialStars, mTrialCurStars, mTrialDay;
 	public int[] mTrialBuff = new int[3];//血量 攻击 防御 加成(%)
 	public List<int> mCgDone = new List<int>();//行魇长廊通过的关卡编号
@@ -70,6 +70,8 @@ public partial class World
 				LeaveDup(s);
 			else if (sDups.ContainsKey(to))
 				EnterDup(s, to);
+			else if (!mMapNpcs.ContainsKey(to))
+				Warn(s, "没有这个地图");
 			else//普通换地图
 			{
 				me.mMapId = to;
@@ -90,6 +92,17 @@ public partial class World
 		case CommandID.FIGHT_MERGERPLAY:
 			MopUp(s, r.Int());
 			return true;
+		case CommandID.UPDATE_JYDUPLICATE://刷新精英副本: 200元宝, 每日次数受 VIP 限, 今日打过的又能打
+			r.Int();
+			if (Daily(ref me.mEliteRefDay, ref me.mEliteRefNum) >= VipValue(me, 13))
+				Warn(s, "今日刷新次数已用完");
+			else if (Pay(s, me, 0, 200))
+			{
+				s.Send(CommandID.UPDATE_JYDUPLICATE, new Reply().Int(++me.mEliteRefNum));
+				EliteDone(me).Clear();
+				SendEliteRecord(s);
+			}
+			return true;
 		case CommandID.JJC_HERORS:
 			SendArena(s, true);
 			return true;
@@ -109,6 +122,13 @@ public partial class World
 			int serial = r.Int();
 			if (serial >= 0 && serial < mFightLogs.Count)
 				foreach (KeyValuePair<int, Reply> m in mFightLogs[serial]) s.Send(m.Key, m.Value);
+			return true;
+		case CommandID.REFRESH_CDTIME://元宝结束世界BOSS冷却: 第 n 次 5n 元宝
+			if (me.mBossCd > Now() && Pay(s, me, 0, (me.mBossCdUse + 1) * 5))
+			{
+				me.mBossCd = 0;
+				s.Send(CommandID.WBOSS_CDTIME, new Reply().Int(0).Int(++me.mBossCdUse));
+			}
 			return true;
 		case CommandID.WBOSS_GUWU:
 			if (r.Int() == 0 || Pay(s, me, 0, 20))
@@ -156,13 +176,15 @@ public partial class World
 		}
 	}
 
-	//登录进世界时: 体力, 副本与精英副本记录, 世界BOSS状态, 试炼, 行魇长廊
+	//登录进世界时: 体力, 副本与精英副本记录, 竞技场排名, 精英副本刷新次数, 世界BOSS状态, 试炼, 行魇长廊
 	public void EnterCombat(Session s)
 	{
 		Role me = s.mAccount.mRole;
 		s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
 		s.Send(CommandID.FIGHT_COPYRECORD, new Reply().Str(Record(me.mDupDone, 16)));
 		SendEliteRecord(s);
+		s.Send(CommandID.JJC_MYSELFINFO, new Reply().Int(ArenaRank(me, false)).Int(me.mJjcTimes));
+		s.Send(CommandID.UPDATE_JYDUPLICATE, new Reply().Int(Daily(ref me.mEliteRefDay, ref me.mEliteRefNum)));
 		foreach (int boss in mBossHp.Keys)
 			s.Send(CommandID.WBOSS_STATE, new Reply().Int(boss).Int(mBossHp[boss] > 0 ? 2 : 3));
 		SendTrial(s);
@@ -457,8 +479,8 @@ public partial class World
 	}
 
 	/*******************************竞技场**********************************/
-	//竞技场: 先有五个守擂人(五级到一级); 来的人排在最后
-	private int ArenaRank(Role me)
+	//竞技场: 先有五个守擂人(五级到一级); 来的人排在最后(join 为假时只算出会排到第几)
+	private int ArenaRank(Role me, bool join = true)
 	{
 		if (mArena == null)
 		{
@@ -471,13 +493,13 @@ public partial class World
 				mArena[i].mLineup[1] = 0;//守擂人只有主角上阵
 			}
 		}
-		if (!mArena.Contains(me)) mArena.Add(me);
+		if (join && !mArena.Contains(me)) mArena.Add(me);
 		if (me.mJjcDay != Today())
 		{
 			me.mJjcDay = Today();
 			me.mJjcTimes = 15;
 		}
-		return mArena.IndexOf(me) + 1;
+		return mArena.Contains(me) ? mArena.IndexOf(me) + 1 : mArena.Count + 1;
 	}
 
 	//自己的排名与次数, 可挑战的前五名, 英雄榜前五, 冷却
@@ -494,9 +516,9 @@ public partial class World
 	}
 
 	//{id,名字,性别,门派,等级,排名,战斗力}
-	private static Reply ArenaRole(Role r, int rank)
+	private Reply ArenaRole(Role r, int rank)
 	{
-		return new Reply().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(r.mGrade).Int(rank).Int(300 * r.mGrade);
+		return new Reply().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(r.mGrade).Int(rank).Int(Power(r));
 	}
 
 	//挑战排名在前的人: 胜了交换排名, 败了冷却十分钟; 战报留着回放

@@ -140,6 +140,13 @@ public class EliteCopyManager : MonoBehaviour
     public int GetChoiceDuplicateId()
     {
         int zoneid = 0;
+        foreach (DuplicateToolitip boss in elitCopyWndObj.GetComponentsInChildren<DuplicateToolitip>())
+        {
+            if (zoneid == 0 && boss.fbState != (int)DuplicateManager.FBState.MAP && boss.fbState != (int)DuplicateManager.FBState.FINISH)//第一个能进的精英副本, 同单击副本图标
+            {
+                zoneid = boss.fbId;
+            }
+        }
         return zoneid;
     }
 

@@ -340,6 +340,9 @@ public static class SocketReceive
             case CommandID.ELITDUPLICATE_RECORD://今日打过的精英副本编号
                 EliteCopyManager.getInstance().SaveJyCopyData(ReadString(data, ref pos));
                 break;
+            case CommandID.UPDATE_JYDUPLICATE://今日刷新精英副本的次数
+                EliteCopyManager.getInstance().UptTime = ReadInt(data, ref pos);
+                break;
             case CommandID.JJC_MYSELFINFO://{排名,挑战次数}
                 JJCManager.MySelfInfo(ReadInt(data, ref pos), ReadInt(data, ref pos));
                 break;

@@ -3,9 +3,9 @@ using System;
 
 public class DuplicateToolitip : MonoBehaviour 
 {
-	int fbId = 0;
+	public int fbId = 0;
 	int _fbState=0;
-	int fbState
+	public int fbState
 	{
 		get{return _fbState;}
 		set

@@ -2656,6 +2656,7 @@ public class NewFightManager : StoryFightObjClass
             return;
         }
         DuplicateFight = true;
+        GlobalObject.gFightMapId = duplicateid;
         ClearDuplicateReward();
     }
 
