@@ -99,7 +99,7 @@ public class ActivityTests
 	[Fact]
 	public void Announcements()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j61gg") + "send OpenMRQD OpenGonggao\nwait 3\nscreen");
+		string output = Harness.Play(Harness.EnterWorld("j61gg") + "click OpenGonggao\nwait 3\nscreen");
 		Assert.Contains("Background sprite=B_title_mrdl_", output);
 		Assert.Contains("Vip_Title label=\"新手礼包\"", output);
 	}

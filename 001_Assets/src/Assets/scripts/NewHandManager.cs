@@ -614,6 +614,7 @@ public class NewHandManager : MonoBehaviour {
 		LoadFunButBysort(136,1);
 		LoadFunButBysort(137,1);
 		LoadFunButBysort(147,1);
+		LoadFunButBysort(131,1);
 		if(ActivityManager.getInstance().HasBeenUsednum < 5)
 			FunctionButtonMgr.getInstance().LoadTopFunBut(1,"AdUI_JBP");
 		AdUI_Bp.BPRWUpdate ();
