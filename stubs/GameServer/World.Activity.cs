@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 
 public partial class Role
 {
@@ -394,7 +395,7 @@ public partial class World
 				o.Send(treaty, m);
 	}
 
-	//进房间: 告诉房里的人, 新来的也知道已在房里的人
+	//进房间: 告诉房里的人, 新来的也知道已在房里的人和自己
 	private void PtyIn(Session s, int roomid)
 	{
 		Role me = s.mAccount.mRole;
@@ -404,17 +405,26 @@ public partial class World
 			Warn(s, "抱歉，您来晚了！");
 			return;
 		}
-		foreach (int id in room.mMembers)
-		{
-			s.Send(CommandID.ROLE_BASEINFO, BaseInfo(RoleOfId(id)));
-			s.Send(CommandID.XYHD_INROOM, new Reply().Int(id).Int(2).Int(roomid).Int(room.mMembers.IndexOf(id)));
-		}
 		room.mMembers.Add(me.mId);
 		PtyInfo(room, null);
 		foreach (Session o in mSessions)
 			if (o != s && room.mMembers.Contains(o.mAccount.mRole.mId))
+			{
 				o.Send(CommandID.ROLE_BASEINFO, BaseInfo(me));
-		PtySend(room, CommandID.XYHD_INROOM, new Reply().Int(me.mId).Int(2).Int(roomid).Int(room.mMembers.Count - 1));
+				o.Send(CommandID.XYHD_INROOM, new Reply().Int(me.mId).Int(2).Int(roomid).Int(room.mMembers.Count - 1));
+			}
+		//新来的那边点房间时才开始载入蟠桃园(要几帧), 处理 XYHD_INROOM 要用载好的窗口: 像隔着网络的真服务器, 过一个往返再告诉他房里的人和他自己
+		List<int> inRoom = new List<int>(room.mMembers);
+		Task.Delay(500).ContinueWith(delegate
+		{
+			lock (this)
+				if (room.mMembers.Contains(me.mId))
+					foreach (int id in inRoom)
+					{
+						if (id != me.mId) s.Send(CommandID.ROLE_BASEINFO, BaseInfo(RoleOfId(id)));
+						s.Send(CommandID.XYHD_INROOM, new Reply().Int(id).Int(2).Int(roomid).Int(inRoom.IndexOf(id)));
+					}
+		});
 	}
 
 	//房主开始: 5个位置各长出一个桃, 到时活动结束
