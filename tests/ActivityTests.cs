@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 public class ActivityTests
@@ -81,18 +82,23 @@ public class ActivityTests
 		Assert.Contains("WarnFrameText label=\"元宝不足,是否充值？\"", output);
 	}
 
-	//J60 蟠桃园: 进自己的房间, 开始后长出桃, 走过桃下摘到奖励
+	//J60 蟠桃园: 甲进自己的房间, 乙也进来, 乙的队伍里甲只一个; 甲开始后乙走过桃下摘到奖励(第5个是体力), 退出后体力和声望都留着
 	[Fact]
 	public void PeachGardenPicking()
 	{
 		Harness.Play(Harness.EnterWorld("j60pty"));
 		int id = Harness.Server.mWorld.FindRole("j60pty").mId;
-		string output = Harness.Play(Harness.Login("j60pty") + "click BottomRightwnd/Button_XY\nwait 3\nclick AdUI_HY/Buttons/Button_XY\nwait 3\nclick XyHdGrid/AdItem_XyHd\nwait 3\nscreen\nclick ActiveTeamGrid/AdUI_PTY_Item" + id
-			+ "\nwait 100\nscreen\nclick AdUI_PtyTeam/Button_Start\nwait 150\ntouch FightF_1\nwait 300\nscreen");
-		Assert.Contains("TeamName label=\"j60pty的小队     0/6\"", output);
-		Assert.Contains("activetime label=\"本次活动时间: 00:02:00\"", output);
-		Assert.Contains("money label=\"铜钱:500\"", output);
-		Assert.Contains("jingyan label=\"经验:100\"", output);
+		string list = "click BottomRightwnd/Button_XY\nwait 3\nclick AdUI_HY/Buttons/Button_XY\nwait 3\nclick XyHdGrid/AdItem_XyHd\nwait 3\n", join = "click ActiveTeamGrid/AdUI_PTY_Item" + id + "\n";
+		Task<string> a = Task.Run(() => Harness.Play(Harness.Login("j60pty") + list + "screen\n" + join + "wait 1500\nclick AdUI_PtyTeam/Button_Start\nwait 2500"));
+		string b = Harness.Play(Harness.Login("j60ptyb", 10) + "wait 500\n" + list + join + "wait 400\nscreen\nwait 1200\ntouch FightF_1\nwait 300\ntouch 102\nwait 300\nscreen\n"
+			+ "click Button_Exit\nwait 3\nclick UI_WarnFrame5/SureButton\nwait 60\nclick Button_Mediation\nwait 600\nclick Button_OpenFun\nwait 60\nclick BottomRightwnd/Button_Lineup\nwait 5\nscreen");
+		Assert.Contains("TeamName label=\"j60pty的小队     0/6\"", a.Result);
+		Assert.Equal(2, b.Split("name label=\"j60pty\"").Length);
+		Assert.Contains("activetime label=\"本次活动时间: 00:02:30\"", b);
+		Assert.Contains("money label=\"铜钱:500\"", b);
+		Assert.Contains("tili label=\"体力:5\"", b);
+		Assert.Contains("Tilizhi label=\"105/500\"", b);
+		Assert.Contains("sw label=\"当前声望值:60\"", b);
 	}
 
 	//J61 公告: 公告窗口列出各条, 显示第一条的内容

@@ -469,13 +469,15 @@ public partial class World
 		int kind = room.mPicked++ % 5;
 		int[] reward = { kind == 0 ? 500 : 0, kind == 2 ? 10 : 0, kind == 1 ? 100 : 0, kind == 3 ? 1 : 0, 0, kind == 4 ? 5 : 0 };
 		me.mSilver += reward[0];
+		me.mPrestige += reward[1];
 		me.mPhy = Math.Min(MaxPhy, me.mPhy + reward[5]);
 		PtySend(room, CommandID.XYHD_PTDROPUP, new Reply().Int(2).Int(roomid).Int(pos).Int(kind == 3 ? 3 : 1));
 		Reply m = new Reply().Int(me.mId).Int(2).Int(roomid).Int(pos);
 		foreach (int v in reward) m.Int(v);
 		PtySend(room, CommandID.XYHD_PTREWARD, m);
-		if (reward[2] > 0) AddExp(s, reward[2]);
+		AddExp(s, reward[2]);//经验和声望都在角色信息里
 		SendMoney(s, me);
+		s.Send(CommandID.ROLE_PHYSICALLEN, new Reply().Int(me.mPhy));
 		PtyGrow(room, pos);
 	}
 

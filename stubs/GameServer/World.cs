@@ -11,7 +11,7 @@ public class Account
 public partial class Role
 {
 	public int mId, mSex, mSchool, mGrade = 1, mExp, mMapId = 11, mPosX = -10000, mPosY = -4000;
-	public int mGold = 1000, mGift = 0, mSilver = 5000;
+	public int mGold = 1000, mGift = 0, mSilver = 5000, mPrestige;
 	public string mName;
 }
 
@@ -96,12 +96,12 @@ public partial class World
 		}
 	}
 
-	//角色属性随等级算出
+	//角色属性随等级算出, 声望另加攒下的
 	private Reply BaseInfo(Role r)
 	{
 		Reply m = new Reply().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(0).Int(r.mGrade).Int(r.mExp).Int(r.mGrade * 100);
 		int g = r.mGrade;
-		foreach (int v in new int[] { 10 + g, 10 + g, 10 + g, 10 + g, 100 * g, 20 * g, 10 * g, 20 * g, 10 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 0 })
+		foreach (int v in new int[] { 10 + g, 10 + g, 10 + g, 10 + g, 100 * g, 20 * g, 10 * g, 20 * g, 10 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g + r.mPrestige, 0 })
 			m.Int(v);
 		return m.Int(0).Int(300 * g);
 	}
