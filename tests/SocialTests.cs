@@ -55,14 +55,16 @@ public class SocialTests
 		Assert.Contains("已添加好友j18b", a);
 		Assert.Contains("name label=\"[aaaaaa]j18b\"", a);
 		Assert.Contains("[AA00BB]j18b[-]已是你的好友!", a);
+		Assert.Contains("name label=\"[aaaaaa]j18b\"", a.Substring(a.LastIndexOf("MainCamera")));
 		string hy = Hy("j18a");
 		string[] b = Harness.Play(Harness.Login("j18b") + "click UI_Msg0/Icon\nscreen\nclick UI_WarnFrame5/SureButton\nwait 20\nclick Button_XY\n"
-			+ "click " + hy + "Button_HMD\nwait 20\nclick AdUI_HY/Buttons/Button_HMD\nscreen\nclick " + hy + "Button_DEL\n"
-			+ "click UI_WarnFrame5/SureButton\nwait 20\nscreen").Split("MainCamera");
+			+ "click " + hy + "Button_HMD\nwait 20\nclick AdUI_HY/Buttons/Button_HMD\nscreen\nclick " + hy + "Button_DEL\nclick UI_WarnFrame5/CancelButton\nscreen\n"
+			+ "click " + hy + "Button_DEL\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen").Split("MainCamera");
 		Assert.Contains("j18a添加你为好友, 确定添加?", b[1]);
 		Assert.Contains("已加入黑名单j18a", b[2]);
 		Assert.Contains(hy.Split('/')[3], b[2]);
-		Assert.DoesNotContain("Hy_", b[3]);
+		Assert.Contains(hy.Split('/')[3], b[3]);
+		Assert.DoesNotContain("Hy_", b[4]);
 	}
 
 	[Fact]

@@ -19,16 +19,22 @@ public class FriendsMenuUpdate : AllWndEvent
 		transform.FindChild("Name").GetComponent<UILabel>().text = name;
 	}
 
+	//菜单点过即关; 好友列表的行(HyItemUpdate)不关
+	protected virtual void CloseMenu()
+	{
+		DestroyWndClick();
+	}
+
 	void SendChat()
 	{
 		int leibie = FriendManager.GetFriendName(mId) == string.Empty ? 2 : 1;
 		PrichatWndManager.getInstance().LoadPriChatWnd(mName, mId, leibie);
-		DestroyWndClick();
+		CloseMenu();
 	}
 
 	void InquireDetail()
 	{
-		DestroyWndClick();
+		CloseMenu();
 		if (mId == GlobalObject.gMySelfId)
 		{
 			WarnInfoManager.getInstance().ShowWarnInfo("不需要查看自己的详情!", 4);
@@ -41,7 +47,7 @@ public class FriendsMenuUpdate : AllWndEvent
 
 	void AddFriend()
 	{
-		DestroyWndClick();
+		CloseMenu();
 		if (FriendManager.GetIfMyselfFriend(mName))
 		{
 			WarnInfoManager.getInstance().ShowWarnInfo("[AA00BB]" + mName + "[-]已是你的好友!", 4);
@@ -52,7 +58,7 @@ public class FriendsMenuUpdate : AllWndEvent
 
 	void AddBlacklist()
 	{
-		DestroyWndClick();
+		CloseMenu();
 		if (FriendManager.GetIfBlacklist(mName))
 		{
 			WarnInfoManager.getInstance().ShowWarnInfo("[AA00BB]" + mName + "[-]已加入黑名单!", 4);
@@ -64,7 +70,7 @@ public class FriendsMenuUpdate : AllWndEvent
 	//删除好友(有仙缘的先解除)
 	void DelFriend()
 	{
-		DestroyWndClick();
+		CloseMenu();
 		WarnInfoManager.getInstance().ShowWarnFram5("确定删除好友[AA00BB]" + mName + "[-]?", 24, string.Empty, mId, 0, string.Empty, 0);
 	}
 
