@@ -119,6 +119,15 @@ public class SocialTests
 		Assert.Contains("j21a与您成功缔结仙缘。", output);
 		Assert.Contains("desctext label=\"j21a\n15级\n亲密度 100\"", output);
 		Assert.Contains("缔结仙缘时间未满一天，不能解除仙缘。", output);
+		//亲密度 5000: 仙缘7级可结义(仙友), 不到8级不能结为仙侣
+		ra.mFriends[rb.mId].mLike = 5000;
+		b = Stay("j21b");
+		string a = Harness.Play(Harness.Login("j21a") + "click Button_XY\nclick AdUI_HY/Buttons/Button_XY\nclick AdUI_HY/AdUI_XY/MainWnd/Button_Jwxl\nwait 10\n"
+			+ "click AdUI_HY/AdUI_XY/MainWnd/Button_Jy\nwait 30\nscreen");
+		output = Finish(b, "wait 20\nclick UI_Msg0/Icon\nscreen");
+		Assert.Contains("仙缘8级时可与异性玩家结为仙侣", a);
+		Assert.Contains("与j21b成功缔结仙友。", a);
+		Assert.Contains("WarnFrameText label=\"j21a与您成功缔结仙友。\"", output);
 	}
 
 	[Fact]

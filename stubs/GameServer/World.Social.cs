@@ -247,6 +247,18 @@ public partial class World
 				Warn(s, "该好友不在线");
 			else if (theirs == null || theirs.mType != 1)
 				Warn(s, to.mName + "还未加你为好友");
+			else if (kind == 2 && XyGrade(me) < 7)
+				Warn(s, "结义需仙缘7级");
+			else if (kind == 3 && (XyGrade(me) < 8 || to.mSex == me.mSex))
+				Warn(s, "仙缘8级时可与异性玩家结为仙侣");
+			else if (kind == 2)//客户端对仙友请求没有应答的对话框: 直接结为仙友, 对方收到消息
+			{
+				mine.mXyType = theirs.mXyType = kind;
+				SendFriend(s, me, to);
+				SendFriend(os, to, me);
+				Notify(to, new Mail { mType = 1, mText = me.mName + "与您成功缔结仙友。" });
+				Warn(s, "与" + to.mName + "成功缔结仙友。");
+			}
 			else
 				os.Send(CommandID.XY_CONNECTXY, new Reply().Int(to.mId).Int(me.mId).Int(kind).Int(0));
 			break;
@@ -273,6 +285,18 @@ public partial class World
 			if (os != null) SendFriend(os, to, me);
 			break;
 		}
+	}
+
+	//仙缘等级: 仙缘好友的亲密度之和达到的级别 (与 xianyuan 表一致)
+	private static int[] sXyIntimate = { 0, 100, 500, 1000, 2000, 3000, 5000, 8000, 12000, 20000 };
+
+	private int XyGrade(Role me)
+	{
+		int like = 0, grade = 0;
+		foreach (Friend f in me.mFriends.Values)
+			if (f.mType == 1 && f.mXyType != 0) like += f.mLike;
+		while (grade < sXyIntimate.Length && like >= sXyIntimate[grade]) grade++;
+		return grade;
 	}
 
 	private void XyResult(Session s, Role me, Role friend, int kind, int result)
