@@ -137,6 +137,7 @@ public class SocialTests
 		Assert.Contains("jiangli label=\"每日登录奖励: 铜钱2000, 祝福礼包1个\"", a);
 		Assert.Contains("WarnFrameText label=\"领取失败\"", a);
 		Assert.Contains("WarnFrameText label=\"每日登录奖励: 铜钱2000, 祝福礼包1个\"", a);
+		Assert.Contains("wupin label=\"祝福礼包 x1\"", a);
 		Assert.Contains("TongQian label=\"7000\"", a);
 	}
 

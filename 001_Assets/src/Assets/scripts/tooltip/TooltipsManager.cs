@@ -51,7 +51,7 @@ public static class TooltipsManager
 	//道具tips
 	public static string getItemTips(int itemid)
 	{
-		string str = ItemManager.GetItemMisc(itemid);
+		string str = ItemManager.getItemInfoStruct(itemid).misc;
 		int pile = ItemManager.getMaxpile(itemid);
 		if (pile > 1)
 		{

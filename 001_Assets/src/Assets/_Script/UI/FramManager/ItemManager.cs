@@ -78,9 +78,10 @@ public class ItemManager : MonoBehaviour
 		return getItemInfoStruct(id).Icon;
 	}
 
+	//奖励信息(RewardView)里显示的道具名; 说明见 misc
 	public static string GetItemMisc(int id)
 	{
-		return getItemInfoStruct(id).misc;
+		return GetItemName(id);
 	}
 
 	public static int GetItemType(int id)
