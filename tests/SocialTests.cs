@@ -133,7 +133,7 @@ public class SocialTests
 	[Fact]
 	public void J22_RewardMail()
 	{
-		string a = Harness.Play(Harness.EnterWorld("j22a") + Reward + "screen\nclick AdUI_LXJL/LxjlWnd/Button_YJLQ\nwait 3\n" + TakeReward + "screen");
+		string a = Harness.Play(Harness.EnterWorld("j22a") + Reward + "screen\nclick AdUI_LXJL/LxjlWnd/Button_YJLQ\nwait 3\nscreen\n" + TakeReward + "screen");
 		Assert.Contains("jiangli label=\"每日登录奖励: 铜钱2000, 祝福礼包1个\"", a);
 		Assert.Contains("WarnFrameText label=\"领取失败\"", a);
 		Assert.Contains("WarnFrameText label=\"每日登录奖励: 铜钱2000, 祝福礼包1个\"", a);

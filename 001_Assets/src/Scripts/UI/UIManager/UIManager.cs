@@ -10,6 +10,12 @@ public static class UIManager
 	//在挂点(按名字查找)下加载界面预设; closename 关闭按钮, bwnd 作为窗口记录, objname 物体名(空则用预设名)
 	public static GameObject AddUIPrefabObj(string parentname, string prefabname, string closename = "", bool bwnd = false, string objname = "")
 	{
+		//同名窗口已打开时不再开第二个
+		GameObject openwnd = mWndList.Find(delegate(GameObject wnd) { return wnd != null && wnd.name == (objname == string.Empty ? prefabname : objname); });
+		if (openwnd != null)
+		{
+			return openwnd;
+		}
 		GameObject obj = AddSinglePrefabObj(parentname, prefabname);
 		if (obj == null)
 		{
