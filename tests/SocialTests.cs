@@ -139,6 +139,12 @@ public class SocialTests
 		Assert.Contains("WarnFrameText label=\"每日登录奖励: 铜钱2000, 祝福礼包1个\"", a);
 		Assert.Contains("wupin label=\"祝福礼包 x1\"", a);
 		Assert.Contains("TongQian label=\"7000\"", a);
+		//离线时收到的消息多于 5 条: 进了地图后是 5 个图标和一个忽略框
+		for (int i = 0; i < 6; i++)
+			Harness.Server.mWorld.FindRole("j22a").mMails.Add(new Mail { mRewardId = 54, mType = 1, mText = "战报" + i });
+		string b = Harness.Play(Harness.Login("j22a") + "screen");
+		Assert.Contains("UI_Msg4", b);
+		Assert.Contains("AdUI_IgnoreMsg", b);
 	}
 
 	//留在世界里的另一个玩家: 登录后等着, 之后的命令由 Finish 写入

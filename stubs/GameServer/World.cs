@@ -78,9 +78,10 @@ public partial class World
 		SendCharacter(s);
 		if (!mSessions.Contains(s)) mSessions.Add(s);
 		if (role.mGuild != null) SendMyGuild(s);
-		EnterSocial(s);
 		EnterActivity(s);
 		EnterMap(s, role.mMapId);
+		//好友与存下的消息等进了地图再发: 加载场景时客户端不收消息, 与进图的消息分开发, 它们才在主场景里收到
+		System.Threading.Tasks.Task.Delay(500).ContinueWith(delegate { lock (this) if (mSessions.Contains(s)) EnterSocial(s); });
 	}
 
 	//下线：好友看到离线，同地图的人看到离开
