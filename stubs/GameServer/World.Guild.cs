@@ -95,6 +95,7 @@ public partial class World
 				break;
 			}
 			a.mAsks[me] = me.mSeen = World.Now();
+			Notify(a.Leader, new Mail { mRewardId = 5, mType = 1, mText = me.mName + "申请加入帮派, 是否前往审核?" });
 			s.Send(CommandID.UI_WARNINFO, new Reply().Str("已向" + a.mName + "发出申请"));
 			s.Send(cmd, BhRecord(new Reply(), a, me));
 			break;
@@ -360,7 +361,7 @@ public partial class World
 	private Reply MemberRecord(Reply msg, Role m, int asktime)
 	{
 		if (SessionOf(m) != null) m.mSeen = World.Now();
-		return msg.Int(m.mId).Str(m.mName).Int(m.mSex).Int(m.mSchool).Int(m.mGrade).Int(0).Int(m.mSxDay == World.Today() ? m.mContri : 0)
+		return msg.Int(m.mId).Str(m.mName).Int(m.mSex).Int(m.mSchool).Int(m.mGrade).Int(mArena == null ? 0 : mArena.IndexOf(m) + 1).Int(m.mSxDay == World.Today() ? m.mContri : 0)
 			.Int(m.mSumCon).Int(m.mSeen).Int(asktime);
 	}
 
