@@ -5,10 +5,10 @@ public class ItemTests
 {
 	const string Buy = "click AdUI_Shop/ShopItem/ShopGrid/AdItem_Shop\nclick AdTips_Shop/Button_Buy\nwait 20\n";
 
-	//进世界, 打开背包(新角色: 铁盔, 灵草5, 新手礼包, 灵草3), 再做 commands; 返回每次 screen 的画面
+	//进世界, 先打开背包(新角色: 铁盔, 灵草5, 新手礼包, 灵草3), 再做 commands; 返回每次 screen 的画面
 	static string[] Bag(string account, string commands)
 	{
-		return Harness.Play(Harness.EnterWorld(account) + "click Button_Role\nwait 10\nclick Button_OpenFun\nwait 30\nclick Button_Bag\nwait 5\n" + commands).Split("MainCamera");
+		return Harness.Play(Harness.EnterWorld(account) + "click Button_OpenFun\nwait 30\nclick Button_Bag\nwait 5\n" + commands).Split("MainCamera");
 	}
 
 	//J23 背包: 整理把两堆灵草叠成8个; 打开新手礼包得回城符和小还丹; 点铁盔的装备, 选主角穿上; 把灵草拖到第7格

@@ -73,6 +73,7 @@ public static class SocketReceive
                 break;
             case CommandID.FIGHT_LIENUPMESS://阵型{userid,9个位置}
                 PartnerManager.LoadParnterToList(ReadInt(data, ref pos), ReadIntList(data, ref pos));
+                PartnerManager.InitPartnerSort();//背包等处的角色菜单要用排好的伙伴列表
                 break;
             //社交: 聊天、好友、信件与奖励、仙缘
             case CommandID.UI_CHATINFO://{频道,发送者id,名字,内容,私聊对象名字,对象id}
