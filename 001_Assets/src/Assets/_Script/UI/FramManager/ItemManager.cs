@@ -91,7 +91,7 @@ public class ItemManager : MonoBehaviour
 
 	public static int getItemPrice(int id)
 	{
-		return getItemInfoStruct(id).price;
+		return id < 200000 ? EquipManager.GetEquipPrice(id) : getItemInfoStruct(id).price;//装备的价格在装备表
 	}
 
 	public static int getMaxpile(int id)
