@@ -36,8 +36,8 @@ public class AdTips_shop : AllWndEvent
         string iconname;
         if (type == 3)
         {
-            int itemId = RandomShopManager.getInstance().ShopItemId[id];
-           int newid=RandomShopManager.getInstance().GetShopStru(itemId).itemId;
+            //刷宝商品(ItemUpdate)给的是道具id, 随机商店给的是第几格
+            int newid = id >= RandomShopManager.getInstance().ShopItemId.Length ? id : RandomShopManager.getInstance().GetShopStru(RandomShopManager.getInstance().ShopItemId[id]).itemId;
             info = TooltipsManager.GetRandomShopTips(newid, false, true, price);
             shopname = ItemManager.GetItemName(newid) + (num >1 ? "x" + num : string.Empty);
             iconname = ItemManager.GetItemIconName(newid);
@@ -114,11 +114,14 @@ public class AdTips_shop : AllWndEvent
         {
             RandomShopManager.getInstance().Buy(id, price, isYb);
 
-            rshopUpt.id = 0;
-            rshopUpt.icon.spriteName = "Null";
-            rshopUpt.num.text = string.Empty;
-            rshopUpt.name.text = string.Empty;
-            rshopUpt.price.text = string.Empty;
+            if (rshopUpt != null)//刷宝商品没有格子, 由服务器回的状态置灰
+            {
+                rshopUpt.id = 0;
+                rshopUpt.icon.spriteName = "Null";
+                rshopUpt.num.text = string.Empty;
+                rshopUpt.name.text = string.Empty;
+                rshopUpt.price.text = string.Empty;
+            }
         }
 
         UnityEngine.Object.Destroy(gameObject);

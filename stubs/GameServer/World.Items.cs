@@ -293,10 +293,13 @@ public partial class World
 				SendRShop(s);
 			}
 			return true;
-		case CommandID.RSHOP_GOODS://买随机商店第几格
+		case CommandID.RSHOP_GOODS://买随机商店第几格; 刷宝商品按道具id买一堆, 付铜钱
 			{
-				int slot = r.Int();
-				int[] row = Array.Find(sRShop, x => role.mRShop != null && x[0] == role.mRShop[slot]);
+				int slot = r.Int(), sb = -1;
+				for (int i = 0; i < 6; i += 2)
+					if (sb < 0 && slot >= 10 && role.mSbGoods[i] == slot && role.mSbGoods[i + 1] == 1) sb = i;
+				int[] row = sb >= 0 ? new int[] { 0, slot, Pile(slot), 0, sItems[slot][0] * Pile(slot) }
+					: Array.Find(sRShop, x => role.mRShop != null && slot < 10 && x[0] == role.mRShop[slot]);
 				if (row == null)
 					return true;
 				if (row[3] > role.mGold || (row[3] == 0 && row[4] > role.mSilver))
@@ -306,7 +309,7 @@ public partial class World
 				else
 				{
 					if (row[3] > 0) role.mGold -= row[3]; else role.mSilver -= row[4];
-					role.mRShop[slot] = 0;
+					if (sb >= 0) role.mSbGoods[sb + 1] = 0; else role.mRShop[slot] = 0;
 					SendBagPos(s, changed.ToArray());
 					SendMoney(s, role);
 				}

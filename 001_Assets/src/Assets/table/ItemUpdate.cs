@@ -17,7 +17,7 @@ public class ItemUpdate : MonoBehaviour
 		{
 			GameObject TipsObj=UIManager.AddSinglePrefabObj(transform.parent,"AdTips_Shop");
 			TipsObj.transform.localPosition=new Vector3(0,0,-10);
-            TipsObj.GetComponent<AdTips_shop>().SetValue(itemid, 3, pos, price,0, false);
+            TipsObj.GetComponent<AdTips_shop>().SetValue(itemid, 3, ItemManager.getMaxpile(itemid), price,0, false);
 		}
 	}
 }
