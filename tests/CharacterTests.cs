@@ -44,10 +44,11 @@ public class CharacterTests
 	public void RecipeBookShowsLearnedRecipes()
 	{
 		string s = Harness.Play(Login("ct_scjn", 1) + "click BottomRightwnd/Button_LB\nwait 5\nclick AdUI_LB/Button_ScJn\nwait 5\nscreen\n"
-			+ "click AdUI_SCJN/LeftMuliButton/Button_LingliDan\nwait 5\nscreen");
+			+ "click AdUI_SCJN/LeftMuliButton/Button_ShenfaDan\nwait 5\nclick AdUI_SCJN/Button_Lq\nwait 5\nscreen");
 		Assert.Contains("Xuexi sprite=B_title_yxh", s);
-		Assert.Contains("Name1 label=\"灵力丹\"", s);
+		Assert.Contains("Name1 label=\"身法丹\"", s);
 		Assert.Contains("xuexi label=\"未学习该丹方\"", s);
+		Assert.Matches(@"青锋剑\[-\]""\s+State label=""已学会""", s);
 	}
 
 	[Fact]
