@@ -218,20 +218,18 @@ public partial class World
 		return true;
 	}
 
-	//伙伴属性: 表中基础值 + 等级成长 + 培养 + 服食丹药, 生命与攻防再加装备; 返回战斗力(最后一项), s 为 null 时只算不发
+	//伙伴属性: 表中基础值 + 等级成长 + 培养 + 服食丹药, 生命与攻防再加装备; 主角的属性在角色数据里; 返回战斗力(最后一项), s 为 null 时只算不发
 	private int SendFighter(Session s, Role r, Fighter f)
 	{
+		if (f.mId == 999)
+		{
+			s.Send(CommandID.ROLE_BASEINFO, BaseInfo(r));
+			return 300 * r.mGrade;
+		}
 		int[] p = sPartners[f.mId];
 		int g = r.mGrade;
-		int[] a = new int[4];
-		for (int i = 0; i < 4; i++)
-		{
-			a[i] = p[3 + i] + 2 * g + f.mPy[i];
-			for (int k = 0; k < 7; k++) a[i] += f.mDy[i, k] * 5;
-		}
-		int[] e = new int[5];
-		for (int pos = 1; pos < 7; pos++)
-			for (int i = 0; i < 5; i++) e[i] += EquipValue(f, pos, i);
+		int[] a = new int[4], e = EquipValues(f);
+		for (int i = 0; i < 4; i++) a[i] = p[3 + i] + 2 * g + Grown(f, i);
 		Reply m = new Reply().Int(r.mId).Int(f.mId).Int(f.mState).Int(g).Int(0).Int(g * 100).Int(a[0]).Int(a[1]).Int(a[2]).Int(a[3]);
 		m.Int(a[3] * 10 + e[0]).Int(a[0] * 2 + e[1]).Int(a[3] + e[2]).Int(a[1] * 2 + e[3]).Int(a[1] + e[4]);
 		for (int i = 0; i < 8; i++) m.Int(a[2]);
@@ -248,6 +246,24 @@ public partial class World
 		foreach (int id in r.mLineup)
 			if (id != 0) sum += id == 999 ? 300 * r.mGrade : SendFighter(null, r, Fighter(r, id));
 		return sum;
+	}
+
+	//培养与服食丹药加的属性(0力量 1灵力 2身法 3体质); 丹药同客户端: 第k级丹的第j颗(从0数)加 5x(k+1-j), 至少5
+	private static int Grown(Fighter f, int i)
+	{
+		int v = f.mPy[i];
+		for (int k = 1; k <= 7; k++)
+			for (int j = 0; j < f.mDy[i, k - 1]; j++) v += 5 * Math.Max(1, k + 1 - j);
+		return v;
+	}
+
+	//装备的生命 物攻 物防 法攻 法防
+	private static int[] EquipValues(Fighter f)
+	{
+		int[] e = new int[5];
+		for (int pos = 1; pos < 7; pos++)
+			for (int i = 0; i < 5; i++) e[i] += EquipValue(f, pos, i);
+		return e;
 	}
 
 	//装备属性(生命 物攻 物防 法攻 法防)每强化一级多一成
@@ -308,7 +324,7 @@ public partial class World
 		if (!Pay(s, me, (pos == 1 ? 100 : 80) * grade, 0)) return;
 		f.mQh[pos] = grade;
 		SendEquip(s, me, f, pos);
-		if (f.mId != 999) SendFighter(s, me, f);
+		SendFighter(s, me, f);
 		s.Send(CommandID.EQUIP_INTENSIFY, new Reply().Int(0));
 	}
 
@@ -376,7 +392,7 @@ public partial class World
 		f.mEquip[pos] = make;
 		f.mQh[pos] = Math.Max(1, f.mQh[pos] - 5);
 		SendEquip(s, me, f, pos);
-		if (f.mId != 999) SendFighter(s, me, f);
+		SendFighter(s, me, f);
 	}
 
 	//炼丹: 已学丹方, 材料或元宝, 丹药放进背包
@@ -411,7 +427,7 @@ public partial class World
 		Reply m = new Reply().Int(me.mId).Int(f.mId).Int(type);
 		for (int k = 0; k < 9; k++) m.Int(k < 7 ? f.mDy[type, k] : 0);
 		s.Send(CommandID.ITEM_DYLOG, m);
-		if (f.mId != 999) SendFighter(s, me, f);
+		SendFighter(s, me, f);
 	}
 
 	//培养: 0 铜钱 1 十元宝 2 百元宝 3 三百元宝, 越贵越好; 结果待保存
@@ -435,7 +451,7 @@ public partial class World
 		for (int i = 0; i < 4; i++) f.mPy[i] = Math.Max(0, f.mPy[i] + f.mRoll[i]);
 		f.mRoll = null;
 		SendPy(s, me, f, CommandID.PY_SAVE, f.mPy);
-		if (f.mId != 999) SendFighter(s, me, f);
+		SendFighter(s, me, f);
 	}
 
 	//招募: 铜钱足够, 出战伙伴不满8个

@@ -145,7 +145,7 @@ public partial class World
 						Unequip(s, f, place, pos);
 					f.mEquip[place] = id;
 					SendEquip(s, role, f, place);
-					if (f.mId != 999) SendFighter(s, role, f);
+					SendFighter(s, role, f);
 				}
 			}
 			return true;
@@ -347,7 +347,7 @@ public partial class World
 		f.mQh[pos] = qh;
 		SendBagPos(s, bagpos);
 		SendEquip(s, r, f, pos);
-		if (f.mId != 999) SendFighter(s, r, f);
+		SendFighter(s, r, f);
 	}
 
 	//卸下装备到背包空格
@@ -367,7 +367,7 @@ public partial class World
 		f.mEquip[pos] = f.mQh[pos] = 0;
 		SendBagPos(s, bagpos);
 		SendEquip(s, r, f, pos);
-		if (f.mId != 999) SendFighter(s, r, f);
+		SendFighter(s, r, f);
 	}
 
 	//1穿上(背包位置,部位) 2卸下(部位,背包空格) 3背包内移动(从,到)

@@ -97,12 +97,14 @@ public partial class World
 		}
 	}
 
-	//角色属性随等级算出, 声望另加攒下的
+	//角色属性随等级算出, 同伙伴再加培养、服食丹药与装备, 声望另加攒下的
 	private Reply BaseInfo(Role r)
 	{
 		Reply m = new Reply().Int(r.mId).Str(r.mName).Int(r.mSex).Int(r.mSchool).Int(0).Int(r.mGrade).Int(r.mExp).Int(r.mGrade * 100);
 		int g = r.mGrade;
-		foreach (int v in new int[] { 10 + g, 10 + g, 10 + g, 10 + g, 100 * g, 20 * g, 10 * g, 20 * g, 10 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g + r.mPrestige, 0 })
+		Fighter f = Fighter(r, 999);
+		int[] e = EquipValues(f);
+		foreach (int v in new int[] { 10 + g + Grown(f, 0), 10 + g + Grown(f, 1), 10 + g + Grown(f, 2), 10 + g + Grown(f, 3), 100 * g + e[0], 20 * g + e[1], 10 * g + e[2], 20 * g + e[3], 10 * g + e[4], 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g, 5 * g + r.mPrestige, 0 })
 			m.Int(v);
 		return m.Int(0).Int(300 * g);
 	}
