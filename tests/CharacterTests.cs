@@ -98,13 +98,14 @@ public class CharacterTests
 		Assert.Contains("AdUI_WarnInfo label=\"铜钱不足\"", s);
 	}
 
+	//新角色(1级只能一人上阵)把主角挪到另一个开着的阵位
 	[Fact]
-	public void MovePartnerInLineup()
+	public void MoveInLineup()
 	{
-		string s = Harness.Play(Login("ct_bz", 10) + "click BottomRightwnd/Button_Lineup\nwait 5\nsend AdItem_BZ/IconBack/IconBack2 OnPress\nwait 2\n"
-			+ "drag AdItem_BZ/IconBack/IconBack2 AdItem_BZ/IconBack/IconBack1\nwait 10\nsend AdItem_BZ/IconBack/IconBack5 OnPress\nwait 2\n"
-			+ "drag AdItem_BZ/IconBack/IconBack5 AdUI_BZ/LeftBack/IconBack/IconBack1\nwait 3\nscreen");
-		Assert.Contains("IconBack1\n              Icon sprite=I_p80_101", s);
+		string s = Harness.Play(Login("ct_bz", 1) + "click BottomRightwnd/Button_Lineup\nwait 5\nsend AdItem_BZ/IconBack/IconBack5 OnPress\nwait 2\n"
+			+ "drag AdItem_BZ/IconBack/IconBack5 AdItem_BZ/IconBack/IconBack8\nwait 10\nsend AdItem_BZ/IconBack/IconBack8 OnPress\nwait 2\n"
+			+ "drag AdItem_BZ/IconBack/IconBack8 AdUI_BZ/LeftBack/IconBack/IconBack1\nwait 3\nscreen");
+		Assert.Contains("IconBack8\n              Icon sprite=I_role80_10", s);
 		Assert.Contains("AdUI_WarnInfo label=\"主角不能下阵\"", s);
 	}
 

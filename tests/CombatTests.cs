@@ -4,7 +4,7 @@ using Xunit;
 public class CombatTests
 {
 	//走到传送点打开副本界面, 进第一个副本, 点"前进"走向怪物开战, 打完一队
-	const string Dungeon = "touch Transfer\nwait 600\nclick DuplicateItem1\nwait 150\nclick UI_Go\nwait 900\n";
+	const string Dungeon = "touch Transfer\nwait 600\nclick DuplicateItem1\nwait 150\nclick UI_Go\nwait 1200\n";
 	const string Leave = "click Button_Leave\nwait 150\n";
 
 	//先建角色, 记上已通关第一个副本, 再登录
@@ -29,7 +29,7 @@ public class CombatTests
 	[Fact]
 	public void J39_J41_ClearThenMopUp()
 	{
-		string[] s = Harness.Play(Harness.EnterWorld("cb39") + Dungeon + Leave + "click UI_Go\nwait 900\nscreen\n" + Leave + "screen\n"
+		string[] s = Harness.Play(Harness.EnterWorld("cb39") + Dungeon + Leave + "click UI_Go\nwait 1200\nscreen\n" + Leave + "screen\n"
 			+ "touch Transfer\nwait 600\nclick DuplicateItem1/saodang\nclick Button_KSSD\nwait 300\nscreen\ntype MopupNum 7\nclick Button_KSSD\nwait 600\nscreen").Split("MainCamera");
 		Assert.Contains("name label=\"灵草 x1\"", s[1]);
 		Assert.Contains("Label label=\"长安城\"", s[2]);
@@ -48,7 +48,7 @@ public class CombatTests
 		World w = Harness.Server.mWorld;
 		Friend f = w.FindRole("cb40").mFriends[w.FindRole("cb40f").mId] = new Friend { mType = 1 };
 		string[] s = Harness.Play(login + "click OpenElitCopyEvent\nwait 10\nclick Button_JRFB\nwait 10\nscreen\nclick Button_QD\nwait 20\nclick AdItem_BZ/Button_KSZD\nwait 150\n"
-			+ "click UI_Go\nwait 900\nscreen\n" + Leave + "click OpenElitCopyEvent\nwait 10\nclick Button_SD\nscreen\nclick Button_Update\nclick SureButton\nwait 30\n"
+			+ "click UI_Go\nwait 1200\nscreen\n" + Leave + "click OpenElitCopyEvent\nwait 10\nclick Button_SD\nscreen\nclick Button_Update\nclick SureButton\nwait 30\n"
 			+ "click Button_JRFB\nwait 10\nclick Button_DR\nwait 150\nscreen").Split("MainCamera");
 		Assert.Contains("name label=\"精英·狐王巢穴\"", s[1]);
 		Assert.Contains("name label=\"cb40f\"", s[1]);
@@ -64,7 +64,7 @@ public class CombatTests
 	[Fact]
 	public void J43_Arena()
 	{
-		string challenge = "wait 900\nclick SureButton\nwait 30\n";
+		string challenge = "wait 1200\nclick SureButton\nwait 30\n";
 		string s = Harness.Play(Harness.EnterWorld("cb43") + "click OpenJJCEvent\nwait 30\nclick Player1/IconBack\n" + challenge
 			+ "click Player5/IconBack\n" + challenge + "click Player5/IconBack\nwait 5\nscreen");
 		Assert.Contains("paiming label=\"5\"", s);

@@ -162,7 +162,7 @@ public partial class World
 		SendBgState(s, me);
 	}
 
-	//新角色: 主角穿着门派武器和衣服, 带着伙伴101, 学会力量丹和武器进阶的配方
+	//新角色: 主角穿着门派武器和衣服, 带着伙伴101(5级前只能一人上阵: 阵上只有主角), 学会力量丹和武器进阶的配方
 	private Dictionary<int, Fighter> Fighters(Role r)
 	{
 		if (r.mFighters != null) return r.mFighters;
@@ -174,7 +174,6 @@ public partial class World
 		main.mSt[0] = StOf(r.mSchool);
 		NewFighter(r, 101, 1);
 		r.mLineup[4] = 999;
-		r.mLineup[1] = 101;
 		r.mScJn[61] = r.mScJn[sRecipes[sEquips[main.mEquip[1]][7]]] = true;
 		return r.mFighters;
 	}

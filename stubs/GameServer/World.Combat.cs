@@ -490,7 +490,7 @@ public partial class World
 			{
 				mArena.Add(new Role { mId = i + 1, mName = names[i], mSchool = i % 2 + 1, mSex = i % 2, mGrade = 5 - i });
 				Fighters(mArena[i]);
-				mArena[i].mLineup[1] = 0;//守擂人只有主角上阵
+				mArena[i].mFighters[999].mEquip[1] = 0;//守擂人空手上阵(新角色也只有主角上阵)
 			}
 		}
 		if (join && !mArena.Contains(me)) mArena.Add(me);
