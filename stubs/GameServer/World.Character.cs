@@ -25,11 +25,11 @@ public partial class Role
 
 public partial class World
 {
-	//伙伴表: 招募铜钱, 门派, 需求等级, 力量 灵力 身法 体质
+	//伙伴表: 招募铜钱(同一声望阶一个价), 门派, 需求等级, 力量 灵力 身法 体质
 	private static Dictionary<int, int[]> sPartners = new Dictionary<int, int[]>
 	{
-		{ 101, new int[] { 0, 1, 1, 12, 8, 10, 10 } }, { 102, new int[] { 500, 4, 1, 10, 8, 12, 10 } },
-		{ 201, new int[] { 1000, 1, 1, 12, 8, 10, 10 } }, { 202, new int[] { 2000, 2, 5, 6, 14, 9, 8 } }
+		{ 101, new int[] { 500, 1, 1, 12, 8, 10, 10 } }, { 102, new int[] { 500, 4, 1, 10, 8, 12, 10 } },
+		{ 201, new int[] { 500, 1, 1, 12, 8, 10, 10 } }, { 202, new int[] { 2000, 2, 5, 6, 14, 9, 8 } }
 	};
 	//装备表: 部位, 价格, 生命, 物攻, 物防, 法攻, 法防, 进阶后id(make), 进阶材料, 数量
 	private static Dictionary<int, int[]> sEquips = new Dictionary<int, int[]>
