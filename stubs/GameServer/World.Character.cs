@@ -153,7 +153,6 @@ public partial class World
 			for (int i = 0; i < 8; i++)
 				if (f.mBgId[i] != 0) SendBg(s, me, f.mId == 999 ? 5 : f.mId, i, f.mBgId[i], f.mBgExp[i]);
 		}
-		SendLineup(s, me);
 		SendScJn(s, me);
 		for (int i = 0; i < 16; i++)
 			if (me.mBgBag[i] != 0) SendBg(s, me, 4, i, me.mBgBag[i], me.mBgBagExp[i]);

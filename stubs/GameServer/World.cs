@@ -80,8 +80,8 @@ public partial class World
 		if (role.mGuild != null) SendMyGuild(s);
 		EnterActivity(s);
 		EnterMap(s, role.mMapId);
-		//好友与存下的消息等进了地图再发: 加载场景时客户端不收消息, 与进图的消息分开发, 它们才在主场景里收到
-		System.Threading.Tasks.Task.Delay(500).ContinueWith(delegate { lock (this) if (mSessions.Contains(s)) EnterSocial(s); });
+		//阵型(要用读好的伙伴表)、好友与存下的消息等进了地图再发: 加载场景时客户端不收消息, 与进图的消息分开发, 它们才在主场景里收到
+		System.Threading.Tasks.Task.Delay(500).ContinueWith(delegate { lock (this) if (mSessions.Contains(s)) { SendLineup(s, role); EnterSocial(s); } });
 	}
 
 	//下线：好友看到离线，同地图的人看到离开

@@ -1293,8 +1293,6 @@ public class PartnerManager : MonoBehaviour {
         {
             mPartnerSortid.Add(idList[i]);
         }
-        if (mPartnerStateidlist.Count < 2)//登录时阵型先到, 伙伴表还没有读
-            return;
 		mPartnerStateidlist[0] = 102;
 		mPartnerStateidlist[1] = 101;
 
