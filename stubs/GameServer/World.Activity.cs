@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using System.Threading.Tasks;
 
 public partial class Role
 {
@@ -413,17 +412,16 @@ public partial class World
 				o.Send(CommandID.ROLE_BASEINFO, BaseInfo(me));
 				o.Send(CommandID.XYHD_INROOM, new Reply().Int(me.mId).Int(2).Int(roomid).Int(room.mMembers.Count - 1));
 			}
-		//新来的那边点房间时才开始载入蟠桃园(要几帧), 处理 XYHD_INROOM 要用载好的窗口: 像隔着网络的真服务器, 过一个往返再告诉他房里的人和他自己
+		//新来的那边点房间时才开始载入蟠桃园(要几帧), 处理 XYHD_INROOM 要用载好的窗口: 过一个往返再告诉他房里的人和他自己
 		List<int> inRoom = new List<int>(room.mMembers);
-		Task.Delay(500).ContinueWith(delegate
+		Later(delegate
 		{
-			lock (this)
-				if (room.mMembers.Contains(me.mId))
-					foreach (int id in inRoom)
-					{
-						if (id != me.mId) s.Send(CommandID.ROLE_BASEINFO, BaseInfo(RoleOfId(id)));
-						s.Send(CommandID.XYHD_INROOM, new Reply().Int(id).Int(2).Int(roomid).Int(inRoom.IndexOf(id)));
-					}
+			if (room.mMembers.Contains(me.mId))
+				foreach (int id in inRoom)
+				{
+					if (id != me.mId) s.Send(CommandID.ROLE_BASEINFO, BaseInfo(RoleOfId(id)));
+					s.Send(CommandID.XYHD_INROOM, new Reply().Int(id).Int(2).Int(roomid).Int(inRoom.IndexOf(id)));
+				}
 		});
 	}
 

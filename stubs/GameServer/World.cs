@@ -81,7 +81,13 @@ public partial class World
 		EnterActivity(s);
 		EnterMap(s, role.mMapId);
 		//阵型(要用读好的伙伴表)、好友与存下的消息等进了地图再发: 加载场景时客户端不收消息, 与进图的消息分开发, 它们才在主场景里收到
-		System.Threading.Tasks.Task.Delay(500).ContinueWith(delegate { lock (this) if (mSessions.Contains(s)) { SendLineup(s, role); EnterSocial(s); } });
+		Later(delegate { if (mSessions.Contains(s)) { SendLineup(s, role); EnterSocial(s); } });
+	}
+
+	//像隔着网络的真服务器, 过一个往返(半秒)再做
+	private void Later(Action a)
+	{
+		System.Threading.Tasks.Task.Delay(500).ContinueWith(delegate { lock (this) a(); });
 	}
 
 	//下线：好友看到离线，同地图的人看到离开
