@@ -87,15 +87,23 @@ public class CombatTests
 		Assert.Contains("魅力值不足", s);
 	}
 
-	//神魔试炼: 打铜装BOSS过第一关, 再开是第二关; 排行里有自己
+	//神魔试炼: 勾选仙缘好友助战, 没有仙缘好友不能挑战; 有了就选他布阵, 和他一起打铜装BOSS过第一关, 再开是第二关; 排行里有自己
 	[Fact]
 	public void J45_DevilTrial()
 	{
-		string[] s = Harness.Play(Harness.EnterWorld("cb45") + "click Openshenmoshilian\nwait 10\nclick Button_LZ\nwait 900\n" + Leave
-			+ "click Openshenmoshilian\nwait 10\nscreen\nclick Button_SmslBoard\nwait 30\nscreen").Split("MainCamera");
-		Assert.Contains("CurrChuangguan_1 label=\"第2关\"", s[1]);
-		Assert.Contains("currentStarsNum_1 label=\"1\"", s[1]);
-		Assert.Contains("试练者姓名：cb45  等级：2  闯关数：1  总得星：1  排行：1", s[2]);
+		string helper = "click Openshenmoshilian\nwait 10\nclick Box_all\nclick Button_LZ\nwait 10\n";
+		string alone = Harness.Play(Harness.EnterWorld("cb45") + helper + "screen");
+		Harness.Login("cb45f", 30);
+		World w = Harness.Server.mWorld;
+		w.FindRole("cb45").mFriends[w.FindRole("cb45f").mId] = new Friend { mType = 1, mXyType = 1 };
+		string[] s = Harness.Play(Harness.Login("cb45") + helper + "click AdUI_Trail_Hyzz/ClipWnd/HyGrid/AdItem_XzHy\nwait 10\nclick AdItem_BZ/Button_KSZD\nwait 90\nscreen\nwait 810\n"
+			+ Leave + "click Openshenmoshilian\nwait 10\nscreen\nclick Button_SmslBoard\nwait 30\nscreen").Split("MainCamera");
+		Assert.Contains("您没有仙缘好友，可先缔结仙缘或者不开启此项，不然无法挑战!", alone);
+		//自己、仙缘好友和三个怪
+		Assert.Equal(5, s[1].Split("Ad_LifeStrip").Length - 1);
+		Assert.Contains("CurrChuangguan_1 label=\"第2关\"", s[2]);
+		Assert.Contains("currentStarsNum_1 label=\"1\"", s[2]);
+		Assert.Contains("试练者姓名：cb45  等级：2  闯关数：1  总得星：1  排行：1", s[3]);
 	}
 
 	//行魇长廊: 闯第一关, 长廊界面上第二关可闯了, 仙缘令少了5个

@@ -623,7 +623,7 @@ public partial class World
 			.Int(me.mTrialBuff[0]).Int(me.mTrialBuff[1]).Int(me.mTrialBuff[2]).Int(3).Int(15).Int(30));
 	}
 
-	//挑战一关: 1金 2银 3铜装BOSS, 越贵越强星越多; 关数越高怪越强; 败了用掉一次挑战并从第一关重来
+	//挑战一关: 1金 2银 3铜装BOSS, 越贵越强星越多; 关数越高怪越强; 败了用掉一次挑战并从第一关重来; 带仙缘好友时按组队阵型
 	private void TrialFight(Session s, int type)
 	{
 		Role me = s.mAccount.mRole;
@@ -634,7 +634,9 @@ public partial class World
 			return;
 		}
 		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
-		List<Unit> units = Prepare(msgs, me, 6);
+		bool teamed = me.mTeamNext && me.mFriends.ContainsKey(me.mTeamFriend) && me.mFriends[me.mTeamFriend].mXyType != 0;//刚排了组队阵型, 仙缘好友助战
+		me.mTeamNext = false;
+		List<Unit> units = teamed ? TeamUnits(msgs, me, 6) : Prepare(msgs, me, 6);
 		foreach (Unit u in units)
 		{
 			u.mLife = u.mMaxLife = u.mMaxLife * (100 + me.mTrialBuff[0]) / 100;

@@ -46,6 +46,10 @@ public class XyStart : MonoBehaviour
         {
             SocketSend.SendDataToServer("d%d%d", new object[] { 1299, 1, XyCgManager.getInstance().XyCgId });
         }
+        else if (FBID == 0)
+        {
+            DevilTrialManager.getInstance().LoadBattleScenes();
+        }
         else
         {
             SocketSend.SendDataToServer("d%d%d%d",

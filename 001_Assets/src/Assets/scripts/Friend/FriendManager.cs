@@ -317,6 +317,8 @@ public class FriendManager : MonoBehaviour
 	{
 		List<int> list = GetXyFriendsList();
 		ShowXyItem(wndobj.transform.FindChild("ClipWnd/HyGrid"), list, page);
+		foreach (UIButtonMessage msg in wndobj.transform.FindChild("ClipWnd/HyGrid").GetComponentsInChildren<UIButtonMessage>())
+			msg.functionName = "InviteFriend";
 		return list.Count > 0;
 	}
 

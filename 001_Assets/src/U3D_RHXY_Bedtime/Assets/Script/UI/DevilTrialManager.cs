@@ -316,6 +316,8 @@ public class DevilTrialManager : MonoBehaviour
 	public void SendAddXy(int connectid)
 	{
 		string friendName=FriendManager.GetFriendName(connectid);
+		XyStart.friendId=connectid;
+		XyStart.FBID=0;
 	}
 
 	public void SendBufferNum(int type)
