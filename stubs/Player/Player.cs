@@ -115,7 +115,7 @@ public static class Player
 		return go;
 	}
 
-	//打印当前显示的物体，带文字、输入框内容和图名
+	//打印当前显示的物体，带文字、输入框内容、图名和声音
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -135,6 +135,8 @@ public static class Player
 		if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
 		GUIText text = t.GetComponent<GUIText>();
 		if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
+		foreach (AudioSource audio in t.gameObject.GetComponents<AudioSource>())
+			sb.Append(" audio=").Append(audio.clip == null ? "none" : audio.clip.name).Append(audio.isPlaying ? " playing" : " stopped").Append(audio.mute ? " muted" : "");
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
 	}

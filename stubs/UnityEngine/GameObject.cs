@@ -78,6 +78,7 @@ namespace UnityEngine
 			foreach (Component c in mComps) if (c.GetType().Name == type) return c;
 			return null;
 		}
+		public T[] GetComponents<T>() { return mComps.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray(); }
 		public Component GetComponentInChildren(Type t)
 		{
 			foreach (GameObject go in Engine.Tree(this, false)) { Component c = go.GetComponent(t); if (c != null) return c; }

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's UnityEngine: WWW (file://, Android's jar:file:// and plain paths read from disk at once) and AssetBundle (a .unity3d file's text; an empty one is blank art).
+// Stand-in for Unity 4's UnityEngine: WWW (file://, Android's jar:file:// and plain paths read from disk at once) and AssetBundle (a .unity3d file's text; an empty one is blank art or sound).
 using System;
 using System.IO;
 
@@ -31,8 +31,10 @@ namespace UnityEngine
 				if (mBundle == null && error == null && url.EndsWith(".unity3d"))
 				{
 					string name = Path.GetFileNameWithoutExtension(url);
-					// an empty file is art (model, effect): a blank GameObject outside the scene; a file that is a layout of itself, that object
-					Object asset = mBytes.Length == 0 || text.StartsWith(name + " :") ? (Object)Engine.ParseLayout(mBytes.Length == 0 ? name : text)[0] : new TextAsset(mBytes) { name = name };
+					// an empty file is art (model, effect): a blank GameObject outside the scene, or a blank AudioClip if named as the game names sound (audio_ music, music_ effects);
+					// a file that is a layout of itself, that object
+					Object asset = mBytes.Length == 0 && (name.StartsWith("audio_") || name.StartsWith("music_")) ? new AudioClip { name = name }
+						: mBytes.Length == 0 || text.StartsWith(name + " :") ? (Object)Engine.ParseLayout(mBytes.Length == 0 ? name : text)[0] : new TextAsset(mBytes) { name = name };
 					mBundle = new AssetBundle { mainAsset = asset };
 				}
 				return mBundle;
