@@ -110,14 +110,17 @@ public class ActivityTests
 		Assert.Contains("Vip_Title label=\"新手礼包\"", output);
 	}
 
-	//J62 设置: 隐藏全部玩家, 关掉音乐
+	//J62 设置: 隐藏全部玩家, 关掉音乐(长安城的音乐静音), 再打开
 	[Fact]
 	public void HidePlayersAndMusic()
 	{
-		string output = Harness.Play(Harness.EnterWorld("j62set") + "click AdHideBtn\nwait 3\nclick AdUI_Hide/Button_All\nwait 3\nclick Button_OpenFun\nwait 60\nclick Button_Music\nwait 3\nscreen");
-		Assert.Contains("dagou1 sprite=dagou", output);
-		Assert.Contains("icon sprite=D_icon_hide2", output);
-		Assert.Contains("LabelUp sprite=I_main_musicoff", output);
+		string[] screens = Harness.Play(Harness.EnterWorld("j62set") + "screen\nclick AdHideBtn\nwait 3\nclick AdUI_Hide/Button_All\nwait 3\nclick Button_OpenFun\nwait 60\nclick Button_Music\nwait 3\nscreen\nclick Button_Music\nwait 3\nscreen").Split("MainView\n");
+		Assert.Contains("UI_MainSceneWeb audio=audio_11 playing\n", screens[1]);
+		Assert.Contains("dagou1 sprite=dagou", screens[2]);
+		Assert.Contains("icon sprite=D_icon_hide2", screens[2]);
+		Assert.Contains("LabelUp sprite=I_main_musicoff", screens[2]);
+		Assert.Contains("UI_MainSceneWeb audio=audio_11 playing muted\n", screens[2]);
+		Assert.Contains("UI_MainSceneWeb audio=audio_11 playing\n", screens[3]);
 	}
 
 	//J63 激活码: 礼官处输入激活码得元宝, 用过的激活码被拒绝
