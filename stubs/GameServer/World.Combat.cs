@@ -216,9 +216,9 @@ public partial class World
 		me.mDupFrom = me.mMapId;
 		me.mDupId = id;
 		me.mDupTeam = 0;
-		me.mDupTeamed = me.mTeamNext && me.mTeamFriend != 0 && me.mFriends.ContainsKey(me.mTeamFriend) && me.mFriends[me.mTeamFriend].mHelpNum > 0;
-		me.mTeamNext = false;
-		if (me.mDupTeamed) me.mFriends[me.mTeamFriend].mHelpNum--;
+		Friend f = TeamFriend(me);
+		me.mDupTeamed = f != null && f.mHelpNum > 0;
+		if (me.mDupTeamed) f.mHelpNum--;
 		s.Send(CommandID.FIGHT_MONSTERMESS, DupMonsters(id));
 		s.Send(CommandID.FIGHT_UPDATECOPY, new Reply().Int(me.mId).Int(1).Int(id).Int(d[6]).Int(d[7]).Int(d[8]));
 		if (d[0] == 9)
@@ -634,9 +634,8 @@ public partial class World
 			return;
 		}
 		List<KeyValuePair<int, Reply>> msgs = new List<KeyValuePair<int, Reply>>();
-		bool teamed = me.mTeamNext && me.mFriends.ContainsKey(me.mTeamFriend) && me.mFriends[me.mTeamFriend].mXyType != 0;//刚排了组队阵型, 仙缘好友助战
-		me.mTeamNext = false;
-		List<Unit> units = teamed ? TeamUnits(msgs, me, 6) : Prepare(msgs, me, 6);
+		Friend f = TeamFriend(me);
+		List<Unit> units = f != null && f.mXyType != 0 ? TeamUnits(msgs, me, 6) : Prepare(msgs, me, 6);//仙缘好友助战
 		foreach (Unit u in units)
 		{
 			u.mLife = u.mMaxLife = u.mMaxLife * (100 + me.mTrialBuff[0]) / 100;
@@ -691,6 +690,15 @@ public partial class World
 			for (int i = 0; i < 9; i++) me.mTeamLine[i * 2 + 1] = me.mLineup[i];
 		}
 		return me.mTeamLine;
+	}
+
+	//刚排了组队阵型时阵上的好友, 只用于接下来这一战
+	private Friend TeamFriend(Role me)
+	{
+		Friend f = null;
+		if (me.mTeamNext) me.mFriends.TryGetValue(me.mTeamFriend, out f);
+		me.mTeamNext = false;
+		return f;
 	}
 
 	private void SendTeamLine(Session s)
