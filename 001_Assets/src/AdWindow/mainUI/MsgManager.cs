@@ -60,7 +60,7 @@ public class MsgManager : MonoBehaviour {
 	static void getReward(Msg sendmsg) {
 		MusicEffectUpdate.PlayOneShotByID(1022);
 		SocketSend.SendDataToServer("d%d%d",548,sendmsg.rewardId,sendmsg.awardTime);
-		msgList_1.RemoveAt(sendmsg.pos);
+		msgList_1.Remove(sendmsg);
 	}
 	
 	public static void  CheckAndGet(bool ShowMsg) {
