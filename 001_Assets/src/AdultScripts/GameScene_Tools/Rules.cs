@@ -26,7 +26,7 @@ public class Rule : MonoBehaviour {
     /// <returns></returns>
     public bool CheckName(string name)
     {
-        Regex reg = new Regex(@"＜|＞|　[\x00-\x1F]|[\x7F-\xA0]|[\uD800-\uDFFF]|[\uFDD0-\uFDEF]|[\uFFFE]|[\uFFFF]|[！]|[！]|[￥]|[…]|[…]|[（]|[）]|[—]|[”]|[：]|[《]|[》]|[￥]|[…]|[…]|[（]|[）]|[—]|[”]|[：]|[《]|[》]");
+        Regex reg = new Regex(@"＜|＞|　|[\x00-\x1F]|[\x7F-\xA0]|[\uD800-\uDFFF]|[\uFDD0-\uFDEF]|[\uFFFE]|[\uFFFF]|[！]|[！]|[￥]|[…]|[…]|[（]|[）]|[—]|[”]|[：]|[《]|[》]|[￥]|[…]|[…]|[（]|[）]|[—]|[”]|[：]|[《]|[》]");
         if (reg.IsMatch(name))
         {
             return true;
