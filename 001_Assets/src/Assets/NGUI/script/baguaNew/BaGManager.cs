@@ -1181,6 +1181,7 @@ public class BaGManager : MonoBehaviour
             {
                 spritename = ctrans.GetComponent<UISprite>().spriteName;
                 ctrans.parent = bGCWndObj.transform.FindChild("GXeffect");
+                MonoBehaviour.Destroy(ctrans.gameObject);
             }
             MonoBehaviour.Destroy(childParent);
         }
