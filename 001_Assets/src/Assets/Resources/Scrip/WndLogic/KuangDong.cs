@@ -34,7 +34,7 @@ public class KDUpdate : MonoBehaviour
 	
 	void TimeUpdate()
 	{
-		if (time - starttime > 0)
+		if (time - ((int)Time.time - starttime) > 0)
 		{
 			counttime = true;
 			bg.SetActive(true);
@@ -54,7 +54,7 @@ public class KDUpdate : MonoBehaviour
 	
 	void Wabao()
 	{
-		if (time - Time.time > 0)
+		if (time - (Time.time - starttime) > 0)
 		{
 			int _currVipLevel = VipManager.getInstance().currLevel;
 			int _maxcount = VipManager.getInstance().GetVipValue(_currVipLevel, 27);
@@ -64,7 +64,7 @@ public class KDUpdate : MonoBehaviour
 				return;
 			}
 			int money = 0;
-			float time2 = (time - Time.time) / 1800;
+			float time2 = (time - (Time.time - starttime)) / 1800;
 			if (time2 > (int)time2)
 			{
 				money = (((int)time2 + 1) * 5);
