@@ -260,7 +260,7 @@ public class BanghuiManager : MonoBehaviour {
 		if(i != -1)
 		{
 			SxLog[i] = sxStru;
-			onSxLogUpt();
+			if(onSxLogUpt != null) onSxLogUpt();
 		}
 	}
 
