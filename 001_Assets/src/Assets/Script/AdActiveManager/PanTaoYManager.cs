@@ -125,17 +125,18 @@ public class PanTaoYManager : MonoBehaviour
         int index = 0;
         foreach (DictionaryEntry pitem in mXyPtyRoomtable)
         {
+            XyActiveStru ptstru = (XyActiveStru)pitem.Value;
+            if (ptstru.roomstate != 0 || ptstru.roomnum >= 6)
+            {
+                continue;
+            }
             if (index >= page * maxShowTeam)
             {
                 break;
             }
             if (index >= (page - 1) * maxShowTeam)
             {
-                XyActiveStru ptstru = (XyActiveStru)pitem.Value;
-                if (ptstru.roomstate == 0)
-                {
-                    UpdateHDAddUI((int)pitem.Key, ptstru.roomnum, ptstru.createtime, ptstru.starttime, ptstru.continuetime, ptstru.roomstate, ptstru.fzname);
-                }
+                UpdateHDAddUI((int)pitem.Key, ptstru.roomnum, ptstru.createtime, ptstru.starttime, ptstru.continuetime, ptstru.roomstate, ptstru.fzname);
             }
             index++;
         }
