@@ -228,8 +228,8 @@ public partial class World
 			s.Send(CommandID.WBOSS_HPINFO, BossInfo(me, d[6], 0));
 		}
 		me.mMapId = id;
-		me.mPosX = -10000;
-		me.mPosY = -4000;
+		me.mPosX = -900;
+		me.mPosY = -200;
 		EnterMap(s, id);
 	}
 

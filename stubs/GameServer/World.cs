@@ -10,7 +10,7 @@ public class Account
 
 public partial class Role
 {
-	public int mId, mSex, mSchool, mGrade = 1, mExp, mMapId = 11, mPosX = -10000, mPosY = -4000;
+	public int mId, mSex, mSchool, mGrade = 1, mExp, mMapId = 11, mPosX = -900, mPosY = -200;
 	public int mGold = 1000, mGift = 0, mSilver = 5000, mPrestige;
 	public string mName;
 }

@@ -755,7 +755,7 @@ public class RoleManager
 	//根据数据加载单个角色
     private void loadSingleRole(int roleid, int rolesex, int profession, bool btransmit=true, float xpos=0.0f, float ypos=0.0f)
 	{
-		if (xpos<0.00001 && ypos<0.00001)
+		if (Mathf.Abs(xpos)<0.00001f && Mathf.Abs(ypos)<0.00001f)
         {
 			xpos = UnityEngine.Random.Range(mDefultPos.x - 0.2f, mDefultPos.x + 0.2f);
 			ypos = UnityEngine.Random.Range(mDefultPos.y - 0.2f, mDefultPos.y + 0.2f);
@@ -1058,7 +1058,7 @@ public class RoleManager
     {
         if (partnerId == GlobalObject.gMySelfId)
         {
-            mLookupRoleId = 999;
+            mLookupPartnerId = 999;
         }
         else
         {
