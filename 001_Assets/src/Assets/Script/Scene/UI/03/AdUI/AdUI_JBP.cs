@@ -25,8 +25,8 @@ public class AdUI_JBP : MonoBehaviour {
 		Debug.Log(num);
 	}
 	void UptData(int num,int time){
-		num = num;
-		time = JBPtime;
+		this.num = num;
+		JBPtime = time;
 	}
 	void Update () {
 		string timestr = UIManager.GettimeMinu (JBPtime - (int)Time.time);
