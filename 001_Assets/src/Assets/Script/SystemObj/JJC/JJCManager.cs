@@ -703,6 +703,10 @@ using UnityEngine;
             {
                 continue;
             }
+            if (i > (page * mMaxLine))
+            {
+                break;
+            }
             HeroesStru hero = (HeroesStru)mHeroesRankList[j];
             GameObject openObj = UIManager.AddUIPrefabObj("HeroesGrid", "Item_New_Hero", string.Empty, false, string.Empty);
             if (openObj != null)
