@@ -356,14 +356,14 @@ public class ScJnManager : MonoBehaviour
             startId = 61;
             eachnum = 7;
         }
-        for (int i = startId; i < mScStudylist.Count; i++) 
+        for (int i = startId; i <= mScStudylist.Count; i++) 
 		{
 			if(mScStudylist[i-1] != 0)
 			 {
 				flag = true;
              } 
 
-            if (i%eachnum == 0) 
+            if ((i - startId + 1)%eachnum == 0) 
 			{
 			    if (flag)
                 {
