@@ -39,32 +39,31 @@ public class AdUI_BpRw : AllWndEvent {
 		btnQsh.SetActiveState(BpHdManager.getInstance().canGetFirst);
 		btnZprw.SetActiveState(BpHdManager.getInstance().canZhipai);
 		if(BpHdManager.getInstance().canGetFirst){
-			if(obj1 != null)
-				return;
+			if(obj1 == null){
 			obj1 = FightSkillManager.getInstance().LoadEffectRes(""+9000020,transform.localPosition,1);
 			obj1.transform.parent = transform;
 			obj1.transform.position = transform.position;
 			obj1.transform.localScale = new Vector3(200,180,1);
 			obj1.transform.localPosition = new Vector3(60,-240,-10);
 			obj1.name = "Effect11";
+			}
 		}else{
 			Destroy(obj1);
 		}
 		if(BpHdManager.getInstance().canZhipai){
-			if(obj2 != null)
-				return;
+			if(obj2 == null){
 			obj2 = FightSkillManager.getInstance().LoadEffectRes(""+9000020,transform.localPosition,1);
 			obj2.transform.parent = transform;
 			obj2.transform.position = transform.position;
 			obj2.transform.localScale = new Vector3(200,180,1);
 			obj2.transform.localPosition = new Vector3(190,-240,-10);
 			obj2.name = "Effect12";
+			}
 		}else{
 			Destroy(obj2);
 		}
 		if(TaskManager.getInstance().GetBhTaskId() != 0){
-			if(obj3 != null)
-				return;
+			if(obj3 == null){
 			obj3 = FightSkillManager.getInstance().LoadEffectRes(""+9000020,transform.localPosition,1);
 			obj3.transform.parent = transform;
 			obj3.transform.position = transform.position;
@@ -72,6 +71,7 @@ public class AdUI_BpRw : AllWndEvent {
 			obj3.transform.localPosition = new Vector3(320,-240,-10);
 			obj3.name = "Effect13";
 			Debug.Log("sssswww"+transform.name);
+			}
 		}else{
 			Destroy(obj3);
 		}
