@@ -36,6 +36,7 @@ public class AdUI_BpShenhe : AllWndEvent {
 
 	void SqListUpt(){
 		UIManager.ClearGridlist(grid);
+		userItemList.Clear();
 		List<BhSqManager.ShenQlogStru> list = BhSqManager.getInstance().GetSqList();
 		foreach(BhSqManager.ShenQlogStru s in list){
 			GameObject obj = UIManager.AddSinglePrefabObj(grid,"AdUI_BpShenheItem");
