@@ -538,7 +538,7 @@ public class QhJjManager : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
             
-            Transform ctrans = LBManager.getInstance().cWndObj.transform.FindChild("Cailiao_Back" +  "/Cailiao" + (i + 1));
+            Transform ctrans = wndobj.transform.FindChild("Cailiao_Back" +  "/Cailiao" + (i + 1));
             ctrans.FindChild("Back").GetComponent<UISprite>().spriteName = "Null";
             Transform mattrans = ctrans.FindChild("Icon");
             mattrans.GetComponent<UISprite>().spriteName = "Null";
@@ -550,7 +550,7 @@ public class QhJjManager : MonoBehaviour
         {
             if (matidlist[i] != 0)
             {
-                Transform ctrans = LBManager.getInstance().cWndObj.transform.FindChild("Cailiao_Back" + "/Cailiao" + (i + 1));
+                Transform ctrans = wndobj.transform.FindChild("Cailiao_Back" + "/Cailiao" + (i + 1));
                 ctrans.FindChild("Back").GetComponent<UISprite>().spriteName = "B_panel_icon0";
                 Transform mattrans = ctrans.FindChild("Icon");
                 if (qhjj)
@@ -674,7 +674,10 @@ public class QhJjManager : MonoBehaviour
             leftTrans.FindChild("dengji2").GetComponent<UILabel>().text = GetQhGradeName(grade) + "级";
             leftTrans.FindChild("Name2").GetComponent<UILabel>().text = EquipManager.GetEquipName(equipid);
         }
-        SetEquipJJinfo(equipid);
+        if ("SrcQhEquip" == pwndname)
+        {
+            SetEquipJJinfo(equipid);
+        }
     }
 
     void SetScJJProp(int sort, string showtext)
