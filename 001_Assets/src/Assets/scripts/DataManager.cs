@@ -196,7 +196,7 @@ public class DataManager : MonoBehaviour
         Unix += newtime.Minute * m;
         Unix += newtime.Hour * h;
         Unix += (newtime.Day - 1) * d;
-        if (DateTime.IsLeapYear(newtime.Year))
+        if (DateTime.IsLeapYear(newtime.Year) && newtime.Month > 2)
         {
             Unix += (dcout[newtime.Month - 1] + 1) * d;
         }
