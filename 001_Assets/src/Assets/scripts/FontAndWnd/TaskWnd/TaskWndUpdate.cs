@@ -117,7 +117,14 @@ public class TaskWndUpdate : AllWndEvent
 		else
 		{
 			AutoFindWayManager.getInstance().SrcWndId = (int)MyColliderWndMag.Wnd_id.MAINWND;
-			MoveToDuplicate(duplicateid);
+			if(duplicateid != 0)
+			{
+				MoveToDuplicate(duplicateid);
+			}
+			else
+			{
+				NpcFindWay(npcid);
+			}
 		}
 		DestroyWndClick();
 	}
