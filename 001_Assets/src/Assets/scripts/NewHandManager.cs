@@ -136,6 +136,7 @@ public class NewHandManager : MonoBehaviour {
 		DestroyAllGuideObj();
 		GameObject anchorcenter = GameObject.Find("Anchor_Center");
 		GameObject newGuideObj = UIManager.AddSinglePrefabObj(anchorcenter.transform,"AdUI_GuideText");
+		mTextObj = newGuideObj;
 		newGuideObj.transform.localPosition = new Vector3(90,-50,-10000);
 		newGuideObj.GetComponentInChildren<UILabel>().text = showtext;
 	}
