@@ -225,7 +225,7 @@ public class PartnerManager : MonoBehaviour {
             PrestigeStru pastru = (PrestigeStru)de.Value;
             if (prevalue >= pastru.Prestige)
             {
-                retgrade = pastru.Level + 1;
+                retgrade = Math.Max(retgrade, pastru.Level + 1);
             }
         }
         return retgrade;
