@@ -507,10 +507,12 @@ public class TaskManager
         mAcceptNpcidList.Clear();
         int mainlevel = RoleManager.getInstance().GetMainRoleGrade();
         bool bAccept = false;
-        foreach (DictionaryEntry it in mTaskInfotable)
+        ArrayList keylist = new ArrayList(mTaskInfotable.Keys);
+        keylist.Sort();
+        foreach (int key in keylist)
         {
 
-            TaskInfoStruct tempstru = (TaskInfoStruct)it.Value;
+            TaskInfoStruct tempstru = (TaskInfoStruct)mTaskInfotable[key];
             if (tempstru.taskid == 0)
             {
                 continue;
