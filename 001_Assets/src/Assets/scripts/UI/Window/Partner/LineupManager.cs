@@ -64,10 +64,10 @@ public class LineupManager : MonoBehaviour
 
     public static void UpdateBzZDL()                //更新布阵战斗力
     {
-        lineupWndObj = GameObject.Find("AdItem_BZ");
-        if (lineupWndObj)
+        GameObject bzItemObj = GameObject.Find("AdItem_BZ");
+        if (bzItemObj)
         {
-            lineupWndObj.transform.FindChild("zhanli").GetComponent<UILabel>().text = "队伍战力:" + RoleManager.getInstance().GetSumZDL(GlobalObject.gMySelfId);
+            bzItemObj.transform.FindChild("zhanli").GetComponent<UILabel>().text = "队伍战力:" + RoleManager.getInstance().GetSumZDL(GlobalObject.gMySelfId);
         }
     }
 
