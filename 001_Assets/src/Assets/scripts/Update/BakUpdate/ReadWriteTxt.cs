@@ -41,7 +41,7 @@ public class ReadWriteTxt : MonoBehaviour
         for (int i = 0; i < FileNameList.Count; i++)
         {
             string name = FileNameList[i];
-            int lastpos = name.LastIndexOf('/');
+            int lastpos = name.LastIndexOfAny(new char[] { '/', '\\' });
             if (lastpos == -1)
                 continue;
 
