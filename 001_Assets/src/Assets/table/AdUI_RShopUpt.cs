@@ -6,7 +6,7 @@ public class AdUI_RShopUpt : AllWndEvent {
 	// Use this for initialization
     void Awake()
     {
-        initServerTime = 3600 - GlobalObject.gServerTime % 3600;
+        initServerTime = 3600 - (GlobalObject.gServerTime + (int)Time.time) % 3600 + (int)Time.time;
         time = transform.FindChild("Time").GetComponent<UILabel>();
         
     }
