@@ -148,6 +148,7 @@ public class GlobalObject : MonoBehaviour
         GameObject mainlayer = GameObject.Find("Anchor");
         GameObject go = NGUITools.AddChild(mainlayer, warnobj);
         go.name = "warnframe";
+        go.transform.FindChild("WarnFrameText").GetComponent<UILabel>().text = warnstr;
         go.transform.localScale = new Vector3(268, 275, 1);
         go.transform.position = new Vector3(0, 0, 0f);
     }
