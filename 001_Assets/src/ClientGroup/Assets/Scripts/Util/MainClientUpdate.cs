@@ -117,6 +117,8 @@ public class MainClientUpdate : MonoBehaviour {
         }
         catch (Exception e)
         {
+            mStartConnect = false;
+            CloseSocket();
             mStartButtonObj.GetComponent<LoginUpdate>().ControlLoginUI(true);
         }
     }
@@ -461,7 +463,8 @@ public class MainClientUpdate : MonoBehaviour {
     {
         if (mClient != null)
         {
-            mClient.Shutdown(SocketShutdown.Both);
+            if (mClient.Connected)
+                mClient.Shutdown(SocketShutdown.Both);
             mClient.Close(); 
             mClient = null;
         }
