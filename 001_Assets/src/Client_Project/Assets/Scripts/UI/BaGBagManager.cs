@@ -542,6 +542,8 @@ public class BaGBagManager : MonoBehaviour
     {
         if (bgBagWndObj == null)
         {
+            if (id == 0)
+                mbgBagTable.Remove(pos);
             return;
         }
         if (id == 0)
@@ -559,6 +561,9 @@ public class BaGBagManager : MonoBehaviour
     {
         if (bgBagWndObj == null)
         {
+            Hashtable ownerTable = (Hashtable)mEquipTable[postype == 5 ? 999 : postype];
+            if (id == 0 && ownerTable != null)
+                ownerTable.Remove(pos);
             return;
         }
         Transform trans = bgBagWndObj.transform.FindChild("Top_IconBack");
@@ -567,7 +572,7 @@ public class BaGBagManager : MonoBehaviour
         if (id == 0)
         {
             ChangeEquipIcon(itemback, pos);
-            Hashtable EquipTable = (Hashtable)mEquipTable[currLookupId];
+            Hashtable EquipTable = (Hashtable)mEquipTable[postype == 5 ? 999 : postype];
             if (EquipTable != null)
             {
                 EquipTable.Remove(pos);               
