@@ -84,7 +84,10 @@ public class AllRoleInfo : UnityEngine.MonoBehaviour
 	//查找指定角色名字
 	public static string FindRoleName(int id)
 	{
-		return ((RoleInfoStruct)gAllRoleTable[id]).Name;
+		object info = gAllRoleTable[id];
+		if (info == null)
+			return null;
+		return ((RoleInfoStruct)info).Name;
 	}
 	
 	//删除指定角色
