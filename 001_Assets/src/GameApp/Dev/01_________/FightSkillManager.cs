@@ -502,7 +502,7 @@ public class FightSkillManager : MonoBehaviour {
                     mMoveAimPos = skillstru.battackpos;
                     distanceToTarget = Vector3.Distance(mMoveEffectObj.transform.localPosition, mMoveAimPos);
 
-                    mMoveSpeed = (distanceToTarget * 1000 / mLifetime) / GlobalObject.gCurrFrame;
+                    mMoveSpeed = (distanceToTarget * 1000 / mLifetime) / (mTracktype == 2 ? 1 : GlobalObject.gCurrFrame);
 
                     skillstru.effectid2 = 0;                    
                     meffectlist[i] = skillstru;
