@@ -41,8 +41,11 @@ public class ZMScrollBtn : MonoBehaviour {
 		btnUp.GetComponent<BtnChangeBg>().btndisable(false);
 		
 		// 检查一开始时的状态
-		btnUp.collider.enabled = false;
-		btnUp.GetComponent<BtnChangeBg>().btndisable(true);
+		if(moveaimpos<=0.0f)
+		{
+			btnUp.collider.enabled = false;
+			btnUp.GetComponent<BtnChangeBg>().btndisable(true);
+		}
 		btnDown.collider.enabled = true;
 		btnDown.GetComponent<BtnChangeBg>().btndisable(false);
 		
