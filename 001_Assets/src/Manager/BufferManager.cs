@@ -621,7 +621,7 @@ public class BufferManager : MonoBehaviour
 
             if (newbuff)
             {
-                int currnum = mBufferTable.Count;
+                int currnum = GetFreeBufferSlot();
                 mBufferTable[id] = newbuff;
 
                 //设置name、几行几列
@@ -702,6 +702,30 @@ public class BufferManager : MonoBehaviour
         retpos.y = posy - (pos / 5) * 25;
 
         return retpos;
+    }
+
+    private int GetFreeBufferSlot()
+    {
+        int slot = 0;
+        while (slot < mBufferTable.Count)
+        {
+            bool used = false;
+            foreach (DictionaryEntry kvp in mBufferTable)
+            {
+                GameObject buff = (GameObject)kvp.Value;
+                if (buff && buff.transform.localPosition == GetBufferPos(slot))
+                {
+                    used = true;
+                    break;
+                }
+            }
+            if (!used)
+            {
+                break;
+            }
+            slot++;
+        }
+        return slot;
     }
 
     //memo: buff图标名字
