@@ -13,8 +13,8 @@ public class MoveResPack : MonoBehaviour {
         SetWebUpdateList();
         downloadReslist = LocalResManager.getInstance().GetNeedUpdateFilelist(savepath, updateAssetlist);
         MoveResManager moveMgr = new MoveResManager(loadpath, savepath,downloadReslist.Count);
-        string[] datafile = new string[5];
-        for (int i = 0; i < 5; i++)
+        string[] datafile = new string[downloadReslist.Count];
+        for (int i = 0; i < downloadReslist.Count; i++)
         {
             datafile[i] = downloadReslist[i];
         }
