@@ -29,6 +29,7 @@ namespace DeCompression
 						continue;
 					}
 					//解压文件到指定的目录
+					Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
 					FileStream streamWriter = File.Create(targetPath);
 					int size = 1024000;
 					byte[] data = new byte[1024000];
