@@ -538,6 +538,7 @@ public class RoleUpdate : AniObjBaseClass
         if (Input.GetMouseButtonDown(0))
         {
             mShowNpcTalk = false;
+            downstate = false;
 
             if (MopUpManager.getInstance().IfMopuping())  //扫荡判定
             {
@@ -727,7 +728,6 @@ public class RoleUpdate : AniObjBaseClass
         {
             aimPos.y = this.mMapUp;
             aimPos.z = AllObjBaseClass.GetRolePosZ(mMapUp);
-            return true;
         }
 
         if (controlGuideMove)
