@@ -81,12 +81,6 @@ public class StItemUpdate : DragBaseUpdate
                 NewHandManager.getInstance().NextGuideControl();
                 NewHandManager.getInstance().DestoryGuideObjlist(transform);
             }
-
-            int partid2 = frameitem.partnerId == frameitem.roleId ? 999 : frameitem.partnerId;
-            int xiabiaopos2 = sort - 7;
-            int skillid2 = frameitem.skillId;
-            SocketSend.SendDataToServer("d%d%d%d", (int)GameMessage.CS_PYBLE_ROLE_EH, partid2, xiabiaopos2, skillid2);
-            AdUIStManager.getInstance().SetLeftInfo(roleId, partnerId, skillId);
         }
 
 
