@@ -55,7 +55,7 @@ public class DetailUpdate : AllWndEvent
 			return;
 		}
 		GetEquipDetail();
-		int id = partnerid == GlobalObject.gMySelfId?0:partnerid;
+		int id = partnerid == 999?0:partnerid;
         SocketSend.SendDataToServer("d%d%d%d%d", 563, id, 0, equippos, 0);
 		MusicEffectUpdate.PlayOneShotByID(1029); //装备进阶的时候的音效
 
