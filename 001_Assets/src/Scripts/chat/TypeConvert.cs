@@ -215,10 +215,10 @@ public class TypeConvert : MonoBehaviour
     //每次都调用c++的function不如手动代码复制方便
     public static byte[] GetBytes(byte[] inArray,int startlen,int endlen)
     {
-        byte[] res = new byte[endlen];
+        byte[] res = new byte[endlen - startlen];
         for (int i=startlen;i<endlen;i++)
         {
-            res[i] = inArray[i];
+            res[i - startlen] = inArray[i];
         }
         return res;
     }
