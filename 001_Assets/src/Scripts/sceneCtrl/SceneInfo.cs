@@ -22,10 +22,11 @@ public class SceneManager : MonoBehaviour {
 					continue;
 				}
 				
-				string[] backImgName = new string[]{string.Empty};
+				string[] backImgName = new string[itemstr.Length - 1];
 				
 				int sceneId = System.Convert.ToInt32(itemstr[0]);
 				for (int j = 1; j < itemstr.Length; j++) {
+					backImgName[j-1] = string.Empty;
 					if (itemstr[j] != string.Empty && itemstr[j] != "\r") {
 						backImgName[j-1] = itemstr[j];
 					}
