@@ -432,7 +432,7 @@ public class XyCgManager : MonoBehaviour{
 	{
 		int nextgk = 0;
 		if (mGkInfotable[gkbh] != null)
-			nextgk = ((cgStru)mGkInfotable[gkbh]).gkid;
+			nextgk = ((cgStru)mGkInfotable[gkbh]).gkback;
 		return nextgk;
 	}
 
