@@ -34,6 +34,7 @@ public class UnZipManager {
 					continue;
 				}
                 //解压文件到指定的目录
+				Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
 				FileStream streamWriter = File.Create(targetPath);
 				Debug.Log("创建路径"+filepath+theEntry.Name);
                 int size = 1024000;
