@@ -183,7 +183,7 @@ public class RandomShopUpdate : AllWndEvent
 						rpWndTrans.FindChild("RandomItem"+(6)).GetComponent<UISprite>().spriteName=IconManager.getInstance().GetbagIconName(itemid);
 					}
 				}
-				else
+				if(rightstop)
 				{
 					stopShuabao();
 				}
@@ -192,9 +192,13 @@ public class RandomShopUpdate : AllWndEvent
 		v1-=a;
 		v2-=a;
 		v3-=a;
-		leftstop=v1<=0?true:false;
-		middstop=v2<=0?true:false;
-		rightstop=v3<=0?true:false;
+		leftstop=leftstop||v1<=0;
+		middstop=middstop||v2<=0;
+		if(!rightstop&&v3<=0)
+		{
+			rightstop=true;
+			stopShuabao();
+		}
 	}
 	//抽宝结束后的处理
 	private void stopShuabao()
