@@ -48,6 +48,10 @@ public class FightBuffManager : MonoBehaviour
 					if (mBufferEffectTable[BuffEffId] != null)
 					{
 						bufflist = (Hashtable)mBufferEffectTable[BuffEffId];
+						if (bufflist[buffid] != null)
+						{
+							Destroy(((BuffStru)bufflist[buffid]).iconobj);
+						}
 					}
 					bufflist[buffid] = buff;
 					mBufferEffectTable[BuffEffId] = bufflist;
