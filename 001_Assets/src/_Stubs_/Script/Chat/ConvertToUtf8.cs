@@ -26,9 +26,11 @@ public class ConvertToUtf8 : MonoBehaviour {
 			FileInfo fileInfo=new FileInfo(filepath);
 			FileStream fileStream;
 			fileStream = fileInfo.OpenRead();
-			byte[] bt=new byte[nBytes];
-			int readbytelen=fileStream.Read(bt,0,nBytes);
-			string rtnstr=Encoding.Default.GetString(bt,0,readbytelen);	//文件编码
+			byte[] bt=System.IO.File.ReadAllBytes(filepath);
+			int readbytelen=bt.Length;
+			string rtnstr;
+			try { rtnstr=new UTF8Encoding(false,true).GetString(bt,0,readbytelen); }
+			catch(DecoderFallbackException) { rtnstr=Encoding.Default.GetString(bt,0,readbytelen); }	//文件编码
 			byte[] bt2=Encoding.UTF8.GetBytes(rtnstr);
 			
 			fileStream.Flush();
