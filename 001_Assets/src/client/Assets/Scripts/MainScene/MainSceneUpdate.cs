@@ -227,12 +227,23 @@ public class MainSceneUpdate : MonoBehaviour {
 
     public static void ControlJJCScene(bool bshow)
     {
-        GameObject control_Info = GameObject.Find("Anchor_BottomLeft");
+        GameObject control_Info = FindAnchor("Anchor_BottomLeft", ref mJJCBottomLeft);
         control_Info.SetActiveRecursively(bshow);
-        control_Info = GameObject.Find("Anchor_TopRight");
+        control_Info = FindAnchor("Anchor_TopRight", ref mJJCTopRight);
         control_Info.SetActiveRecursively(bshow);
-        control_Info = GameObject.Find("Anchor_TopLeft");
+        control_Info = FindAnchor("Anchor_TopLeft", ref mJJCTopLeft);
         control_Info.SetActiveRecursively(bshow);
+    }
+
+    private static GameObject mJJCBottomLeft;
+    private static GameObject mJJCTopRight;
+    private static GameObject mJJCTopLeft;
+
+    private static GameObject FindAnchor(string name, ref GameObject cache)
+    {
+        if (cache == null)
+            cache = GameObject.Find(name);
+        return cache;
     }
 
     private static GameObject transformObj;
