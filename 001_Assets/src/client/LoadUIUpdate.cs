@@ -36,7 +36,6 @@ public class LoadUIUpdate : MonoBehaviour
 		while (! www.isDone)
 		{
 			if(!string.IsNullOrEmpty(www.error)){
-				www.Dispose();
 				break;
 			}
 			DownloadBarManager.getInstance().SetDownloadBar(downResNum,initdownresnum,www.progress);
@@ -54,6 +53,8 @@ public class LoadUIUpdate : MonoBehaviour
 		}
 		else
 		{
+			www.Dispose();
+			www = null;
 			if(ZipManager.getInstance().ifUnPack)
 			{
 				Debug.Log("网络断开!");
