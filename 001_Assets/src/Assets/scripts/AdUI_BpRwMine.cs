@@ -80,8 +80,10 @@ public class AdUI_BpRwMine : AllWndEvent {
 			}else{
 				TaskWndUpdate.NpcFindWay(acceptId);
 			}
-		}else{
+		}else if(dupId != 0){
 			TaskWndUpdate.MoveToDuplicate(dupId);
+		}else{
+			TaskWndUpdate.NpcFindWay(acceptId);
 		}
 		DestroyWndClick();
 	}
