@@ -90,7 +90,8 @@ public class AccountTests
 	[Fact]
 	public void F9WindowOverridesServerAddress()
 	{
-		string output = Harness.Play("wait 5\nsend LoginPanel setServerGameUrl 127.0.0.1:1\nkey F9\nwait 2\ntype InputPort " + Harness.Server.Port + "\n" + string.Format(Register, "j8new") + "screen");
+		string output = Harness.Play("wait 5\nsend LoginPanel setServerGameUrl 127.0.0.1:1\ntype InputUsername j8new\ntype InputPassword 123456\nclick ButtonStartGame\nwait 620\nkey F9\nwait 2\ntype InputPort " + Harness.Server.Port + "\n" + string.Format(Register, "j8new") + "screen");
+		Assert.Contains("AdUI_WarnInfo label=\"连接超时\"", output);
 		Assert.Contains("创建账号成功!", output);
 	}
 }

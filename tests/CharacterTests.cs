@@ -21,10 +21,11 @@ public class CharacterTests
 	public void EnhanceAndAdvanceWeapon()
 	{
 		string s = Harness.Play(Login("ct_qh", 2) + "click BottomRightwnd/Button_LB\nwait 5\nclick AdUI_LB/AdItem_EquipQH/Button_QH\nwait 10\nscreen\n"
-			+ "click AdUI_LB/Buttons/Button_JJ\nwait 5\nclick AdUI_LB/AdItem_EquipJJ/Button_YBJJ\nwait 5\nclick UI_WarnFrame5/SureButton\nwait 10\nscreen");
+			+ "click AdUI_LB/Buttons/Button_JJ\nwait 5\nscreen\nclick AdUI_LB/AdItem_EquipJJ/Button_YBJJ\nwait 5\nclick UI_WarnFrame5/SureButton\nwait 10\nscreen");
 		Assert.Contains("dengji1 label=\"(1级)\"", s);
 		Assert.Contains("TongQian label=\"4900\"", s);
 		Assert.Contains("Name1 label=\"[2aabdb]青锋剑[-]\"", s);
+		Assert.Contains("info1_add label=\" +33\"", s);
 		Assert.Contains("YuanBao label=\"990\"", s);
 		s = Harness.Play(Login("ct_qh_poor", 2, 50) + "click BottomRightwnd/Button_LB\nwait 5\nclick AdUI_LB/AdItem_EquipQH/Button_QH\nwait 3\nscreen");
 		Assert.Contains("AdUI_WarnInfo label=\"铜钱不足\"", s);
@@ -114,13 +115,14 @@ public class CharacterTests
 	{
 		string bag = "AdUI_GXBag/Bottom_IconBack/IconBack";
 		string s = Harness.Play(Login("ct_bg", 30, 200000) + "click BottomRightwnd/Button_BaGua\nwait 5\nclick AdUI_GXBag/Button_Bugua\nwait 5\n"
-			+ "click AdUI_BaGua/AdItem_BgWnd/NPC/1\nwait 30\nscreen\nclick AdUI_BaGua/Button_YJBG\nwait 400\nscreen\nclick AdUI_BaGua/Button_YJSQ\nwait 30\n"
+			+ "click AdUI_BaGua/AdItem_BgWnd/NPC/1\nwait 30\nscreen\nclick AdUI_BaGua/Button_YJBG\nwait 400\nscreen\nclick AdUI_BaGua/Button_YJSQ\nwait 30\nscreen\n"
 			+ "click " + bag + "1\nwait 3\nclick AdUI_GXBag/AdTips_Gxbb/Button_ZB\nwait 30\n"
 			+ "drag " + bag + "2 AdUI_GXBag/Top_IconBack/IconBack1\nwait 30\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen\nclick AdUI_GXBag/Button_XYGX\nwait 5\n"
 			+ "click AdUI_GXDH/Item_GuaXiang/GXDHTable/20\nwait 3\nclick AdUI_GXDH/Item_GuaXiang/AdTips_Gxdh/Button_Buy\nwait 3\nscreen\n"
 			+ "click AdUI_GXDH/Item_GuaXiang/GXDHTable/1\nwait 3\nclick AdUI_GXDH/Item_GuaXiang/AdTips_Gxdh/Button_Buy\nwait 3\nclick UI_WarnFrame5/SureButton\nwait 30\nscreen");
 		Assert.Contains("tongqian2 label=\"19万\"", s);
 		Assert.Contains("GuaxiangItem1\n", s);
+		Assert.DoesNotMatch("GXeffect\n +Guaxiang", s);
 		Assert.Matches("IconBack1\n +bg2 sprite=B_panel_icon60\n +Guaxiang sprite=I_bagua60_[123]\n", s);
 		Assert.Matches("baguajiacheng2 label=\"[12]0\"", s);
 		Assert.Contains("AdUI_WarnInfo label=\"灵爻数量不足!\"", s);

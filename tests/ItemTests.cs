@@ -69,13 +69,14 @@ public class ItemTests
 	[Fact]
 	public void RandomShopRefreshAndBuy()
 	{
-		string[] s = Harness.Play(Harness.Login("j27rshop", 1, 10000) + "click Button_RShop\nwait 20\nscreen\nclick AdUI_RandomShopNew/Button_Refresh\nwait 400\n"
+		string[] s = Harness.Play(Harness.Login("j27rshop", 1, 10000) + "click Button_RShop\nwait 20\nscreen\nclick AdUI_RandomShopNew/Button_Refresh\nwait 3\nclick AdUI_RandomShopNew/Button_Refresh\nwait 400\n"
 			+ "click AdUI_RandomShopNew/ShopItem/Item3\nclick AdTips_Shop/Button_Buy\nscreen\nclick UI_WarnFrame/SureButton\n"
 			+ "click AdUI_RandomShopNew/ShopItem/Item0\nclick AdTips_Shop/Button_Buy\nwait 20\nclick AdUI_RandomShopNew/Item/Item4\nclick AdTips_Shop/Button_Buy\nwait 20\nscreen").Split("MainCamera");
 		Assert.Contains("tishi2 label=\"今天剩余3次免费刷新机会！\"", s[^3]);
 		Assert.Contains("Name label=\"新手礼包x1\"", s[^3]);
 		Assert.Contains("tishi2 label=\"今天剩余2次免费刷新机会！\"", s[^2]);
 		Assert.Contains("WarnFrameText label=\"元宝不够!\"", s[^2]);
+		Assert.DoesNotContain("确定放弃未购买商品？", s[^2]);
 		Assert.Contains("yb label=\"990\"", s[^1]);
 		int price = int.Parse(Regex.Match(s[^2], @"Item4\s+name label=""\S+""\s+price label=""(\d+)""").Groups[1].Value);
 		Assert.Contains("tq label=\"" + (10000 - price) + "\"", s[^1]);
