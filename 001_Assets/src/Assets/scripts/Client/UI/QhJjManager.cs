@@ -668,15 +668,12 @@ public class QhJjManager : MonoBehaviour
         {
             leftTrans.FindChild("dengji1").GetComponent<UILabel>().text = GlobalObject.whiteStr + string.Empty + GetQhGradeName(grade) + "级" + "[-]";
             leftTrans.FindChild("Name1").GetComponent<UILabel>().text = EquipManager.GetEquipName(equipid);
+            SetEquipJJinfo(equipid);
         }
         else if ("NewQhEquip" == pwndname)
         {
             leftTrans.FindChild("dengji2").GetComponent<UILabel>().text = GetQhGradeName(grade) + "级";
             leftTrans.FindChild("Name2").GetComponent<UILabel>().text = EquipManager.GetEquipName(equipid);
-        }
-        if ("SrcQhEquip" == pwndname)
-        {
-            SetEquipJJinfo(equipid);
         }
     }
 
