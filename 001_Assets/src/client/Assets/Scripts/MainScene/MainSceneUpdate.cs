@@ -227,23 +227,13 @@ public class MainSceneUpdate : MonoBehaviour {
 
     public static void ControlJJCScene(bool bshow)
     {
-        GameObject control_Info = FindAnchor("Anchor_BottomLeft", ref mJJCBottomLeft);
+        Transform camtrans = GameObject.Find("Camera").transform;
+        GameObject control_Info = camtrans.FindChild("Anchor_BottomLeft").gameObject;
         control_Info.SetActiveRecursively(bshow);
-        control_Info = FindAnchor("Anchor_TopRight", ref mJJCTopRight);
+        control_Info = camtrans.FindChild("Anchor_TopRight").gameObject;
         control_Info.SetActiveRecursively(bshow);
-        control_Info = FindAnchor("Anchor_TopLeft", ref mJJCTopLeft);
+        control_Info = camtrans.FindChild("Anchor_TopLeft").gameObject;
         control_Info.SetActiveRecursively(bshow);
-    }
-
-    private static GameObject mJJCBottomLeft;
-    private static GameObject mJJCTopRight;
-    private static GameObject mJJCTopLeft;
-
-    private static GameObject FindAnchor(string name, ref GameObject cache)
-    {
-        if (cache == null)
-            cache = GameObject.Find(name);
-        return cache;
     }
 
     private static GameObject transformObj;
