@@ -521,12 +521,12 @@ public class NpcManager : MonoBehaviour
                 switch (_taskstru.type)
                 {
                     case 0:
-                        statelist.Clear();
-                        idlist.Clear();
                         tasktype = 0;
                         int n = GetTaskstate(taskid, receivetaskid);
                         if (n != 0)
                         {
+                            statelist.Clear();
+                            idlist.Clear();
                             idlist.Add(taskid);
                             statelist.Add(n);
                             return;
