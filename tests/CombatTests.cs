@@ -106,6 +106,19 @@ public class CombatTests
 		Assert.Contains("试练者姓名：cb45  等级：2  闯关数：1  总得星：1  排行：1", s[3]);
 	}
 
+	//神魔试炼第三关: 三种BUFF按服务器给的类型显示图标, 选第一种加血量
+	[Fact]
+	public void J45_TrialBuffIcons()
+	{
+		string login = Harness.Login("cb45b", 30);
+		Role me = Harness.Server.mWorld.FindRole("cb45b");
+		me.mTrialRound = 3;
+		me.mTrialCurStars = 5;
+		string s = Harness.Play(login + "click Openshenmoshilian\nwait 10\nscreen\nclick AdUI_Trail_Buff/Buff1\nwait 10\nscreen");
+		Assert.Matches("Buff1\n +Icon sprite=I_smsltitle_health\n +Buff2\n +Icon sprite=I_smsltitle_power\n +Buff3\n +Icon sprite=I_smsltitle_defend\n", s);
+		Assert.Contains("Text_xl label=\"10%\"", s);
+	}
+
 	//行魇长廊: 闯第一关, 长廊界面上第二关可闯了, 仙缘令少了5个
 	[Fact]
 	public void J46_Corridor()

@@ -609,7 +609,7 @@ public partial class World
 	}
 
 	/*******************************神魔试炼**********************************/
-	//{挑战次数,好友助战次数,状态,阶段,最高关,当前关,总星数,当前星数,血量,攻击,防御加成,三种BUFF}
+	//{挑战次数,好友助战次数,状态,阶段,最高关,当前关,总星数,当前星数,血量,攻击,防御加成,三种BUFF(1血量 2防御 3攻击, 依次加到血量、攻击、防御上)}
 	private void SendTrial(Session s)
 	{
 		Role me = s.mAccount.mRole;
@@ -620,7 +620,7 @@ public partial class World
 		}
 		s.Send(CommandID.PROTOCOL_GT_INFO, new Reply().Int(me.mTrialTimes).Int(0).Int(me.mTrialTimes > 0 ? 1 : 0).Int((me.mTrialRound - 1) / 3 + 1)
 			.Int(me.mTrialMax).Int(me.mTrialRound).Int(me.mTrialStars).Int(me.mTrialCurStars)
-			.Int(me.mTrialBuff[0]).Int(me.mTrialBuff[1]).Int(me.mTrialBuff[2]).Int(3).Int(15).Int(30));
+			.Int(me.mTrialBuff[0]).Int(me.mTrialBuff[1]).Int(me.mTrialBuff[2]).Int(1).Int(3).Int(2));
 	}
 
 	//挑战一关: 1金 2银 3铜装BOSS, 越贵越强星越多; 关数越高怪越强; 败了用掉一次挑战并从第一关重来; 带仙缘好友时按组队阵型

@@ -373,17 +373,15 @@ public class DevilTrialManager : MonoBehaviour
 		{
 			case 1:
 				buffValue=tztrialStru.onebuffer;
-				iconTrans.GetComponent<UISprite>().spriteName="icontype";
 			break;
 			case 2:
 				buffValue=tztrialStru.twobuffer;
-				iconTrans.GetComponent<UISprite>().spriteName="icontype";
 			break;
 			case 3:
 				buffValue=tztrialStru.threebuffer;
-				iconTrans.GetComponent<UISprite>().spriteName="icontype";
 			break;
 		}
+		iconTrans.GetComponent<UISprite>().spriteName=buffValue==1?healthIcon:(buffValue==2?defendIcon:powerIcon);
 	}
 
    /// <summary>
