@@ -119,6 +119,23 @@ public class CombatTests
 		Assert.Contains("Text_xl label=\"10%\"", s);
 	}
 
+	//助战好友翻页: 六个有助战次数、五个没有; 第二页第一格是第六个, 后面没有下一页
+	[Fact]
+	public void J42_FriendPages()
+	{
+		Harness.Login("cb42", 30);
+		World w = Harness.Server.mWorld;
+		w.FindRole("cb42").mDupDone.Add(1);
+		for (int i = 0; i < 11; i++)
+		{
+			Harness.Login("cb42f" + i, 20 + i);
+			w.FindRole("cb42").mFriends[w.FindRole("cb42f" + i).mId] = new Friend { mType = 1, mHelpNum = i < 6 ? 3 : 0 };
+		}
+		string[] s = Harness.Play(Harness.Login("cb42") + "click OpenElitCopyEvent\nwait 10\nclick Button_JRFB\nwait 10\nclick AdUI_Zudui/Button_Right\nwait 5\nscreen").Split("AdUI_Zudui");
+		Assert.Matches("Duiyou1\n(.*\n){2} +name label=\"cb42f0\"", s[1]);
+		Assert.DoesNotContain("Button_Right", s[1]);
+	}
+
 	//行魇长廊: 闯第一关, 长廊界面上第二关可闯了, 仙缘令少了5个
 	[Fact]
 	public void J46_Corridor()

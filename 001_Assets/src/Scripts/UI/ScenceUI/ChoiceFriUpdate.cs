@@ -18,7 +18,7 @@ public class ChoiceFriUpdate : AllWndEvent {
 				bool hassurplustime = FriendManager.HasSurplusTime(arr_data[count]);
                 if (!hassurplustime)
                 {
-					arr_data.Remove(count);
+					arr_data.RemoveAt(count);
                 }
             }
 			transform.FindChild("Button_Right").gameObject.SetActive((value + 1) * 5 < arr_data.Count);
@@ -55,15 +55,15 @@ public class ChoiceFriUpdate : AllWndEvent {
 		arr_data.Sort(new HyzdComparer());
 		bool sure = false;
         int surechopl = 0;
-		for (int count = page; count < arr_data.Count; count++) {
+		for (int count = page * 5; count < arr_data.Count; count++) {
 			bool hassurplustime = FriendManager.HasSurplusTime(arr_data[count]);
 			if(!hassurplustime)
 				continue;
 
-            if (count > 4 + page)
+            if (count > 4 + page * 5)
 				continue;
 
-            int roundcpl = count + 1;
+            int roundcpl = count - page * 5 + 1;
 
             Transform Duiyou = trans.FindChild("Duiyou" + roundcpl);
             Transform tempFind = Duiyou.FindChild("level");
